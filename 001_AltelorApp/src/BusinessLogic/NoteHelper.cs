@@ -1,0 +1,118 @@
+using Acr.UserDialogs;
+using Altelor.App.Common;
+using Altelor.App.Views;
+using Altelor.Core.DataTransferObjects.App;
+using Altelor.Core.DataTransferObjects.App.RequestObjects;
+using Altelor.Core.DataTransferObjects.App.ResponseObjects;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace Altelor.App.BusinessLogic
+{
+    /// <summary>
+    /// Syncs notes and reads product notes.
+    /// </summary>
+    public static class NoteHelper
+    {
+        #region Fields
+
+        /// <summary>
+        /// Lets only one note download run at a time.
+        /// </summary>
+        private static readonly object SyncObject = new object();
+
+        #endregion Fields
+
+        #region Methods
+
+        /// <summary>
+        /// Returns at once when offline or when another download keeps the lock past
+        /// TimeoutMaxWait. The loading indicator is hidden at the end unless the caller keeps it
+        /// for a later step.
+        /// </summary>
+        public static async Task DownloadAsync(bool forceFresh, bool loadingIndicator,
+            bool hideLoadingIndicatorWhenDone = true)
+        {
+            // Monitor holds the lock per thread. Exit in the finally is reached only after this
+            // succeeds, because the early return comes before the try.
+            if (!DeviceHelper.IsConnected || !System.Threading.Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+                return;
+
+            try
+            {
+                DateTime localTime = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
+                var dbConnection = DatabaseHelper.GetAsyncConnection();
+
+                Setting setting = await SettingHelper.GetOrCreateAsync(dbConnection, "NotesUpdated");
+                var lastUpdated = await SettingHelper.GetLastUpdatedDateTime(dbConnection, setting);
+
+                var lastRefreshed = await SettingHelper.GetDateTimeAsync(dbConnection, "NotesLastRefreshed");
+
+                if (forceFresh || lastRefreshed.AddMinutes(SettingHelper.DataRefreshInterval) <= DateTime.Now)
+                {
+                    await SettingHelper.SetAsync(dbConnection, "NotesLastRefreshed", DateTime.Now.ToString());
+
+                    if (loadingIndicator)
+                    {
+                        UserDialogs.Instance.HideLoading();
+                        UserDialogs.Instance.ShowLoading("Downloading notes...", AltelorApplication.DefaultMaskType);
+                    }
+
+                    var response =
+                        await AppServiceHelper.SendAsync<AppGetNotes, AppGetNotesResponse>(
+                            new AppGetNotes { RequestHeader = AppServiceHelper.GetRequestHeader(), LastUpdated = lastUpdated });
+
+                    if (response?.Notes != null)
+                    {
+                        await DatabaseHelper.InsertOrReplaceAllAsync(dbConnection, response.Notes.Where(l => !l.IsDeleted));
+
+                        // Delete records with IsDeleted = true
+                        foreach (var theDeletedNote in response.Notes.Where(l => l.IsDeleted))
+                        {
+                            await dbConnection.DeleteAsync(theDeletedNote);
+                        }
+                    }
+
+                    // Unlike the machine sync, the stamp moves forward only when a download
+                    // actually ran.
+                    if (setting != null)
+                    {
+                        setting.Value = localTime.ToString();
+                        await SettingHelper.SetAsync(setting);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Hidden here even when the caller asked to keep the indicator, so an error dialog
+                // is not covered.
+                UserDialogs.Instance.HideLoading();
+                AltelorMaster.ShowErrorMessage(ex);
+            }
+            finally
+            {
+                if (hideLoadingIndicatorWhenDone)
+                {
+                    UserDialogs.Instance.HideLoading();
+                }
+                System.Threading.Monitor.Exit(SyncObject);
+            }
+        }
+
+        /// <summary>
+        /// Notes are matched by target type 21 and by the product's Oid as TargetKey.
+        /// </summary>
+        public static async Task<List<Note>> GetProductNotes(Product product)
+        {
+            var query = string.Format("SELECT * FROM {0} WHERE {1}"
+                                     , "Note"
+                                     , "TargetType = ? AND TargetKey=?");
+
+            return await DatabaseHelper.GetAsyncConnection().QueryAsync<Note>(query, 21, product.Oid);
+        }
+
+        #endregion Methods
+    }
+}

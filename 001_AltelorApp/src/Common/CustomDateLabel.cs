@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Altelor.App.Common
+{
+    public class CustomDateLabel : Label
+    {
+        public CustomDateLabel()
+        {
+        }
+    }
+}

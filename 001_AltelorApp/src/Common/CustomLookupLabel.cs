@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace Altelor.App.Common
+{
+    public class CustomLookupLabel : Label
+    {
+        public CustomLookupLabel()
+        {
+
+        }
+    }
+}

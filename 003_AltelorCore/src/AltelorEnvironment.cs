@@ -1,0 +1,11 @@
+/*
+ * Names the two environments, production and test.
+ */
+namespace Altelor.Core
+{
+  public enum AltelorEnvironment
+  {
+    Production,
+    Test
+  }
+}

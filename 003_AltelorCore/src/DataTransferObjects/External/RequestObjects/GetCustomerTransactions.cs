@@ -1,0 +1,34 @@
+/*
+ * Paged query for a customer's transactions that names the customer through CardID and WebID
+ * strings. It has flags for narrowing to the current contact and for including transaction
+ * details, a free-text Query, string sort fields, and unsigned StartAt and Limit.
+ */
+using System.Runtime.Serialization;
+
+namespace Altelor.Core.DataTransferObjects.External.RequestObjects
+{
+    [DataContract]
+    public class GetCustomerTransactions
+    {
+        [DataMember]
+        public RequestHeader RequestHeader { get; set; }
+        [DataMember]
+        public string CardID { get; set; }
+        [DataMember]
+        public string WebID { get; set; }
+        [DataMember]
+        public bool FilterToCurrentContact { get; set; }
+        [DataMember]
+        public bool IncludeTransactionDetails { get; set; }
+        [DataMember]
+        public string Query { get; set; }
+        [DataMember]
+        public string SortProperty { get; set; }
+        [DataMember]
+        public string SortDirection { get; set; }
+        [DataMember]
+        public uint StartAt { get; set; }
+        [DataMember]
+        public uint Limit { get; set; }
+    }
+}

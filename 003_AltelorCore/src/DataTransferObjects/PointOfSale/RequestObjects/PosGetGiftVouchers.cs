@@ -1,0 +1,19 @@
+/*
+ * Asks for gift vouchers with a LastUpdated stamp. A LastUpdated that is never assigned is
+ * DateTime.MinValue.
+ */
+using System;
+using System.Runtime.Serialization;
+
+namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
+{
+  [DataContract]
+  public class PosGetGiftVouchers
+  {
+    [DataMember]
+    public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
+
+    [DataMember]
+    public DateTime LastUpdated { get; set; }
+  }
+}

@@ -1,0 +1,21 @@
+/*
+ * Requests details of the product with the given Oid, plus a flag, false unless set, for including
+ * its movement history.
+ */
+using System.Runtime.Serialization;
+
+namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
+{
+	[DataContract]
+	public class PosGetProductDetails
+	{
+		[DataMember]
+		public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
+
+		[DataMember]
+		public int Oid { get; set; }
+
+		[DataMember]
+		public bool IncludeProductMovementHistory { get; set; }
+	}
+}

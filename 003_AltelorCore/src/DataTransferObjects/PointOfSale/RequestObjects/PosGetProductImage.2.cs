@@ -1,0 +1,17 @@
+/*
+ * Requests the image of a single product, picked out by its int Oid, with the till's header.
+ */
+using System.Runtime.Serialization;
+
+namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
+{
+	[DataContract]
+	public class PosGetProductImage
+	{
+		[DataMember]
+		public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
+
+		[DataMember]
+		public int Oid { get; set; }
+	}
+}

@@ -1,0 +1,21 @@
+/*
+ * Asks for a report by name; ReportName and ParameterString are free-form strings passed as given,
+ * with no format enforced by this type.
+ */
+using System.Runtime.Serialization;
+
+namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
+{
+    [DataContract]
+    public class PosGetReport
+    {
+        [DataMember]
+        public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
+
+        [DataMember]
+        public string ReportName { get; set; }
+
+        [DataMember]
+        public string ParameterString { get; set; }
+   }
+}

@@ -1,0 +1,27 @@
+/*
+ * Requests sale orders with the till header and a LastUpdated time.
+ */
+using System;
+using System.Collections.Generic;
+
+using System.Runtime.Serialization;
+
+namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
+{
+	[DataContract]
+	public class PosGetSaleOrders
+	{
+		[DataMember]
+		public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
+
+		[DataMember]
+		public DateTime LastUpdated { get; set; }
+
+        /// <summary>
+        /// CompositeKey values of the sale orders still outstanding on the till; the list stays
+        /// null until assigned.
+        /// </summary>
+        [DataMember]
+        public List<CompositeKey> OutstandingKeys { get; set; }
+	}
+}

@@ -1,0 +1,19 @@
+/*
+ * Asks for sales with a LastUpdated stamp. A LastUpdated that is never assigned is
+ * DateTime.MinValue.
+ */
+using System;
+using System.Runtime.Serialization;
+
+namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
+{
+  [DataContract]
+  public class PosGetSales
+  {
+    [DataMember]
+    public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
+
+    [DataMember]
+    public DateTime LastUpdated { get; set; }
+  }
+}

@@ -1,0 +1,20 @@
+/*
+ * Holds one entry of a supplier search result: the record's Oid, its card identifier and its name,
+ * as listed by SuggestSuppliersResponse.
+ */
+using System;
+using System.Runtime.Serialization;
+
+namespace Altelor.Core.DataTransferObjects.WebApp
+{
+    [Serializable]
+    public class SuggestedSupplier
+    {
+        [DataMember]
+        public Int32 Oid { get; set; }
+        [DataMember]
+        public String CardID { get; set; }
+        [DataMember]
+        public string Name { get; set; }
+    }
+}

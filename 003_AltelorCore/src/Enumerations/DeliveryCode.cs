@@ -1,0 +1,10 @@
+namespace Altelor.Core.Enumerations
+{
+    public enum DeliveryCode
+    {
+        Both,
+        GuestsTake,
+        PickUp,
+        Delivery
+    }
+}

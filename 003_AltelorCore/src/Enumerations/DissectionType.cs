@@ -1,0 +1,9 @@
+namespace Altelor.Core.Enumerations
+{
+    public enum DissectionType
+    {
+        Debit,
+        Credit,
+        Both
+    }
+}

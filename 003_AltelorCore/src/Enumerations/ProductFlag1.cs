@@ -1,0 +1,7 @@
+namespace Altelor.Core.Enumerations
+{
+    public enum ProductFlag1
+    {
+        PricesSetToDefaultPriceBook = 1,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Altelor.Core.Enumerations
+{
+    public enum SearchOptions
+    {
+        Default,
+        Name,
+        Email,
+        Phone,
+        Suburb
+    }
+}
