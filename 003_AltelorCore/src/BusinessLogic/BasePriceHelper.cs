@@ -68,7 +68,7 @@ namespace Altelor.Core.BusinessLogic
                             // contract price, and each line is priced on its own, without regard
                             // to the other lines.
                             var ret = priceGetter(priceLine.Product, priceLine.TaxCode, currentContract, priceLine.LevelPrice, priceLine.IgnoreContract);
-                            var productPrice = new ProductPrice(priceLine.Product.Oid, priceLine.PriceLevelType, priceLine.PriceLevel, currentContract.Oid, ret.Price, ret.DiscountPercent, ret.DiscountValue, priceLine.Quantity, currentContract.MaximumQuantity, currentContract.MaximumValue, ret.FifoPrice);
+                            var productPrice = new ProductPrice(priceLine.Product.Oid, priceLine.PriceLevelType, priceLine.PriceLevel, currentContract.Oid, ret.Price, ret.DiscountPercent, ret.DiscountValue, priceLine.Quantity, currentContract.MaximumQuantity, currentContract.MaximumValue, ret.FifoPrice, priceLine.IgnoreContract);
                             // Adds into the collection the caller passed in, which is also the
                             // return value, so prices already in it from earlier calls stay there.
                             productPrices.Add(priceGroup, productPrice);
@@ -114,7 +114,7 @@ namespace Altelor.Core.BusinessLogic
                                     // In every branch, the limits stored on the price are those of
                                     // the outer contract, not those of the category or product
                                     // entry.
-                                    var productPrice = new ProductPrice(priceLine.Product.Oid, priceLine.PriceLevelType, priceLine.PriceLevel, currentContract.Oid, ret.Price, ret.DiscountPercent, ret.DiscountValue, priceLine.Quantity, currentContract.MaximumQuantity, currentContract.MaximumValue, ret.FifoPrice);
+                                    var productPrice = new ProductPrice(priceLine.Product.Oid, priceLine.PriceLevelType, priceLine.PriceLevel, currentContract.Oid, ret.Price, ret.DiscountPercent, ret.DiscountValue, priceLine.Quantity, currentContract.MaximumQuantity, currentContract.MaximumValue, ret.FifoPrice, priceLine.IgnoreContract);
                                     productPrices.Add(priceGroup, productPrice);
                                 }
                             }
@@ -157,7 +157,7 @@ namespace Altelor.Core.BusinessLogic
                                         break;
 
                                     var ret = priceGetter(priceLine.Product, priceLine.TaxCode, currentProductContract, priceLine.LevelPrice, priceLine.IgnoreContract);
-                                    var productPrice = new ProductPrice(priceLine.Product.Oid, priceLine.PriceLevelType, priceLine.PriceLevel, currentContract.Oid, ret.Price, ret.DiscountPercent, ret.DiscountValue, priceLine.Quantity, currentContract.MaximumQuantity, currentContract.MaximumValue, ret.FifoPrice);
+                                    var productPrice = new ProductPrice(priceLine.Product.Oid, priceLine.PriceLevelType, priceLine.PriceLevel, currentContract.Oid, ret.Price, ret.DiscountPercent, ret.DiscountValue, priceLine.Quantity, currentContract.MaximumQuantity, currentContract.MaximumValue, ret.FifoPrice, priceLine.IgnoreContract);
                                     productPrices.Add(priceGroup, productPrice);
                                     break;
                                 }
@@ -272,11 +272,11 @@ namespace Altelor.Core.BusinessLogic
                     if (successfulCombination && contract.MaximumCombinedQuantity != 0)
                         successfulCombination = contractPriceLines.Sum(l => l.Quantity) < contract.MaximumCombinedQuantity;
                     // The contract's ThresholdValueType picks which value is summed: the value
-                    // including VAT for IncVAT, otherwise the value excluding tax.
+                    // including tax for IncTax, otherwise the value excluding tax.
                     if (successfulCombination && contract.MinimumCombinedValue != 0)
-                        successfulCombination = contractPriceLines.Sum(l => contract.ThresholdValueType == ThresholdValueType.IncVAT ? l.ValueIncTax : l.ValueExTax) >= contract.MinimumCombinedValue;
+                        successfulCombination = contractPriceLines.Sum(l => contract.ThresholdValueType == ThresholdValueType.IncTax ? l.ValueIncTax : l.ValueExTax) >= contract.MinimumCombinedValue;
                     if (successfulCombination && contract.MaximumCombinedValue != 0)
-                        successfulCombination = contractPriceLines.Sum(l => contract.ThresholdValueType == ThresholdValueType.IncVAT ? l.ValueIncTax : l.ValueExTax) < contract.MaximumCombinedValue;
+                        successfulCombination = contractPriceLines.Sum(l => contract.ThresholdValueType == ThresholdValueType.IncTax ? l.ValueIncTax : l.ValueExTax) < contract.MaximumCombinedValue;
 
                     if (successfulCombination)
                     {
@@ -339,7 +339,7 @@ namespace Altelor.Core.BusinessLogic
             // Discount types need a product that allows sell price discounts. The exception is a
             // contract whose filter is DontAllowSellPriceDiscountsOnly, which lets discount types
             // through for any product.
-            if (contractPrice.ContractPriceType == ContractPriceType.DiscountFromCost || contractPrice.ContractPriceType == ContractPriceType.DiscountFromSellValue)
+            if (contractPrice.ContractPriceType == ContractPriceType.DiscountFromSellPercent || contractPrice.ContractPriceType == ContractPriceType.DiscountFromSellValue)
                 return contract.ManualDiscountFilter == ManualDiscountFilter.DontAllowSellPriceDiscountsOnly || product.AllowSellPriceDiscounts;
 
             // Markup from cost applies only to products whose category is of the stock control

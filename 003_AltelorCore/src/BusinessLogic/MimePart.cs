@@ -22,20 +22,20 @@ namespace Altelor.Core.BusinessLogic
             var stringBuilder = new StringBuilder();
             stringBuilder.Append("--");
             stringBuilder.Append(boundary);
-            stringBuilder.AppendLine();
+            stringBuilder.Append("\r\n");
             foreach (var key in Headers.AllKeys)
             {
                 stringBuilder.Append(key);
                 stringBuilder.Append(": ");
-                stringBuilder.AppendLine(Headers[key]);
+                stringBuilder.Append(Headers[key]);
+                stringBuilder.Append("\r\n");
             }
 
-            stringBuilder.AppendLine();
+            stringBuilder.Append("\r\n");
             Header = Encoding.UTF8.GetBytes(stringBuilder.ToString());
 
             // Data must be set and its stream must report Length. The count adds two bytes beyond
-            // the header and data. AppendLine uses Environment.NewLine, so the header size depends
-            // on the platform.
+            // the header and data.
             return Header.Length + Data.Length + 2;
         }
     }

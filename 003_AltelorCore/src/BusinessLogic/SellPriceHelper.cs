@@ -257,7 +257,7 @@ namespace Altelor.Core.BusinessLogic
                 {
                     switch (productPriceLevel.CalculationMethod.Value)
                     {
-                        case CalculationMethod.FixedPrice:
+                        case CalculationMethod.FixedSell:
                             price = type == ThresholdValueType.IncTax ? productPriceLevel.FixedPriceIncTax : productPriceLevel.FixedPriceExTax;
                             break;
                         case CalculationMethod.CurrentCost:

@@ -70,7 +70,7 @@ namespace Altelor.Core.BusinessLogic
                                         string.IsNullOrEmpty(contactName) ? null : new XElement("reccontact", contactName.Truncate(20)),
                                         string.IsNullOrEmpty(customerPhone) ? null : new XElement("recph", customerPhone.Truncate(20)),
                                         string.IsNullOrEmpty(contactPerson?.Mobile) ? null : new XElement("recmobile", contactPerson.Mobile.Truncate(20)),
-                                        contactPerson == null || string.IsNullOrEmpty(customerEmailAddress.Truncate(100)) ? null : new XElement("recemail", customerEmailAddress), //Only be used with the contact person
+                                        contactPerson == null || string.IsNullOrEmpty(customerEmailAddress) ? null : new XElement("recemail", customerEmailAddress.Truncate(100)), //Only be used with the contact person
                                         string.IsNullOrEmpty(customerFax) ? null : new XElement("recfax", customerFax.Truncate(20)),
                                         new XElement("adhocrec", (customer == null || adhocForced) ? "Yes" : "No"), // the value should be "No", but if the cutomer account was checked as "Cash Sale Account" then Customer account number should still be added here as the account number and adhoc = "Yes".
                                         new XElement("sendname", site?.IfsName),

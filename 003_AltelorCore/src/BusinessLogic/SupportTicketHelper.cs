@@ -24,6 +24,16 @@ namespace Altelor.Core.BusinessLogic
     private static readonly NLog.Logger Logger = NLog.LogManager.GetCurrentClassLogger();
 
     /// <summary>
+    /// Address of the helpdesk's ticket API.
+    /// </summary>
+    public static string ApiUrl { get; set; } = "https://helpdesk.example/api/v2/tickets";
+
+    /// <summary>
+    /// Key sent as the Basic authorization credential.
+    /// </summary>
+    public static string ApiKey { get; set; } = "YOUR_API_KEY";
+
+    /// <summary>
     /// Priority is posted as the enum's integer value, so a member numbered 3 is sent as "3".
     /// Attachments is enumerated without a null check, as is LogFilePaths when AttachErrorLog is
     /// set.
@@ -87,7 +97,7 @@ namespace Altelor.Core.BusinessLogic
     {
       using (var wc = new WebClient())
       {
-        wc.Headers[HttpRequestHeader.Authorization] = @"Basic " + Convert.ToBase64String(System.Text.Encoding.Default.GetBytes("YOUR_API_KEY"));
+        wc.Headers[HttpRequestHeader.Authorization] = @"Basic " + Convert.ToBase64String(System.Text.Encoding.Default.GetBytes(ApiKey));
 
         var mimeParts = new List<MimePart>();
         try
@@ -105,7 +115,6 @@ namespace Altelor.Core.BusinessLogic
           foreach (var file in files)
           {
             var part = new MimePart();
-            var contentType = file.Extension.Substring(1);
             var fileNameToUpload = file.Name;
             part.Headers["Content-Disposition"] = "form-data; name=\"attachments[]\"; filename=\"" + fileNameToUpload + "\"";
             // Content type comes from the file's extension. Content-Disposition carries only the
@@ -155,7 +164,7 @@ namespace Altelor.Core.BusinessLogic
             // write footer or content with boundary
             requestStream.Write(footer, 0, footer.Length);
 
-            var responseBytes = wc.UploadData("https://helpdesk.example/api/v2/tickets", requestStream.ToArray());
+            var responseBytes = wc.UploadData(ApiUrl, requestStream.ToArray());
             // The reply is parsed as JSON and its "id" property returned as a string. A reply
             // without one yields null.
             dynamic j = JObject.Parse(System.Text.Encoding.UTF8.GetString(responseBytes));

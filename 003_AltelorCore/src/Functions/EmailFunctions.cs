@@ -22,6 +22,11 @@ namespace Altelor.Core.Functions
     {
         private static Dictionary<string, bool> dnsCacheResults = new Dictionary<string, bool>();
 
+        /// <summary>
+        /// The DNS resolvers ValidateMailHost asks, in order.
+        /// </summary>
+        public static IPEndPoint[] NameServers { get; set; } = { new IPEndPoint(IPAddress.Parse("1.1.1.1"), 53), new IPEndPoint(IPAddress.Parse("8.8.8.8"), 53), new IPEndPoint(IPAddress.Parse("208.67.222.222"), 53) };
+
         public static void AddUniqueIgnoreNull(this ICollection<MailAddress> collection, MailAddress item)
         {
             if (item != null)
@@ -191,7 +196,7 @@ namespace Altelor.Core.Functions
         {
             if (dnsCacheResults.ContainsKey(host)) return dnsCacheResults[host];
 
-            var lookup = new LookupClient(IPAddress.Parse("1.1.1.1"), IPAddress.Parse("8.8.8.8"), IPAddress.Parse("208.67.222.222"))
+            var lookup = new LookupClient(NameServers)
             {
                 Timeout = TimeSpan.FromSeconds(3)
             };

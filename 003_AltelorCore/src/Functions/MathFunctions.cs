@@ -73,7 +73,7 @@ namespace Altelor.Core.Functions
 
         public static decimal CalculateOriginalPrice(decimal discountedValue, decimal discountPercent)
         {
-            return discountedValue * (1 + discountPercent / 100);
+            return discountedValue / (1 - discountPercent / 100).ToDenominator();
         }
 
         public static decimal CalculateOriginalPrice(decimal discountedUnitPrice, decimal quantity, decimal discountPercent)

@@ -6,6 +6,7 @@
  * and IsWebException lets callers tell network failures apart from other errors.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -91,6 +92,43 @@ namespace Altelor.Core.Functions
 				BaseAddress = url,
 				Timeout = TimeSpan.FromSeconds(timeoutSeconds)
 			};
+		}
+
+		/// <summary>
+		/// Sends the body synchronously to url + path with the given headers and timeout (ms) and
+		/// returns the response text, or null with errorMsg set when the call fails.
+		/// </summary>
+		public static string ConnectAPIResponse(string url, string path, string method, bool isXml, Dictionary<string, string> headers, int timeout, string body, out string errorMsg)
+		{
+			errorMsg = null;
+			try
+			{
+				var request = (HttpWebRequest)WebRequest.Create(url + path);
+				request.Method = method;
+				request.Timeout = timeout;
+				request.ContentType = isXml ? "text/xml; charset=utf-8" : "application/json";
+				foreach (var header in headers)
+					request.Headers[header.Key] = header.Value;
+				if (!string.IsNullOrEmpty(body))
+				{
+					var bytes = Encoding.UTF8.GetBytes(body);
+					using (var stream = request.GetRequestStream())
+						stream.Write(bytes, 0, bytes.Length);
+				}
+				using (var response = request.GetResponse())
+				using (var reader = new StreamReader(response.GetResponseStream()))
+					return reader.ReadToEnd();
+			}
+			catch (WebException ex) when (ex.Response != null)
+			{
+				using (var reader = new StreamReader(ex.Response.GetResponseStream()))
+					errorMsg = ex.Message + " " + reader.ReadToEnd();
+			}
+			catch (Exception ex)
+			{
+				errorMsg = ex.Message;
+			}
+			return null;
 		}
 
 		/// <summary>

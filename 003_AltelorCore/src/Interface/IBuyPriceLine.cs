@@ -5,7 +5,6 @@
  * interface.
  */
 using Altelor.Core.Enumerations;
-using Altelor.Core.Extensions;
 
 namespace Altelor.Core.Interface
 {

@@ -6,7 +6,6 @@
  */
 using System.Linq;
 using Altelor.Core.Enumerations;
-using Altelor.Core.Extensions;
 
 namespace Altelor.Core.Interface
 {

@@ -38,7 +38,7 @@ namespace Altelor.Core.DataTransferObjects.App
         /// </summary>
         [Collation("NOCASE")]
         [DataMember]
-        [Indexed("IX-CardID-Name", Order = 0)]
+        [Indexed(Name = "IX-CardID-Name", Order = 0)]
         public String CardID
             {
             get;
@@ -46,7 +46,7 @@ namespace Altelor.Core.DataTransferObjects.App
             }
         [Collation("NOCASE")]
         [DataMember]
-        [Indexed("IX-CardID-Name", Order = 1)]
+        [Indexed(Name = "IX-CardID-Name", Order = 1)]
         public String Name
             {
             get;

@@ -36,7 +36,7 @@ namespace Altelor.Core.DataTransferObjects.App
         /// </summary>
         [Collation("NOCASE")]
         [DataMember]
-        [Indexed("IX-ProductID-Name", Order = 0)]
+        [Indexed(Name = "IX-ProductID-Name", Order = 0)]
         public String ProductID
             {
             get;
@@ -44,7 +44,7 @@ namespace Altelor.Core.DataTransferObjects.App
             }
         [Collation("NOCASE")]
         [DataMember]
-        [Indexed("IX-ProductID-Name", Order = 1)]
+        [Indexed(Name = "IX-ProductID-Name", Order = 1)]
         public String Name
             {
             get;

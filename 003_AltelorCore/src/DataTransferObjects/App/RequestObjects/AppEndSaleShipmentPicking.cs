@@ -18,5 +18,11 @@ namespace Altelor.Core.DataTransferObjects.App.RequestObjects
 
         [DataMember]
         public EndSaleShipmentPickingOption Option { get; set; }
+
+        [DataMember]
+        public string CarrierJSON { get; set; }
+
+        [DataMember]
+        public string ConsignmentsJSON { get; set; }
     }
 }

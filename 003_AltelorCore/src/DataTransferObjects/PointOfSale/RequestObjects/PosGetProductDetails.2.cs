@@ -6,12 +6,8 @@ using System.Runtime.Serialization;
 
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
-	[DataContract]
-	public class PosGetProductDetails
+	public partial class PosGetProductDetails
 	{
-		[DataMember]
-		public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
-
 		[DataMember]
 		public int Oid { get; set; }
 

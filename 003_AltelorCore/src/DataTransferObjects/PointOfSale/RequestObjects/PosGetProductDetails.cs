@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
   [DataContract]
-  public class PosGetProductDetails
+  public partial class PosGetProductDetails
   {
     [DataMember]
     public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }

@@ -5,12 +5,8 @@ using System.Runtime.Serialization;
 
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
-	[DataContract]
-	public class PosGetProductImage
+	public partial class PosGetProductImage
 	{
-		[DataMember]
-		public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
-
 		[DataMember]
 		public int Oid { get; set; }
 	}

@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
   [DataContract]
-  public class PosGetProductImage
+  public partial class PosGetProductImage
   {
     [DataMember]
     public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }

@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
   [DataContract]
-  public class PosGetProducts
+  public partial class PosGetProducts
   {
     [DataMember]
     public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }

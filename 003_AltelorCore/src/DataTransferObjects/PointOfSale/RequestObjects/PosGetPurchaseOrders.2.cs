@@ -1,22 +1,14 @@
 /*
  * Requests purchase orders with the till header and a LastUpdated time.
  */
-using System;
 using System.Collections.Generic;
 
 using System.Runtime.Serialization;
 
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
-	[DataContract]
-	public class PosGetPurchaseOrders
+	public partial class PosGetPurchaseOrders
 	{
-		[DataMember]
-		public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
-
-		[DataMember]
-		public DateTime LastUpdated { get; set; }
-
         /// <summary>
         /// The CompositeKey of each item the till already holds; null unless the sender assigns it,
         /// and null and empty serialize differently.

@@ -6,12 +6,8 @@ using System.Runtime.Serialization;
 
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
-    [DataContract]
-    public class PosGetReport
+    public partial class PosGetReport
     {
-        [DataMember]
-        public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
-
         [DataMember]
         public string ReportName { get; set; }
 

@@ -8,7 +8,7 @@ using System.Runtime.Serialization;
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
   [DataContract]
-  public class PosGetReport
+  public partial class PosGetReport
   {
     [DataMember]
     public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }

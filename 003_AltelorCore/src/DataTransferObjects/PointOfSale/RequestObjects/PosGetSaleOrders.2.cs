@@ -1,22 +1,14 @@
 /*
  * Requests sale orders with the till header and a LastUpdated time.
  */
-using System;
 using System.Collections.Generic;
 
 using System.Runtime.Serialization;
 
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
-	[DataContract]
-	public class PosGetSaleOrders
+	public partial class PosGetSaleOrders
 	{
-		[DataMember]
-		public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
-
-		[DataMember]
-		public DateTime LastUpdated { get; set; }
-
         /// <summary>
         /// CompositeKey values of the sale orders still outstanding on the till; the list stays
         /// null until assigned.

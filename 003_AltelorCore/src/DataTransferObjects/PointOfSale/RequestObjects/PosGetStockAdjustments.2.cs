@@ -2,22 +2,14 @@
  * Requests stock adjustments for the site named by SiteID, with a LastUpdated time and the till's
  * header.
  */
-using System;
 using System.Collections.Generic;
 
 using System.Runtime.Serialization;
 
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
-    [DataContract]
-    public class PosGetStockAdjustments
+    public partial class PosGetStockAdjustments
     {
-        [DataMember]
-        public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
-
-        [DataMember]
-        public DateTime LastUpdated { get; set; }
-
         [DataMember]
         public string SiteID { get; set; }
 

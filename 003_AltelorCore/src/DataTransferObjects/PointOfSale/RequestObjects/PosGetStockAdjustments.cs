@@ -8,7 +8,7 @@ using System.Runtime.Serialization;
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
   [DataContract]
-  public class PosGetStockAdjustments
+  public partial class PosGetStockAdjustments
   {
     [DataMember]
     public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }

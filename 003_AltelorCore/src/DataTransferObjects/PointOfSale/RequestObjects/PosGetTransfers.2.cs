@@ -1,22 +1,14 @@
 /*
  * Requests transfers with the till header and a LastUpdated time.
  */
-using System;
 using System.Collections.Generic;
 
 using System.Runtime.Serialization;
 
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
-    [DataContract]
-    public class PosGetTransfers
+    public partial class PosGetTransfers
     {
-        [DataMember]
-        public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
-
-        [DataMember]
-        public DateTime LastUpdated { get; set; }
-
         /// <summary>
         /// Holds whole Transfer objects rather than CompositeKey values, unlike the other download
         /// requests, so the message grows with every transfer listed.

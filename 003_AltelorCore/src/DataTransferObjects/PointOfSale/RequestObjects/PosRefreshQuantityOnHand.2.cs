@@ -9,12 +9,8 @@ using System.Runtime.Serialization;
 
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
-    [DataContract]
-    public class PosRefreshQuantityOnHand
+    public partial class PosRefreshQuantityOnHand
     {
-        [DataMember]
-        public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
-
         /// <summary>
         /// Null unless set; when it is filled, each int names one object whose quantity should be
         /// sent back.

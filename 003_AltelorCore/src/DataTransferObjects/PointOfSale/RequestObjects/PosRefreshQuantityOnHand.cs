@@ -8,7 +8,7 @@ using System.Collections.Generic;
 namespace Altelor.Core.DataTransferObjects.PointOfSale.RequestObjects
 {
   [DataContract]
-  public class PosRefreshQuantityOnHand
+  public partial class PosRefreshQuantityOnHand
   {
     [DataMember]
     public PointOfSaleRequestHeader PointOfSaleRequestHeader { get; set; }
