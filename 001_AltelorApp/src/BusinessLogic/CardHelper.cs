@@ -9,7 +9,6 @@ using Altelor.App.ViewModel;
 using Altelor.Core.DataTransferObjects.App;
 using Altelor.Core.DataTransferObjects.App.RequestObjects;
 using Altelor.Core.DataTransferObjects.App.ResponseObjects;
-using Altelor.Core.DataTransferObjects.General;
 using SQLite;
 using Xamarin.Essentials;
 

@@ -35,7 +35,7 @@ namespace Altelor.App.BusinessLogic
                 DateTime localTime = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
                 SQLiteAsyncConnection dbConnection = DatabaseHelper.GetAsyncConnection();
 
-                Setting setting = await SettingHelper.GetOrCreateAsync(dbConnection, "MachineLastUpdated");
+                var setting = await SettingHelper.GetOrCreateAsync(dbConnection, "MachineLastUpdated");
                 DateTime lastUpdated = await SettingHelper.GetLastUpdatedDateTime(dbConnection, setting);
 
                 DateTime lastRefreshed = await SettingHelper.GetDateTimeAsync(dbConnection,

@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using Altelor.App.Common;
-using Altelor.App.Controls;
 using Altelor.App.Views;
 using Altelor.Core.DataTransferObjects.App;
 using Altelor.Core.DataTransferObjects.App.RequestObjects;
@@ -48,7 +47,7 @@ namespace Altelor.App.BusinessLogic
                     DateTime localTime = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
                     var dbConnection = DatabaseHelper.GetAsyncConnection();
 
-                    Setting setting = await SettingHelper.GetOrCreateAsync(dbConnection, "PersonLastUpdated");
+                    var setting = await SettingHelper.GetOrCreateAsync(dbConnection, "PersonLastUpdated");
                     var lastUpdated = await SettingHelper.GetLastUpdatedDateTime(dbConnection, setting);
                     // No stored stamp means a first or reset sync: the table is cleared so the
                     // full download can use a plain insert.

@@ -42,7 +42,7 @@ namespace Altelor.App.BusinessLogic
 
                 	bool isResumingInitialSync = false;
                 	int offset = 0;
-                	Setting offsetSettting = null;
+                	Core.DataTransferObjects.App.Setting offsetSettting = null;
 
                 	// A MinValue last-updated time means no download has ever completed, so this
                 	// is an initial sync that may be resuming from a saved offset.
@@ -260,7 +260,7 @@ namespace Altelor.App.BusinessLogic
         }
 
         /// <summary>
-        /// Inactive products are always excluded. The search text matches a ProductID prefix, or
+        /// Archived products are always excluded. The search text matches a ProductID prefix, or
         /// every space-separated word within Name, or an exact product code or alternate ID.
         /// </summary>
         public static async Task<List<Product>> GetProductsAsync(string searchText, CategoryType? categoryType)
@@ -271,7 +271,7 @@ namespace Altelor.App.BusinessLogic
 
             var andConditions = new List<string>
             {
-                $"Status <> {(int) Status.Inactive}"
+                $"Status <> {(int) Core.Portable.Enumerations.ProductStatus.Archived}"
             };
 
             if (categoryType != null)

@@ -12,7 +12,6 @@ using Altelor.App.Views;
 using System;
 using SQLite;
 using Altelor.Core.Portable.Enumerations;
-using Altelor.App.ViewModels;
 
 namespace Altelor.App.BusinessLogic
 {
@@ -87,7 +86,7 @@ namespace Altelor.App.BusinessLogic
                                     PurchaseReceipt existingPurchaseReceipt = await dbConnection.Table<PurchaseReceipt>().Where(s => s.Oid == purchaseReceipt.Oid).FirstOrDefaultAsync();
                                     // A receipt whose put-away has started keeps its local header
                                     // and lines, so server data never overwrites work in progress.
-                                    if (existingPurchaseReceipt == null || (existingPurchaseReceipt != null && existingPurchaseReceipt.PutAwayStatus != PutAwayStatus.Started))
+                                    if (existingPurchaseReceipt == null || (existingPurchaseReceipt != null && existingPurchaseReceipt.PutAwayStatus != PutAwayStatus.Picking))
                                     {
                                         await dbConnection.InsertOrReplaceAsync(purchaseReceipt);
                                         if (purchaseReceipt.Lines != null)
@@ -221,14 +220,14 @@ namespace Altelor.App.BusinessLogic
                 case StockPutAwayFilter.AssignedToMe:
                     // The operator value is an int, so putting it straight into the SQL cannot
                     // change the query's structure.
-                    whereClauses.Add($"Picker = {@operator} AND PutAwayStatus <>{(int)PutAwayStatus.Ended}");
+                    whereClauses.Add($"Picker = {@operator} AND PutAwayStatus <>{(int)PutAwayStatus.Picked}");
                     break;
                 case StockPutAwayFilter.Unassigned:
                     // Both NULL and -1 count as no picker.
-                    whereClauses.Add($"(Picker IS NULL OR Picker = -1) AND PutAwayStatus <>{(int)PutAwayStatus.Ended}");
+                    whereClauses.Add($"(Picker IS NULL OR Picker = -1) AND PutAwayStatus <>{(int)PutAwayStatus.Picked}");
                     break;
                 case StockPutAwayFilter.Picked:
-                    whereClauses.Add($"PutAwayStatus ={(int)PutAwayStatus.Ended}");
+                    whereClauses.Add($"PutAwayStatus ={(int)PutAwayStatus.Picked}");
                     break;
             }
 
@@ -288,7 +287,7 @@ namespace Altelor.App.BusinessLogic
         {
             if (purchaseReceipt != null)
             {
-                purchaseReceipt.PutAwayStatus = PutAwayStatus.Ended;
+                purchaseReceipt.PutAwayStatus = PutAwayStatus.Picked;
                 await InsertOrReplaceAsync(purchaseReceipt);
                 await TransactionQueueHelper.Enqueue(TransactionQueueItemType.EndStockPutAway, purchaseReceipt.Oid, string.Empty);
                 await TransactionQueueHelper.ExecuteQueueAsync();

@@ -1,7 +1,6 @@
 using Acr.UserDialogs;
 using Altelor.App.Common;
 using Altelor.App.Enumerations;
-using Altelor.App.Services;
 using Altelor.App.Views;
 using Altelor.Core.DataTransferObjects.App;
 using Altelor.Core.DataTransferObjects.App.RequestObjects;
@@ -99,7 +98,7 @@ namespace Altelor.App.BusinessLogic
                                     .FirstOrDefaultAsync();
 
                                 // leave it alone if it has already been shipped locally
-                                if (currentLocalShipment != null && currentLocalShipment.PickingStatus == PickingStatus.Shipped)
+                                if (currentLocalShipment != null && currentLocalShipment.PickingStatus == PickingStatus.Posted)
                                 {
                                     continue;
                                 }
@@ -145,11 +144,11 @@ namespace Altelor.App.BusinessLogic
                                             hasChanges = true;
                                         }
 
-                                        // The status goes back to InProgress only if at least one
+                                        // The status goes back to Picking only if at least one
                                         // line was reset. Otherwise the server status stands.
                                         if (hasChanges == true)
                                         {
-                                            shipment.PickingStatus = PickingStatus.InProgress;
+                                            shipment.PickingStatus = PickingStatus.Picking;
                                             await connection.InsertOrReplaceAsync(shipment);
                                         }
                                     }

@@ -54,7 +54,7 @@ namespace Altelor.App.BusinessLogic
           var dbConnection = DatabaseHelper.GetAsyncConnection();
           // The "LastUpdated" setting decides how much the server sends; the separate
           // "LastRefreshed" setting only throttles how often a download runs.
-          Setting setting = await SettingHelper.GetOrCreateAsync(dbConnection, "StandardNoteLastUpdated");
+          var setting = await SettingHelper.GetOrCreateAsync(dbConnection, "StandardNoteLastUpdated");
           var lastUpdated = await SettingHelper.GetLastUpdatedDateTime(dbConnection, setting);
 
           var lastRefreshed = await SettingHelper.GetDateTimeAsync(dbConnection, "StandardNoteLastRefreshed");

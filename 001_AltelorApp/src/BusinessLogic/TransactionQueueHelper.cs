@@ -190,7 +190,7 @@ namespace Altelor.App.BusinessLogic
                         {
                             purchaseReceipt.Lines = await dbConnection.QueryAsync<PurchaseReceiptLine>("SELECT * FROM PurchaseReceiptLine WHERE PurchaseReceipt = ?", purchaseReceipt.Oid);
 
-                            var serviceResponse = await AppServiceHelper.SendAsync<AppEndStockPutAway>(
+                            await AppServiceHelper.SendAsync<AppEndStockPutAway>(
                                 new AppEndStockPutAway()
                                 {
                                     RequestHeader = AppServiceHelper.GetRequestHeader(),
@@ -267,7 +267,7 @@ namespace Altelor.App.BusinessLogic
                                 var meter = await dbConnection.FindAsync<Meter>(meterCount.MeterOid);
                                 meterCount.Meter = meter;
                             }
-                            var serviceResponse = await AppServiceHelper.SendAsync<
+                            await AppServiceHelper.SendAsync<
                                     AppFinaliseServiceCall>(
                                     new AppFinaliseServiceCall()
                                     {
@@ -287,7 +287,7 @@ namespace Altelor.App.BusinessLogic
                             await dbConnection.QueryAsync<ServiceCallActivity>("SELECT * FROM ServiceCallActivity WHERE Oid = ?", transactionQueue.Target));
                         if (serviceActivity != null)
                         {
-                            var serviceResponse = await AppServiceHelper.SendAsync<AppUpdateServiceActivity>(
+                            await AppServiceHelper.SendAsync<AppUpdateServiceActivity>(
                                 new AppUpdateServiceActivity()
                                 {
                                     RequestHeader = AppServiceHelper.GetRequestHeader(),

@@ -22,7 +22,7 @@ namespace Altelor.App.Common
             Analytics.TrackEvent("Page Loaded", properties);
         }
 
-        public static async Task TrackAppEvent(string name, IDictionary<string, string> properties)
+        public static async Task TrackAppEvent(string name, IDictionary<string, string> properties = null)
         {
             if (properties == null)
             {

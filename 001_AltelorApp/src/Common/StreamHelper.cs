@@ -4,7 +4,7 @@ namespace Altelor.App.Common
 {
     public static class StreamHelper
     {
-        public static byte[] ReadFully(Stream input)
+        public static byte[] ReadFully(this Stream input)
         {
             byte[] buffer = new byte[16384];
             input.Position = 0;

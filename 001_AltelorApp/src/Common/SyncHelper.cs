@@ -45,52 +45,52 @@ namespace Altelor.App.Common
                 // The checks use "!= false" so that a null overview (offline, lock busy or request
                 // failed) or a null flag still downloads. Only an explicit false from the server
                 // skips a data set.
-                if (refreshOverview?.SiteIsUpdated != false) await SiteHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
-                if (refreshOverview?.SystemReferenceIsUpdated != false) await SystemReferenceHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
-                if (refreshOverview?.UserIsUpdated != false) await UserHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
+                if (refreshOverview?.SiteIsUpdated != false) await SiteHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
+                if (refreshOverview?.SystemReferenceIsUpdated != false) await SystemReferenceHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
+                if (refreshOverview?.UserIsUpdated != false) await UserHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
                 // A null type means a full sync. A specific type limits the type-gated data sets
                 // to that one, while the ungated sets below are still checked every time.
                 if (type == null || type == typeof(Card))
                 {
-                    if (refreshOverview?.CardTypeIsUpdated != false) await CardTypeHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
-                    if (refreshOverview?.CardIsUpdated != false) await CardHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
+                    if (refreshOverview?.CardTypeIsUpdated != false) await CardTypeHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
+                    if (refreshOverview?.CardIsUpdated != false) await CardHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
                 }
-                if (refreshOverview?.AddressIsUpdated != false) await AddressHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
-                if (refreshOverview?.PersonIsUpdated != false) await PersonHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
-                if (refreshOverview?.LocationIsUpdated != false) await LocationHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
-                if (refreshOverview?.ProductUnitIsUpdated != false) await ProductUnitHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
-                if (refreshOverview?.ProductIsUpdated != false) await ProductHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
+                if (refreshOverview?.AddressIsUpdated != false) await AddressHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
+                if (refreshOverview?.PersonIsUpdated != false) await PersonHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
+                if (refreshOverview?.LocationIsUpdated != false) await LocationHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
+                if (refreshOverview?.ProductUnitIsUpdated != false) await ProductUnitHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
+                if (refreshOverview?.ProductIsUpdated != false) await ProductHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
                 // Shipment, transfer and receipt data are fetched only for store users, and only
                 // when the type filter allows them.
                 if (AltelorApplication.LoggedUser.IsStorePerson)
                 {
                     if (type == null || type == typeof(SaleShipment))
                     {
-                        if (refreshOverview?.SaleShipmentIsUpdated != false) await SaleShipmentHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false, isAssignedFromMasterDownload: true);
+                        if (refreshOverview?.SaleShipmentIsUpdated != false) await SaleShipmentHelper.DownloadAsync(forceFresh, loadingIndicator: true, fullRefresh: false, hideLoadingIndicatorWhenDone: false);
                     }
                     if (type == null || type == typeof(StockTransferOut))
                     {
-                        if (refreshOverview?.StockTransferOutIsUpdated != false) await StockTransferOutHelper.DownloadAsync(forceFresh, refreshMaster: true);
+                        if (refreshOverview?.StockTransferOutIsUpdated != false) await StockTransferOutHelper.DownloadAsync(forceFresh, loadingIndicator: true);
                     }
                     if (type == null || type == typeof(PurchaseReceipt))
                     {
-                        if (refreshOverview?.PurchaseReceiptIsUpdated != false) await PurchaseReceiptHelper.DownloadAsync(forceFresh, refreshMaster: true);
+                        if (refreshOverview?.PurchaseReceiptIsUpdated != false) await PurchaseReceiptHelper.DownloadAsync(forceFresh, loadingIndicator: true);
                     }
                 }
                 // Standard notes and machines are fetched together with service calls, and only
                 // for technicians on a full or ServiceCall sync.
                 if (AltelorApplication.LoggedUser.IsTechnician && (type == null || type == typeof(ServiceCall)))
                 {
-                    if (refreshOverview?.StandardNoteIsUpdated != false) await StandardNoteHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
-                    if (refreshOverview?.MachineIsUpdated != false) await MachineHelper.DownloadAsync(forceFresh, refreshMaster: true);
-                    if (refreshOverview?.ServiceCallIsUpdated != false) await ServiceCallHelper.DownloadAsync(forceFresh, refreshMaster: true, isAssignedFromMasterDownload: true);
+                    if (refreshOverview?.StandardNoteIsUpdated != false) await StandardNoteHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
+                    if (refreshOverview?.MachineIsUpdated != false) await MachineHelper.DownloadAsync(forceFresh, loadingIndicator: true);
+                    if (refreshOverview?.ServiceCallIsUpdated != false) await ServiceCallHelper.DownloadAsync(forceFresh, loadingIndicator: true);
                 }
                 // Deliveries are fetched only for drivers on a full or Delivery sync.
                 if (AltelorApplication.LoggedUser.IsDriver && (type == null || type == typeof(Delivery)))
                 {
-                    if (refreshOverview?.DeliveryIsUpdated != false) await DeliveryHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
+                    if (refreshOverview?.DeliveryIsUpdated != false) await DeliveryHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
                 }
-                if (refreshOverview?.NoteIsUpdated != false) await NoteHelper.DownloadAsync(forceFresh, refreshMaster: true, refreshUi: false);
+                if (refreshOverview?.NoteIsUpdated != false) await NoteHelper.DownloadAsync(forceFresh, loadingIndicator: true, hideLoadingIndicatorWhenDone: false);
             }
             catch (Exception ex)
             {

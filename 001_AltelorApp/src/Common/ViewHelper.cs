@@ -387,7 +387,7 @@ namespace Altelor.App.Common
                 menus.Add(GetMenuItem("ServiceCalls", "Service Calls", "ServiceOrders.png", typeof(ServiceCall), true));
             }
             
-            menus.Add(GetMenuItem("Settings", "Settings", "Settings.png", typeof(Setting), false));
+            menus.Add(GetMenuItem("Settings", "Settings", "Settings.png", typeof(Views.Setting), false));
             menus.Add(GetMenuItem("About", "About", "About.png", typeof(object), false));
             return menus;
         }

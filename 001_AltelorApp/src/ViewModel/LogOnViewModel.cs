@@ -71,7 +71,7 @@ namespace Altelor.App.ViewModel
                 // settings with the cache cleared.
                 await SettingHelper.SaveServiceSettingsToDb(appValidateCredentialsResponse.WorkstationOid);
                 AltelorApplication.LoggedUser = appValidateCredentialsResponse.LoggedUser;
-                await SyncHelper.DownloadDataAsync(downloadDelegate: null, clearCache: true);
+                await SyncHelper.DownloadDataAsync(null, true);
                 await UserHelper.SetLoggedUserAsync(appValidateCredentialsResponse.LoggedUser.Oid.ToString());
                 success = true;
             }

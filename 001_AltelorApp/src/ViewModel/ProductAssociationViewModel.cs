@@ -1,4 +1,5 @@
 using Altelor.App.BusinessLogic;
+using Altelor.App.Common;
 using Altelor.Core.DataTransferObjects.App;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -11,7 +12,6 @@ namespace Altelor.App.ViewModel
     {
         private Command loadItemsCommand;
         private Product selectedProduct;
-        private ProductAssociation selectedProductAssociation;
         private ObservableCollection<ProductAssociation> productassociations = new ObservableCollection<ProductAssociation>();
 
         public ProductAssociationViewModel()
@@ -50,16 +50,30 @@ namespace Altelor.App.ViewModel
                 this.OnPropertyChanged(nameof(SelectedProduct));
             }
         }
+        /// <summary>
+        /// Backed by the shared SelectedObject, so a detail view model given the tapped item shows it.
+        /// </summary>
         public ProductAssociation SelectedProductAssociation
         {
             get
             {
-                return this.selectedProductAssociation;
+                return this.SelectedObject as ProductAssociation;
             }
             set
             {
-                this.selectedProductAssociation = value;
+                this.SelectedObject = value;
                 this.OnPropertyChanged(nameof(SelectedProductAssociation));
+            }
+        }
+
+        /// <summary>
+        /// The list query fills only the name, so the detail reads the whole association again.
+        /// </summary>
+        public override async Task LoadChildItems()
+        {
+            if (this.SelectedProductAssociation != null)
+            {
+                this.SelectedProductAssociation = await DatabaseHelper.GetObjectByKey<ProductAssociation>(DatabaseHelper.GetAsyncConnection(), this.SelectedProductAssociation.Oid);
             }
         }
 

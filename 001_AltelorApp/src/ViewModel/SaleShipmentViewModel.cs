@@ -293,7 +293,7 @@ namespace Altelor.App.ViewModel
             // here, only its selected line.
             if (SelectedSaleShipment != null)
             {
-                SelectedSaleShipment.PickingStatus = PickingStatus.Finished;
+                SelectedSaleShipment.PickingStatus = PickingStatus.Picked;
                 // Sets the picked quantity to the shipped unit quantity. For example, a line with
                 // UnitQuantityShipped 12 is recorded as 12 picked, whatever was scanned.
                 SelectedSaleShipmentLine.EachQuantityPicked = SelectedSaleShipmentLine.UnitQuantityShipped;
@@ -476,7 +476,7 @@ namespace Altelor.App.ViewModel
                     // Claims the shipment for the logged-in user and marks it in progress. A later
                     // load with the "Assigned to me" filter then includes it.
                     SelectedSaleShipment.PickerOid = AltelorApplication.LoggedUser.Oid;
-                    SelectedSaleShipment.PickingStatus = PickingStatus.InProgress;
+                    SelectedSaleShipment.PickingStatus = PickingStatus.Picking;
                     SelectedSaleShipment.Picker = AltelorApplication.LoggedUser;
                     // The mark-as-picked control starts hidden on the line view that is pushed
                     // below.

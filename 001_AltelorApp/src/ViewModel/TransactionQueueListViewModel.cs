@@ -5,8 +5,6 @@ using Altelor.App.BusinessLogic;
 using Altelor.App.Common;
 using Altelor.App.Enumerations;
 using Acr.UserDialogs;
-using Altelor.Core.DataTransferObjects.WebService.ApiResults;
-using Altelor.Core.DataTransferObjects.WebService.SalesOrders;
 using Xamarin.Forms;
 using Altelor.App.Models;
 using Altelor.Core.DataTransferObjects.App;

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Altelor.App.BusinessLogic;
 using Altelor.Core.DataTransferObjects.App;
-using Altelor.Core.DataTransferObjects.WebService.ApiResults;
 using System;
 using Xamarin.Forms;
 using System.Linq;

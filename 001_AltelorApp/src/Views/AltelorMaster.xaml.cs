@@ -12,7 +12,6 @@ using Altelor.App.Views.ProductLabels;
 using Altelor.App.Views.PurchaseReceipts;
 using Altelor.App.Views.SaleShipmentPicking;
 using Altelor.App.Views.Stocktakes;
-using Altelor.App.Views.TransferOuts;
 using Altelor.App.Interfaces;
 using Altelor.Core.Functions;
 using Xamarin.Essentials;
@@ -381,6 +380,15 @@ namespace Altelor.App.Views
                         //Hide Loading
                         UserDialogs.Instance.HideLoading();
                     }
+                });
+
+                //Log Off: the stored user and the local database are already cleared, so recreate
+                //the empty database and ask for a log on again
+                MessagingCenter.Subscribe<SyncStatus, bool>(this, "LogOff", async (sender, loggedOff) =>
+                {
+                    AltelorApplication.LoggedUser = null;
+                    await DatabaseHelper.MigrateDatabase();
+                    await Navigation.PushModalAsync(new Welcome());
                 });
             }
             catch (Exception ex)

@@ -7,8 +7,6 @@ using System;
 using System.Threading.Tasks;
 
 using Altelor.App.Common;
-using Altelor.App.ViewManagers;
-using Altelor.App.Views.PopUps;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Altelor.App.ViewModel;
 using Altelor.App.Common;
-using Altelor.Core.DataTransferObjects.Account;
 using Altelor.App.BusinessLogic;
 using Altelor.Core;
 using Altelor.Core.Functions;
@@ -75,12 +74,12 @@ namespace Altelor.App.Views
                 LogonButton.IsEnabled = false;
                 BackButton.IsEnabled = false;
 
-                await SettingHelper.SetAsync(new Setting { Name = "UsedOwnSystem", Value = true.ToString() });
+                await SettingHelper.SetAsync(new Core.DataTransferObjects.App.Setting { Name = "UsedOwnSystem", Value = true.ToString() });
 
                 var selectedEnv = EnvironmentPicker.Items[EnvironmentPicker.SelectedIndex];
                 loginViewModel.Environment = ((AltelorEnvironment)Enum.Parse(typeof(AltelorEnvironment), selectedEnv));
-                await SettingHelper.SetAsync(new Setting { Name = "Environment", Value = selectedEnv });
-                await SettingHelper.SetAsync(new Setting { Name = "Password", Value = loginViewModel.Password });
+                await SettingHelper.SetAsync(new Core.DataTransferObjects.App.Setting { Name = "Environment", Value = selectedEnv });
+                await SettingHelper.SetAsync(new Core.DataTransferObjects.App.Setting { Name = "Password", Value = loginViewModel.Password });
 
                 if (await loginViewModel.PerformLogin())
                 {

@@ -1,7 +1,6 @@
 using Altelor.App.BusinessLogic;
 using Altelor.App.ViewModel;
 using Altelor.Core.DataTransferObjects.App;
-using Altelor.Core.DataTransferObjects.Hr;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -53,8 +52,8 @@ namespace Altelor.App.Views
 
                 // Records that the demo system, not the user's own, was chosen, and stores the
                 // demo password before the login attempt runs.
-                await SettingHelper.SetAsync(new Setting() { Name = "UsedOwnSystem", Value = false.ToString() });
-                await SettingHelper.SetAsync(new Setting() { Name = "Password", Value = "<demo-password>" });
+                await SettingHelper.SetAsync(new Core.DataTransferObjects.App.Setting() { Name = "UsedOwnSystem", Value = false.ToString() });
+                await SettingHelper.SetAsync(new Core.DataTransferObjects.App.Setting() { Name = "Password", Value = "<demo-password>" });
                 // Only a successful login refreshes the master page and closes this modal; on
                 // failure the page stays open and the buttons are re-enabled.
                 if (await loginViewModel.PerformLogin())

@@ -1,5 +1,5 @@
 /*
- * Stocktake modes from None (0) to LocationOnly (6).
+ * Stocktake modes from None (0) to LocationOnly (6), then the mobile Snapshot and ClearStock_System modes.
  */
 using System.ComponentModel;
 
@@ -17,6 +17,8 @@ namespace Altelor.Core.Enumerations
         [Description("Full (Windows)")] WindowsFull,
         [Description("Partial (Windows)")] WindowsPartial,
         [Description("Ad-Hoc (Windows)")] WindowsAdHoc,
-        [Description("Location Only (Windows)")] LocationOnly
+        [Description("Location Only (Windows)")] LocationOnly,
+        Snapshot,
+        ClearStock_System
     }
 }

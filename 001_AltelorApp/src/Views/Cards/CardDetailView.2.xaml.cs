@@ -2,7 +2,6 @@ using Altelor.App.Common;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace Altelor.App.Views.Cards
@@ -24,11 +23,6 @@ namespace Altelor.App.Views.Cards
         private Label RankLabel;
         private Label TotalLabel;
         private Label OverdueLabel;
-
-        public CardDetailView()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {
@@ -67,13 +61,6 @@ namespace Altelor.App.Views.Cards
             otherDetails.Children.Add(NoPersonData);
             ContactList = new ListView { Style = FindStyle("SubListStyle") };
             ContactList.ItemTapped += ContactList_ItemTapped;
-            var contactTemplate = new DataTemplate();
-            ((IDataTemplate)contactTemplate).LoadTemplate = new ContactItemTemplate
-            {
-                parentValues = new object[] { contactTemplate, ContactList, otherDetails, MainStackLayout, this },
-                root = this
-            }.LoadDataTemplate;
-            ContactList.ItemTemplate = contactTemplate;
             otherDetails.Children.Add(ContactList);
 
             otherDetails.Children.Add(CreateSubtitle("Addresses"));
@@ -81,14 +68,8 @@ namespace Altelor.App.Views.Cards
             otherDetails.Children.Add(NoAddressData);
             AddressList = new ListView { Style = FindStyle("SubListStyle") };
             AddressList.ItemTapped += AddressList_ItemTapped;
-            var addressTemplate = new DataTemplate();
-            ((IDataTemplate)addressTemplate).LoadTemplate = new AddressItemTemplate
-            {
-                parentValues = new object[] { addressTemplate, AddressList, otherDetails, MainStackLayout, this },
-                root = this
-            }.LoadDataTemplate;
-            AddressList.ItemTemplate = addressTemplate;
             otherDetails.Children.Add(AddressList);
+            LoadItemTemplates();
 
             MainStackLayout.Children.Add(otherDetails);
 

@@ -43,18 +43,5 @@ namespace Altelor.App.Views.Cards
 
 			return new ViewCell { View = stack };
 		}
-
-		private Style FindStyle(string key)
-		{
-			object value;
-			if (Resources != null && Resources.TryGetValue(key, out value))
-				return value as Style;
-			// Falls back to application-wide resources when the view has no entry for the key. A
-			// missing key, or a value that is not a Style, gives null, so the element keeps its
-			// default look.
-			if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-				return value as Style;
-			return null;
-		}
 	}
 }

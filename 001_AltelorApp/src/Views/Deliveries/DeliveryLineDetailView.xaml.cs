@@ -196,7 +196,7 @@ namespace Altelor.App.Views.Deliveries
                     // previous coordinates stay.
                     try
                     {
-                        Location? location = await Geolocation.GetLocationAsync(
+                        Xamarin.Essentials.Location? location = await Geolocation.GetLocationAsync(
                             new GeolocationRequest(GeolocationAccuracy.Medium)
                         );
 

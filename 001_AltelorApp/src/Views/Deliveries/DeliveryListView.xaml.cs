@@ -237,7 +237,7 @@ namespace Altelor.App.Views.Deliveries
                     await TransactionQueueHelper.ExecuteQueueAsync();
 
                     //Download changes
-                    await DeliveryHelper.DownloadAsync(downloadLines: true, byPassLastUpdate: true, byPassIfGreater: true);
+                    await DeliveryHelper.DownloadAsync(true, loadingIndicator: true);
 
                     // Passing the current selection keeps the same delivery selected on tablet and
                     // desktop after the list is rebuilt.

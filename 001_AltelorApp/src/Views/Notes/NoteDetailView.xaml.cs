@@ -5,7 +5,6 @@
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Altelor.App.Common;
-using Altelor.App.Services;
 using Altelor.App.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

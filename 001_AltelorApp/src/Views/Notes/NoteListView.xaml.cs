@@ -1,12 +1,10 @@
 using System;
 using System.Threading.Tasks;
 using Altelor.App.Common;
-using Altelor.App.Helpers;
 using Altelor.App.ViewModel;
 using Altelor.Core.DataTransferObjects;
 using Altelor.Core.DataTransferObjects.App;
 using Altelor.Core.Functions;
-using Altelor.Core.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

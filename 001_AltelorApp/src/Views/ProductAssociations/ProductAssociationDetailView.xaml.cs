@@ -3,11 +3,8 @@
  * and reports a fixed title to its host. The host passes in a view model: the grid binds to that
  * model's selected association, and the rest of the panel binds to the model itself.
  */
-using Altelor.App.DependencyServices;
 using Altelor.App.Common;
 using Altelor.App.ViewModel;
-using Altelor.Core.Model;
-using Altelor.Core.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;

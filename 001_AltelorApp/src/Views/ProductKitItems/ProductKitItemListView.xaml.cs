@@ -1,18 +1,14 @@
 using Altelor.App.Common;
 using Altelor.App.ViewModel;
 using Altelor.Core.DataTransferObjects;
-using Altelor.Core.DataTransferObjects.Adaptor;
-using Altelor.Core.MessageTypes;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Altelor.Core.DataTransferObjects.App;
-using Altelor.App.Models.Api;
 using Altelor.Core.Functions;
 using Altelor.App.Models;
 using Newtonsoft.Json;
-using Altelor.Core.DataTransferObjects.Common;
 using Xamarin.Essentials;
 
 namespace Altelor.App.Views.ProductKitItems

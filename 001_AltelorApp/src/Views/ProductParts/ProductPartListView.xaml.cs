@@ -2,7 +2,6 @@ using Altelor.App.Common;
 using Altelor.App.ViewModel;
 using Altelor.Core.DataTransferObjects;
 using Altelor.Core.DataTransferObjects.App;
-using Altelor.Core.DataTransferObjects.Filters.App;
 using Altelor.Core.Functions;
 using System;
 using System.Linq;

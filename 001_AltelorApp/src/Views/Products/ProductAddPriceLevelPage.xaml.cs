@@ -1,16 +1,7 @@
-using Altelor.App.Extensions;
-using Altelor.App.ValidationRules;
-
 using Altelor.Core.DataTransferObjects.App;
-using Altelor.Core.DataTransferObjects.App.Commands;
-using Altelor.Core.Services;
 
 using Xamarin.Forms;
 using Xamarin.Essentials;
-using Altelor.Core.Secrets;
-using AppStyles = Altelor.App.Extensions.Styles;
-using Altelor.Core.Utils;
-using Altelor.App.Services;
 
 namespace Altelor.App.Views.Products
 {

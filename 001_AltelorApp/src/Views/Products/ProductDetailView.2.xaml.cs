@@ -1,21 +1,25 @@
 using Altelor.App.Common;
-using Altelor.App.Constants;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Altelor.App.ViewModels;
-using Altelor.App.Mobile;
-using Altelor.App.MasterDetailViews;
-using Altelor.App.DataModel;
 
 namespace Altelor.App.Views.Products
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProductDetailView : ScrollView, IDetailView
     {
-        public ProductDetailView()
-        {
-            InitializeComponent();
-        }
+        private StackLayout StkMainDetails;
+        private Grid GrdDetails;
+        private Label NoSiteData;
+        private Label ErrorLoadingProductSitesLabel;
+        private ListView ProductSitesList;
+        private Label NoSupplierData;
+        private ListView ListProductSupplier;
+        private Label NoPriceLevelData;
+        private ListView ProductPriceLevelListView;
+        private Grid GrdAdditionalDetails;
+        private Label LblLastOrdered;
+        private Label LblLastReceived;
+        private Label LblLastShipped;
 
         private void InitializeComponent()
         {
@@ -46,7 +50,8 @@ namespace Altelor.App.Views.Products
             otherDetails.Children.Add(ErrorLoadingProductSitesLabel);
             ProductSitesList = new ListView { Style = GetStyle("SubListStyle"), RowHeight = 80 };
             ProductSitesList.ItemSelected += ProductSitesList_ItemSelected;
-            ProductSitesList.ItemTemplate = new DataTemplate(new ProductSiteTemplateLoader { root = this }.LoadDataTemplate);
+            ProductSitesList.ItemTapped += OnProductSiteItemSelected;
+            ProductSitesList.ItemTemplate = CreateProductSiteTemplate();
             otherDetails.Children.Add(ProductSitesList);
 
             otherDetails.Children.Add(CreateSubTitle("Suppliers"));
@@ -55,7 +60,7 @@ namespace Altelor.App.Views.Products
             ListProductSupplier = new ListView();
             ListProductSupplier.ItemTapped += OnProductSupplierItemSelected;
             ListProductSupplier.Style = GetStyle("SubListStyle");
-            ListProductSupplier.ItemTemplate = new DataTemplate(new ProductSupplierTemplateLoader { root = this }.LoadDataTemplate);
+            ListProductSupplier.ItemTemplate = CreateProductSupplierTemplate();
             otherDetails.Children.Add(ListProductSupplier);
 
             otherDetails.Children.Add(CreateSubTitle("Sell Prices"));
@@ -64,7 +69,7 @@ namespace Altelor.App.Views.Products
             ProductPriceLevelListView = new ListView();
             ProductPriceLevelListView.ItemTapped += OnPriceLevelItemSelected;
             ProductPriceLevelListView.Style = GetStyle("SubListStyle");
-            ProductPriceLevelListView.ItemTemplate = new DataTemplate(new PriceLevelTemplateLoader { root = this }.LoadDataTemplate);
+            ProductPriceLevelListView.ItemTemplate = CreatePriceLevelTemplate();
             otherDetails.Children.Add(ProductPriceLevelListView);
 
             StkMainDetails.Children.Add(otherDetails);

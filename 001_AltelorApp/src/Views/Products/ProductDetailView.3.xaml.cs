@@ -1,8 +1,5 @@
 using Xamarin.Forms;
-using Altelor.App.Messages;
 using Altelor.App.Common;
-using Altelor.Core.Common;
-using Altelor.Core.Products.Models;
 
 namespace Altelor.App.Views.Products
 {

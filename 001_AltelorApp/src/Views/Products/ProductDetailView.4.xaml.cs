@@ -2,7 +2,6 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Altelor.App.Common;
 using Altelor.App.Convertor;
-using Altelor.App.Model;
 using Altelor.App.ViewModel;
 using Altelor.Core.DataTransferObjects.App;
 using Xamarin.Forms;

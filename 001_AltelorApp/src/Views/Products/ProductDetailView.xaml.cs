@@ -4,7 +4,7 @@
  * then fills the labels and lists through UpdateDetails; the ViewModel property reads that binding
  * context back. Site rows first appear as placeholders and are replaced when the download finishes
  * on the UI context. PopulateToolbarItems adds the related-view menu to the owning page, and
- * tapping a price level or supplier pushes a new detail view bound to that row.
+ * tapping a price level, supplier or site pushes a new detail view bound to that row.
  */
 using Altelor.App.BusinessLogic;
 using Altelor.App.Common;
@@ -189,7 +189,7 @@ namespace Altelor.App.Views.Products
 
                 // Placeholder rows show "Loading QOH..." until stock arrives; non-trading sites
                 // are left out when the flag is set.
-                var items = new List<ProductSiteDisplay>(); (hideNonTradingSite ? ViewModel.ProductSites.Where(i => !i.Site.IsNonTrading).ToList() : ViewModel.ProductSites.ToList()).ForEach(p => items.Add(new ProductSiteDisplay() { Site = p.Site, QuantityDisplay = "Loading QOH...", LocationDisplay = string.Empty }));
+                var items = new List<ProductSiteDisplay>(); (hideNonTradingSite ? ViewModel.ProductSites.Where(i => !i.Site.IsNonTrading).ToList() : ViewModel.ProductSites.ToList()).ForEach(p => items.Add(new ProductSiteDisplay() { ProductSite = p, Site = p.Site, QuantityDisplay = "Loading QOH...", LocationDisplay = string.Empty }));
                 ProductSitesList.IsVisible = true;
                 ErrorLoadingProductSitesLabel.IsVisible = false;
                 ProductSitesList.ItemsSource = items;
@@ -204,7 +204,7 @@ namespace Altelor.App.Views.Products
                         // task.Result throws if the download failed, which sends control to the
                         // catch. Quantities round to whole numbers, e.g. 12.6 shows as 13, and a
                         // missing primary location shows "Empty".
-                        items = new List<ProductSiteDisplay>(); task.Result.ForEach(l => items.Add(new ProductSiteDisplay { Site = l.Site, QuantityDisplay = $"QOH: {l.QuantityOnHand:0}  |  Net QOH: {l.NetQuantityOnHand:0}", LocationDisplay = $"Primary Location: {l.PrimaryLocation?.Code ?? "Empty"}" }));
+                        items = new List<ProductSiteDisplay>(); task.Result.ForEach(l => items.Add(new ProductSiteDisplay { ProductSite = l, Site = l.Site, QuantityDisplay = $"QOH: {l.QuantityOnHand:0}  |  Net QOH: {l.NetQuantityOnHand:0}", LocationDisplay = $"Primary Location: {l.PrimaryLocation?.Code ?? "Empty"}" }));
                         ProductSitesList.ItemsSource = items;
                         NoSiteData.IsVisible = items.Count == 0;
                         ProductSitesList.HeightRequest = ViewHelper.GetHeight<ProductSiteDisplay>(ProductSitesList);
@@ -221,6 +221,21 @@ namespace Altelor.App.Views.Products
                 // The main details become visible right away, without waiting for the stock
                 // download.
                 StkMainDetails.IsVisible = true;
+            }
+        }
+
+        /// <summary>
+        /// Opens the tapped site's stock figures, from which its bin locations can be listed.
+        /// </summary>
+        public async void OnProductSiteItemSelected(object sender, ItemTappedEventArgs args)
+        {
+            var listItem = args.Item as ProductSiteDisplay;
+            if (listItem?.ProductSite != null)
+            {
+                var viewModel = new ProductSiteDetailViewModel { CurrentNavigation = Navigation, SelectedProductSite = listItem.ProductSite };
+                var productSiteDetailView = new ProductSiteDetailView();
+                productSiteDetailView.UpdateBindings(viewModel);
+                await Navigation.PushAsync(productSiteDetailView);
             }
         }
 

@@ -22,7 +22,7 @@ namespace Altelor.App.Views.Products
         {
             InitializeComponent();
 
-            BindingContext = new ProductLookupViewModel { CategoryType = CategoryType.Product };
+            BindingContext = new ProductLookupViewModel { CategoryType = CategoryType.StockControlProducts };
 
             Appearing += (sender, e) =>
             {

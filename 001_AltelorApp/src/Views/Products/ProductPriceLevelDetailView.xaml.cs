@@ -2,7 +2,6 @@
  * Code-behind for the price-level detail page, which shows whatever view model the caller passes
  * to it.
  */
-using Altelor.App.Service;
 using Altelor.App.ViewModel;
 using Altelor.Core;
 using Xamarin.Forms;

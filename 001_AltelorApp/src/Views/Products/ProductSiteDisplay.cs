@@ -11,6 +11,7 @@ namespace Altelor.App.Views.Products
         public string LocationDisplay { get; set; }
         public string QuantityDisplay { get; set; }
         public Site Site { get; set; }
+        public ProductSite ProductSite { get; set; }
         #endregion
     }
 }

@@ -88,7 +88,7 @@ namespace Altelor.App.Views.PurchaseReceipts
                         {
                             // An empty search reloads the whole list, so the receipt's changed
                             // status shows there as well.
-                            await purchaseReceiptListView.SearchList(string.Empty);
+                            await purchaseReceiptListView.SearchList(string.Empty, null);
                             purchaseReceiptListView.RaiseSelectedItemChangedEvent();
                             await UpdateBindings(this.ViewModel);
                         }
@@ -126,7 +126,7 @@ namespace Altelor.App.Views.PurchaseReceipts
         }
 
         /// <summary>
-        /// Both buttons occupy grid row 7, so this keeps at most one visible: Pending shows Start
+        /// Both buttons occupy grid row 7, so this keeps at most one visible: Ready shows Start
         /// only, Picked shows End only, and with no selected receipt visibility is left unchanged.
         /// </summary>
         public void PopulateToolbarItems(Page page)
@@ -135,13 +135,13 @@ namespace Altelor.App.Views.PurchaseReceipts
 
             if (this.ViewModel?.SelectedPurchaseReceipt != null)
             {
-                this.StartPutAwayButton.IsVisible = this.ViewModel.SelectedPurchaseReceipt.PutAwayStatus == PutAwayStatus.Pending;
+                this.StartPutAwayButton.IsVisible = this.ViewModel.SelectedPurchaseReceipt.PutAwayStatus == PutAwayStatus.Ready;
                 this.EndPutAwayButton.IsVisible = this.ViewModel.SelectedPurchaseReceipt.PutAwayStatus == PutAwayStatus.Picked;
             }
         }
 
         /// <summary>
-        /// Pending receipts are claimed and started; Picked receipts step to the next line lacking
+        /// Ready receipts are claimed and started; Picked receipts step to the next line lacking
         /// a location, or offer to end when none remains.
         /// </summary>
         public async void StartPutAwayButton_Clicked(object sender, EventArgs e)
@@ -151,7 +151,7 @@ namespace Altelor.App.Views.PurchaseReceipts
                 this.StartPutAwayButton.IsEnabled = false;
                 var purchaseReceipt = this.ViewModel.SelectedPurchaseReceipt;
 
-                if (purchaseReceipt.PutAwayStatus == PutAwayStatus.Pending)
+                if (purchaseReceipt.PutAwayStatus == PutAwayStatus.Ready)
                 {
                     AppGetPurchaseReceiptPickerResponse response = await AppServiceHelper.SendAsync<AppGetPurchaseReceiptPicker, AppGetPurchaseReceiptPickerResponse>(
                         new AppGetPurchaseReceiptPicker()

@@ -77,7 +77,7 @@ namespace Altelor.App.Views.PurchaseReceipts
 
                     PurchaseReceipt purchaseReceipt = purchaseReceiptLine.PurchaseReceipt;
 
-                    if (purchaseReceipt.PutAwayStatus == PutAwayStatus.IsRunning)
+                    if (purchaseReceipt.PutAwayStatus == PutAwayStatus.Picking)
                     {
                         // The line just saved now has a put-away location, so the next line found
                         // is a different one. When none is left, every line of the receipt has
@@ -87,10 +87,10 @@ namespace Altelor.App.Views.PurchaseReceipts
 
                         if (nextLine == null)
                         {
-                            // The status is set to HasEnded and saved before the prompt. Even if
+                            // The status is set to Picked and saved before the prompt. Even if
                             // the user answers No, scanning and editing are locked from then on,
                             // because both require a running put-away.
-                            purchaseReceipt.PutAwayStatus = PutAwayStatus.HasEnded;
+                            purchaseReceipt.PutAwayStatus = PutAwayStatus.Picked;
                             await PurchaseReceiptHelper.InsertOrReplaceAsync(purchaseReceipt);
 
                             if (await DisplayAlert("Information", "All the lines are scanned, do you want to end stock put away?", "Yes", "No"))
@@ -163,7 +163,7 @@ namespace Altelor.App.Views.PurchaseReceipts
 
                 // Scans are acted on only while the put-away is neither ended nor not started.
                 // After it has ended, scans are ignored without a message.
-                if (!new[] {PutAwayStatus.HasEnded, PutAwayStatus.NotStarted}.Any(s => s == purchaseReceipt.PutAwayStatus))
+                if (!new[] {PutAwayStatus.Picked, PutAwayStatus.Ready}.Any(s => s == purchaseReceipt.PutAwayStatus))
                 {
                     // The barcode is tried first as a location, with the "W" prefix removed. Only
                     // when no location matches is it tried as a product barcode.
@@ -203,7 +203,7 @@ namespace Altelor.App.Views.PurchaseReceipts
                         }
                     }
                 }
-                else if (purchaseReceipt.PutAwayStatus == PutAwayStatus.NotStarted)
+                else if (purchaseReceipt.PutAwayStatus == PutAwayStatus.Ready)
                 {
                     await DisplayAlert("Warning", $"Please click the start picking button first before scanning.", "OK");
                 }
@@ -394,7 +394,7 @@ namespace Altelor.App.Views.PurchaseReceipts
 
                 // Editing is allowed only while the put-away is running. Location and Confirm are
                 // also locked once this line already has a put-away location.
-                bool canEdit = !new[] {PutAwayStatus.HasEnded, PutAwayStatus.NotStarted}.Any(s => s == purchaseReceipt.PutAwayStatus);
+                bool canEdit = !new[] {PutAwayStatus.Picked, PutAwayStatus.Ready}.Any(s => s == purchaseReceipt.PutAwayStatus);
                 PutAwayLocationButton.IsEnabled = canEdit && !purchaseReceiptLine.PutAwayLocationOid.HasValue;
                 ConfirmButton.IsEnabled = canEdit && !purchaseReceiptLine.PutAwayLocationOid.HasValue;
                 UseDefaultButton.IsEnabled = purchaseReceiptLine.ServerOid != -1 && !purchaseReceiptLine.PutAwayLocationOid.HasValue;

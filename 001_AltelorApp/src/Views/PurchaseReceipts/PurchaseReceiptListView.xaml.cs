@@ -106,7 +106,7 @@ namespace Altelor.App.Views.PurchaseReceipts
             }
         }
 
-        public async Task SearchList(string searchText, IKey key)
+        public async Task SearchList(string searchText, IKey key = null)
         {
             ViewModel.SearchText = searchText;
 

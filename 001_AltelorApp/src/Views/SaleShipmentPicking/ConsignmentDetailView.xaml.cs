@@ -1,24 +1,15 @@
 using System;
 using System.Collections.Generic;
 
-using Altelor.App.DataServices;
 using Altelor.App.ViewModel;
 using Altelor.Core;
 using Altelor.Core.DataTransferObjects.App;
-using Altelor.Core.DataTransferObjects.Masters;
-using Altelor.Core.DataTransferObjects.Purchases;
-using Altelor.Core.Domain.ExecutionProcess;
-using Altelor.Core.Domain.Repository;
 
 using Acr.UserDialogs;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Altelor.App.Common;
-using Altelor.Core.Consts;
-using Altelor.Core.Services;
-using Altelor.Core.Services.Masters;
-using Altelor.Core.Services.Processing;
 using Xamarin.Essentials;
 using SQLite;
 

@@ -1,7 +1,7 @@
 /*
  * Shows one sale shipment's header and lines and drives its picking workflow from two buttons and
  * a tappable line list. UpdateBindings loads the picker, entered-by user, customer and lines from
- * local storage. It marks a PICKING shipment COMPLETED once every line has a picked quantity,
+ * local storage. It marks a Picking shipment Picked once every line has a picked quantity,
  * builds the display rows, and then sets button visibility through PopulateToolbarItems. Start
  * Picking claims the shipment on the server or opens the next unpicked line. End Picking offers
  * finalise options based on system references and customer settings, captures consignment details,
@@ -11,9 +11,7 @@
 using Acr.UserDialogs;
 using Altelor.App.ViewModel;
 using Altelor.Core.DataTransferObjects.App;
-using Altelor.Core.Portable.Common;
 using Altelor.Core.Portable.Enumerations;
-using Altelor.Core.Portable.Objects;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -86,16 +84,16 @@ namespace Altelor.App.Views.SaleShipmentPicking
                         // CustomerTender is not -1.
                         if (saleShipment.PaidOrder || 
                             (customer != null && 
-                                customer.InvoiceMode != InvoiceMode.ACCOUNT &&
+                                customer.InvoiceMode != InvoiceMode.BatchInvoicing &&
                                 customer.CustomerTender != -1))
                         {
-                            options.Add((EndSaleShipmentPickingOption.Invoice, "Finalise Shipment and Invoice"));
+                            options.Add((EndSaleShipmentPickingOption.FinaliseShipmentAndInvoice, "Finalise Shipment and Invoice"));
                         }
                     }
 
                 // These two choices are always added, so the sheet never lacks a finalise choice.
-                options.Add((EndSaleShipmentPickingOption.Shipment, "Finalise Shipment Only"));
-                options.Add((EndSaleShipmentPickingOption.Open, "Leave Shipment Open"));
+                options.Add((EndSaleShipmentPickingOption.FinaliseShipmentOnly, "Finalise Shipment Only"));
+                options.Add((EndSaleShipmentPickingOption.LeaveShipmentOpen, "Leave Shipment Open"));
 
                 // The sheet returns the chosen label text, which is mapped back to an option
                 // below; cancelling yields the cancel text or an empty result.
@@ -114,7 +112,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
 
                     // Leaving the shipment open skips consignment capture and goes straight to
                     // EndPicking with "Open".
-                    if (option != EndSaleShipmentPickingOption.Open)
+                    if (option != EndSaleShipmentPickingOption.LeaveShipmentOpen)
                     {
                         await Task.Run(() => Task.Delay(100));
 
@@ -220,12 +218,12 @@ namespace Altelor.App.Views.SaleShipmentPicking
         {
             if (ViewModel?.SelectedSaleShipment != null)
             {
-                // Start is shown for NOT_STARTED and PICKING, and End only for COMPLETED. Both
+                // Start is shown for None and Picking, and End only for Picked. Both
                 // share grid row 11, so at most one is visible, and neither is for other statuses.
-                StartPickingButton.IsVisible = new PickingStatus[] { PickingStatus.NOT_STARTED, PickingStatus.PICKING }
+                StartPickingButton.IsVisible = new PickingStatus[] { PickingStatus.None, PickingStatus.Picking }
                     .Any(s => ViewModel.SelectedSaleShipment.PickingStatus == s);
 
-                EndPickingButton.IsVisible = ViewModel.SelectedSaleShipment.PickingStatus == PickingStatus.COMPLETED;
+                EndPickingButton.IsVisible = ViewModel.SelectedSaleShipment.PickingStatus == PickingStatus.Picked;
             }
         }
 
@@ -243,7 +241,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
 
                 // For a not-started shipment the current picker is read from the server, not from
                 // local data, so a claim made on another device is seen.
-                if (saleShipment.PickingStatus == PickingStatus.NOT_STARTED)
+                if (saleShipment.PickingStatus == PickingStatus.None)
                 {
                     var response = await AppServiceHelper.SendAsync<AppGetSaleShipmentPicker, AppGetSaleShipmentPickerResponse>(new AppGetSaleShipmentPicker()
                     {
@@ -283,7 +281,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
                         UserDialogs.Instance.Alert($"Sale shipment '{saleShipment.TransactionNumber}' has already been picked by '{picker.UserName}'");
                     }
                 }
-                else if (saleShipment.PickingStatus == PickingStatus.PICKING)
+                else if (saleShipment.PickingStatus == PickingStatus.Picking)
                 {
                     // While picking, the locally loaded Picker from UpdateBindings is checked
                     // instead of asking the server.
@@ -346,15 +344,15 @@ namespace Altelor.App.Views.SaleShipmentPicking
                 saleShipment.Lines = await SaleShipmentHelper.GetSaleShipmentLinesAsync(saleShipment);
 
                 //Check if the picking has been completed already
-                if (saleShipment.PickingStatus == PickingStatus.PICKING)
+                if (saleShipment.PickingStatus == PickingStatus.Picking)
                 {
                     // True when every line has a picked quantity, so the shipment is saved locally
-                    // as COMPLETED. All returns true for an empty list, so a PICKING shipment with
-                    // no lines also becomes COMPLETED.
+                    // as Picked. All returns true for an empty list, so a Picking shipment with
+                    // no lines also becomes Picked.
                     var unFinishedLine = saleShipment.Lines.All(l => l.EachQuantityPicked.HasValue);
                     if (unFinishedLine == true)
                     {
-                        saleShipment.PickingStatus = PickingStatus.COMPLETED;
+                        saleShipment.PickingStatus = PickingStatus.Picked;
 
                         await SaleShipmentHelper.InsertOrReplaceAsync(saleShipment);
                     }

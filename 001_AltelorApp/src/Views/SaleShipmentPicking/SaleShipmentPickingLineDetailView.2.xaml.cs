@@ -1,5 +1,4 @@
 using Altelor.App.Common;
-using Altelor.App.Services.REST;
 using Altelor.App.ViewModel;
 using System;
 using Xamarin.Forms;

@@ -1,26 +1,20 @@
-using Altelor.App.Services;
-using Altelor.App.Views.ScanQuantityGrid;
-using Altelor.Core.Documents;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Xamarin.Essentials;
-using ZXing.Net.Mobile.Forms;
 using Altelor.App.Convertor;
 using Altelor.App.Behaviors;
 using Altelor.App.Common;
-using Altelor.Core.Items;
-using Altelor.App.ViewModels.SaleShipmentPicking;
-using Altelor.Core.Enums;
 
 namespace Altelor.App.Views.SaleShipmentPicking
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SaleShipmentPickingLineDetailView : ContentPage, IBarCodeHandler
     {
-        public SaleShipmentPickingLineDetailView()
-        {
-            InitializeComponent();
-        }
+        private Label ScannedLocationLabelLabel, ScannedLocationLabel, EachQuantityScannedLabel, ManualEachQuantityScannedLabel, EachQuantityPickedLabel, NoProductImageLabel;
+        private Grid ScannedLocationGrid;
+        private Button SkipLocationScanningButton, NextButton, AcceptVarianceButton, RepickButton;
+        private Entry ManualQtyScannedTextEntry;
+        private Image ProductImage;
+        private StackLayout MainStackLayout;
+        private ListView OutstandingSaleShipmentLinesListView;
+        private ScrollView ScrollView;
 
         /// <summary>
         /// Next, Accept Variance and Repick share row 7, and the image and its fallback share row
@@ -227,13 +221,13 @@ namespace Altelor.App.Views.SaleShipmentPicking
 
             ScrollView = new ScrollView { Style = StaticStyle("FullPageStyle") };
 
-            var templateLoader = new OutstandingLineTemplateLoader { root = this };
-            var lineTemplate = new DataTemplate(templateLoader.LoadDataTemplate);
-            templateLoader.parentValues = new object[]
+            OutstandingSaleShipmentLinesListView.ItemTemplate = new DataTemplate(() =>
             {
-                lineTemplate, OutstandingSaleShipmentLinesListView, otherDetails, MainStackLayout, ScrollView, this
-            };
-            OutstandingSaleShipmentLinesListView.ItemTemplate = lineTemplate;
+                var cellLayout = new StackLayout { Style = StaticStyle("SubListCellStyle") };
+                cellLayout.Children.Add(CreateDataLabel("SubListLine1Style", "ProductIDWithName", 0, 0));
+                cellLayout.Children.Add(CreateDataLabel("SubListLine2Style", "QuantityWithPrice", 0, 0));
+                return new ViewCell { View = cellLayout };
+            });
             otherDetails.Children.Add(OutstandingSaleShipmentLinesListView);
             MainStackLayout.Children.Add(otherDetails);
 

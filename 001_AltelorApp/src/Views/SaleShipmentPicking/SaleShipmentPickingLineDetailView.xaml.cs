@@ -4,7 +4,6 @@ using Altelor.App.Models;
 using Altelor.App.ViewModel;
 using Altelor.Core.DataTransferObjects.App;
 using Altelor.Core.Portable.Enumerations;
-using Altelor.Core.Portable.Helpers;
 using System.Linq;
 using System;
 using System.Collections.Generic;
@@ -82,11 +81,10 @@ namespace Altelor.App.Views.SaleShipmentPicking
                 var saleShipmentLine = this.ViewModel.SaleShipmentLine;
                 var eachQuantityScanned = saleShipmentLine.EachQuantityScanned ?? 0;
 
-                // The comparison is signed, unlike the scanner path, which uses absolute values.
-                // For a negative line, e.g. scanned -3 against shipped -5, -3 <= -5 is false, so
-                // the variance is rejected. The message shows UnitQuantityShipped, not the each
-                // quantity that was compared.
-                if (eachQuantityScanned <= saleShipmentLine.EachQuantityShipped)
+                // Compared as absolute values, as on the scanner path, so negative lines follow the
+                // same rule. The message shows UnitQuantityShipped, not the each quantity that was
+                // compared.
+                if (Math.Abs(eachQuantityScanned) <= Math.Abs(saleShipmentLine.EachQuantityShipped))
                 {
                     saleShipmentLine.EachQuantityScanned = eachQuantityScanned;
 
@@ -133,9 +131,9 @@ namespace Altelor.App.Views.SaleShipmentPicking
                 var saleShipmentLine = this.ViewModel.SaleShipmentLine;
                 var saleShipment = saleShipmentLine.SaleShipment;
 
-                // Scans are ignored while the shipment's picking status is Finalised or None. The
+                // Scans are ignored while the shipment's picking status is Picked or None. The
                 // finally block still marks them as handled.
-                if (!new PickingStatus[] { PickingStatus.Finalised, PickingStatus.None }.Any(s => s == saleShipment.PickingStatus))
+                if (!new PickingStatus[] { PickingStatus.Picked, PickingStatus.None }.Any(s => s == saleShipment.PickingStatus))
                 {
                     var product = saleShipmentLine.Product;
 
@@ -266,7 +264,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
 
         /// <summary>
         /// Clears every quantity on the line and reopens the shipment for picking. This also lets a
-        /// Closed shipment be picked again.
+        /// Picked shipment be picked again.
         /// </summary>
         public async void RepickButton_Clicked(object sender, EventArgs args)
         {
@@ -312,9 +310,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
             if (Math.Abs(saleShipmentLine.EachQuantityScanned ?? 0) == Math.Abs(saleShipmentLine.EachQuantityShipped))
             {
                 await this.UpdateBindings(this.ViewModel);
-                // The absolute value is passed here, so a fully scanned negative line is stored as
-                // picked with a positive quantity. The scanner path keeps the sign instead.
-                await this.PickSaleShipmentLine(Math.Abs(saleShipmentLine.EachQuantityScanned ?? 0));
+                await this.PickSaleShipmentLine(saleShipmentLine.EachQuantityScanned ?? 0);
             }
         }
 
@@ -376,9 +372,9 @@ namespace Altelor.App.Views.SaleShipmentPicking
                 this.NextButton.IsVisible = this.ManualQtyScannedTextEntry.IsVisible;
                 this.ManualQtyScannedTextEntry.Text = Convert.ToString(saleShipmentLine.ManualEachQuantityScanned);
 
-                // Re-pick is offered only while Picking or Closed, and only when the line has some
+                // Re-pick is offered only while Picking or Picked, and only when the line has some
                 // quantity recorded.
-                this.RepickButton.IsVisible = (saleShipment.PickingStatus == PickingStatus.Picking || saleShipment.PickingStatus == PickingStatus.Closed) &&
+                this.RepickButton.IsVisible = (saleShipment.PickingStatus == PickingStatus.Picking || saleShipment.PickingStatus == PickingStatus.Picked) &&
                 (saleShipmentLine.ManualEachQuantityScanned != null || (saleShipmentLine.EachQuantityScanned ?? 0) != 0 || saleShipmentLine.EachQuantityPicked != null);
 
                 if (!string.IsNullOrEmpty(saleShipmentLine.Notes))
@@ -427,9 +423,9 @@ namespace Altelor.App.Views.SaleShipmentPicking
                     var process = true;
                     var ifsMobile = false;
                     var ifsEnabled = false;
-                    // The status is saved as Closed before the user is asked. Answering No or
-                    // cancelling still leaves the shipment Closed.
-                    saleShipment.PickingStatus = PickingStatus.Closed;
+                    // The status is saved as Picked before the user is asked. Answering No or
+                    // cancelling still leaves the shipment Picked.
+                    saleShipment.PickingStatus = PickingStatus.Picked;
 
                     await SaleShipmentHelper.InsertOrReplaceAsync(saleShipment);
 
@@ -448,11 +444,11 @@ namespace Altelor.App.Views.SaleShipmentPicking
                             allowInvoiceOption = true;
 
                         // A customer tender of -1 blocks invoicing unless the order is paid.
-                        if (allowInvoiceOption && (saleShipment.PaidOrder || (customer != null && customer.InvoiceMode != InvoiceMode.Never && customer.CustomerTender != -1)))
-                            options.Add((EndSaleShipmentPickingOption.FinaliseAndInvoicePickedStock, "Finalise Shipment and Invoice"));
+                        if (allowInvoiceOption && (saleShipment.PaidOrder || (customer != null && customer.InvoiceMode != InvoiceMode.ManualInvoicing && customer.CustomerTender != -1)))
+                            options.Add((EndSaleShipmentPickingOption.FinaliseShipmentAndInvoice, "Finalise Shipment and Invoice"));
 
-                        options.Add((EndSaleShipmentPickingOption.EndPicking, "Finalise Shipment Only"));
-                        options.Add((EndSaleShipmentPickingOption.None, "Leave Shipment Open"));
+                        options.Add((EndSaleShipmentPickingOption.FinaliseShipmentOnly, "Finalise Shipment Only"));
+                        options.Add((EndSaleShipmentPickingOption.LeaveShipmentOpen, "Leave Shipment Open"));
 
                         var result = await this.DisplayActionSheet("Options", "CANCEL", null, options.Select(t => t.Item2).ToArray());
 
@@ -462,7 +458,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
                             // stay unique.
                             EndSaleShipmentPickingOption option = options.First(t => t.Item2 == result).Item1;
 
-                            if (option != EndSaleShipmentPickingOption.None)
+                            if (option != EndSaleShipmentPickingOption.LeaveShipmentOpen)
                             {
                                 // Short delay so that on Android the action sheet has gone before
                                 // the next dialog opens.
@@ -520,7 +516,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
 
                             if (left?.Content is SaleShipmentPickingListView saleShipmentListView)
                             {
-                                await saleShipmentListView.SearchList(String.Empty);
+                                await saleShipmentListView.SearchList(String.Empty, null);
                                 saleShipmentListView.RaiseSelectedItemChangedEvent();
                                 await this.UpdateBindings(this.ViewModel);
                             }

@@ -10,7 +10,6 @@ using Altelor.App.ViewModel;
 
 using Xamarin.Forms;
 
-using static Altelor.Core.Functions.Helpers;
 using static Altelor.App.BusinessLogic.BarcodeHelper;
 using Altelor.Core.DataTransferObjects;
 using Altelor.Core.DataTransferObjects.App;
@@ -106,7 +105,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
             }
         }
 
-        public async Task SearchList(string searchText, IKey key)
+        public async Task SearchList(string searchText, IKey key = null)
         {
             this.ViewModel.SearchText = searchText;
 
@@ -151,9 +150,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
                     string value = barcode.RemovePrefix("S");
 
                     this.SearchBar.Text = value;
-                    // The scanned value is put in the search bar, but SearchList gets null as the
-                    // search text.
-                    await this.SearchList(null, this.ListSaleShipmentPicking.SelectedItem as Altelor.Core.DataTransferObjects.IKey);
+                    await this.SearchList(value, this.ListSaleShipmentPicking.SelectedItem as Altelor.Core.DataTransferObjects.IKey);
                 }
             }
             catch (Exception ex)
@@ -271,7 +268,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
                     // local shipments, so this order keeps changes made on the device from being
                     // lost.
                     await BusinessLogic.TransactionQueueHelper.ExecuteQueueAsync();
-                    await BusinessLogic.SaleShipmentHelper.DownloadAsync(showLoading: true, async: true, fullRefresh: fullRefresh, filterByUser: true);
+                    await BusinessLogic.SaleShipmentHelper.DownloadAsync(forceFresh: true, loadingIndicator: true, fullRefresh: fullRefresh);
                     await this.SearchList(string.Empty, this.ViewModel.SelectedObject);
                     await this.ViewModel.ExecuteLoadItemsCommand();
                 }

@@ -62,6 +62,7 @@ namespace Altelor.App.Views.ServiceCalls
                 var dbConnection = DatabaseHelper.GetAsyncConnection();
                 // Stores the SystemReference found by TypeOid on the activity object itself.
                 serviceOrderActivity.Type = await DatabaseHelper.GetObjectByKey<SystemReference>(dbConnection, serviceOrderActivity.TypeOid);
+                TypePicker.Text = serviceOrderActivity.Type?.Value;
 
                 List<ServiceCallActivityPart> serviceOrderActivityParts = await ServiceCallActivityPartHelper.GetServiceCallActivityPartsAsync(serviceOrderActivity);
                 // Parts are proposed only when none exist yet; once records are inserted, later
@@ -77,11 +78,11 @@ namespace Altelor.App.Views.ServiceCalls
                             List<ProductPart> productParts = await ProductPartHelper.GetProductPartsAsync(product);
                             foreach (var productPart in productParts)
                             {
-                                // Each record takes product.Oid as its ProductOid and the
-                                // activity's Oid; UnitQuantityUsed is not set here.
+                                // Each record takes the part's product and the activity's
+                                // Oid; UnitQuantityUsed is not set here.
                                 await ServiceCallActivityPartHelper.InsertOrReplaceAsync(new ServiceCallActivityPart
                                 {
-                                    ProductOid = product.Oid,
+                                    ProductOid = productPart.PartProductOid,
                                     ServiceCallActivity = serviceOrderActivity.Oid
                                 });
                             }

@@ -15,7 +15,7 @@ using Altelor.App.Views.StandardNotes;
 
 namespace Altelor.App.Views.ServiceCalls
 {
-	[XamlFilePath("Views\\ServiceCalls\\ServiceCallActivityEditView.xaml")]
+	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ServiceCallActivityEditView : ScrollView
 	{
 		bool allowPartsNotesToAllActivities;
@@ -198,6 +198,7 @@ namespace Altelor.App.Views.ServiceCalls
 							var conn = DatabaseHelper.GetAsyncConnection();
 							// Only the local row is updated here. No sync item is queued.
 							ViewModel.ServiceCallActivity.RepairedDescription = selectedStandardNote.Note;
+							RepairedDescriptionEditor.Text = selectedStandardNote.Note;
 							await conn.UpdateAsync(ViewModel.ServiceCallActivity);
 						}
 						await Navigation.PopAsync();

@@ -1,9 +1,7 @@
-using Acr.UserDialogs;
 using Altelor.App.Common;
 using Altelor.App.Convertor;
-using Altelor.App.ViewModels.ServiceCalls;
+using Altelor.App.ViewModel;
 using System;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -23,11 +21,6 @@ namespace Altelor.App.Views.ServiceCalls
         Grid SignedByGrid;
         Entry SignedByEntry;
         Button FinaliseServiceCallButton;
-
-        public ServiceCallEditView()
-        {
-            InitializeComponent();
-        }
 
         void InitializeComponent()
         {
@@ -60,7 +53,7 @@ namespace Altelor.App.Views.ServiceCalls
             AddCaption(headerGrid, 4, "Contact");
             AddData(headerGrid, 4, "ContactName");
             AddCaption(headerGrid, 5, "Address");
-            AddLink(headerGrid, 5, "CustomerAddressDisplay", TapAddressGesture_Tapped);
+            AddLink(headerGrid, 5, "CustomerAddressDisplay", ShowAddressButton_Clicked);
             AddCaption(headerGrid, 6, "Phone");
             AddLink(headerGrid, 6, "CustomerPhone", PhoneLabel_Clicked);
             AddCaption(headerGrid, 7, "Machine");
@@ -248,73 +241,6 @@ namespace Altelor.App.Views.ServiceCalls
                     fitemViewModel.Title = "Service Call";
                     break;
             }
-        }
-
-        async void SignedByEntry_Unfocused(object sender, FocusEventArgs e)
-        {
-            var model = (ServiceCallEditViewModel)BindingContext;
-            // Save signature to File system
-            if (SignedByEntry.Text != null && SignedByEntry.Text != "")
-            {
-
-                bool saveResult = await model.TrySave(model.StylusImageSource);
-                if (saveResult)
-                {
-                    await UserDialogs.Instance.AlertAsync("Signature successfully saved on disk.", "Yeah!", "Ok");
-                }
-                else
-                {
-                    await UserDialogs.Instance.AlertAsync("Unable to save at the moment.", "Sorry", "Ok");
-                }
-            }
-        }
-        public void HandleSignatureCaptured(SignaturePadExtension.Abstractions.PointF[] points)
-        {
-            ((ServiceCallEditViewModel)BindingContext).HandleSignatureCaptured(points, SignedByEntry);
-        }
-
-        public void HandleBarCode(string barcode)
-        {
-            ((ServiceCallEditViewModel)BindingContext).HandleBarCode(barcode);
-        }
-        async void TapAddressGesture_Tapped(object sender, System.EventArgs e)
-        {
-            string uri = "http://maps.apple.com/?q=";
-
-            // An empty or null address opens nothing.
-            if(ServiceCall.CustomerAddressDisplay == null || ServiceCall.CustomerAddressDisplay.Length == 0)
-                return;
-
-            var lines = ServiceCall.CustomerAddressDisplay.Split('\n');
-
-            bool first = true;
-            foreach (var iter in lines)
-            {
-                if (first)
-                    first = false;
-                else
-                    uri += "+";
-
-                uri += iter.Replace(" ", "+");
-            }
-
-            // On iOS the maps URI is handed to the system launcher; on other platforms the same
-            // URI opens in the browser.
-            if (Device.RuntimePlatform == Device.iOS)
-                await Launcher.OpenAsync(new System.Uri(uri));
-            else
-                await Browser.OpenAsync(new System.Uri(uri));
-        }
-
-        async void PhoneLabel_Clicked(object sender, System.EventArgs e)
-        {
-            // The phone number is appended to the tel: scheme as it stands, with no reformatting.
-            await Launcher.OpenAsync(new Uri("tel:" + ServiceCall.CustomerPhone));
-        }
-
-        async void EmailLabel_Clicked(object sender, System.EventArgs e)
-        {
-            await Launcher.OpenAsync(new Uri("mailto:" + ServiceCall.EmailAddress));
         }
     }
 }

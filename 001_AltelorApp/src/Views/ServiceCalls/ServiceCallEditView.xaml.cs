@@ -4,7 +4,7 @@
  * activities and meter counts the first time, then rebuilds the child activity and meter views.
  * The scan, signature, sign-off and button handlers each write to the database and then refresh
  * either the whole view or a single child view. Finalising runs a chain of checks, each guarded by
- * a process flag, marks the call Processed and queues it for syncing. UpdateBindings must run
+ * a process flag, marks the call Posted and queues it for syncing. UpdateBindings must run
  * before activities can be added, because it loads the cached parts/notes flag.
  */
 using System;
@@ -339,9 +339,9 @@ namespace Altelor.App.Views.ServiceCalls
                 // The factory creates a new MemoryStream each time the image is read, so the image
                 // can load more than once from the same bytes.
                 SignatureImage.Source = serviceCall.Signature != null ? ImageSource.FromStream(() => new MemoryStream(serviceCall.Signature)) : null;
-                // Finalising and adding activities are possible only while the call is Active.
-                // Once it is processed, both buttons are hidden on the next rebind.
-                FinaliseServiceCallButton.IsVisible = serviceCall.Status == TransactionStatus.Active;
+                // Finalising and adding activities are possible only while the call is Pending.
+                // Once it is posted, both buttons are hidden on the next rebind.
+                FinaliseServiceCallButton.IsVisible = serviceCall.Status == TransactionStatus.Pending;
                 AddServiceOrderActivityButton.IsVisible = FinaliseServiceCallButton.IsVisible;
             }
 
@@ -493,9 +493,8 @@ namespace Altelor.App.Views.ServiceCalls
 
                     if (process)
                     {
-                        // Reads the counts straight from the table by the call's Oid, which is
-                        // held in the ServiceCall column.
-                        var meterCounts = await dbConnection.QueryAsync<ServiceCallMeterCount>("SELECT * FROM ServiceCallMeterCount WHERE ServiceCall = ?", serviceCall.Oid);
+                        // Read through the helper so each count has its Meter for the check.
+                        var meterCounts = await ServiceCallMeterCountHelper.GetMeterCountsAsync(serviceCall);
 
                         // A count of zero counts as not captured. It is rejected only for meters
                         // marked CountRequired, and a missing Meter is treated as not required.
@@ -508,7 +507,7 @@ namespace Altelor.App.Views.ServiceCalls
 
                     if (process)
                     {
-                        // The final confirmation: answering No leaves the call Active and unsaved.
+                        // The final confirmation: answering No leaves the call Pending and unsaved.
                         process = await Owner.DisplayAlert("Warning", "You are going to submit this service call, are your sure you want to continue?", "Yes", "No");
                     }
 
@@ -521,7 +520,7 @@ namespace Altelor.App.Views.ServiceCalls
 
                             // The status changes only after every check has passed. The record is
                             // saved before it is queued, so the queue item refers to stored data.
-                            serviceCall.Status = TransactionStatus.Processed;
+                            serviceCall.Status = TransactionStatus.Posted;
                             await dbConnection.InsertOrReplaceAsync(serviceCall);
 
                             await TransactionQueueHelper.Enqueue(TransactionQueueItemType.FinaliseServiceCall, serviceCall.Oid, string.Empty);
@@ -551,7 +550,7 @@ namespace Altelor.App.Views.ServiceCalls
                                     await listView.SearchList(string.Empty, null);
                                     listView.RaiseSelectedItemChangedEvent();
                                     // Rebinding hides the finalise and add buttons, because the
-                                    // call is no longer Active.
+                                    // call is no longer Pending.
                                     await UpdateBindings(ViewModel);
                                 }
                             }

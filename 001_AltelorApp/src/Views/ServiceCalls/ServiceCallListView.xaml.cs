@@ -74,6 +74,7 @@ namespace Altelor.App.Views.ServiceCalls
             var customerDisplay = args.Item as ListViewDisplay;
             if (customerDisplay != null)
             {
+                ViewModel.SelectedObject = customerDisplay.Data as ServiceCall;
                 await ShowDetailView(customerDisplay.Data as ServiceCall);
             }
         }

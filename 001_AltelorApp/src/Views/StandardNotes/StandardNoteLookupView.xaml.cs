@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Altelor.App.Common;
-using Altelor.App.Service.Print;
 using Altelor.App.ViewModel;
 using Altelor.Core.DataTransferObjects;
 using Altelor.Core.DataTransferObjects.App;

@@ -3,7 +3,6 @@ using Altelor.App.Common;
 using Altelor.App.ViewModel;
 using Altelor.Core;
 using Altelor.Core.DataTransferObjects.App;
-using Altelor.Core.Extensions;
 using Altelor.Core.Portable.Enumerations;
 using Acr.UserDialogs;
 using System;
@@ -64,10 +63,9 @@ namespace Altelor.App.Views.StockTransferOuts
                 StockTransferOutLine stockTransferOutLine = this.ViewModel.StockTransferOutLine;
 
                 decimal eachQuantityScanned = stockTransferOutLine.EachQuantityScanned.GetValueOrDefault();
-                // Compared against the signed EachQuantity, while the scan path stores the scanned
-                // total with that sign. A negative line fails here only if the stored value is
-                // below EachQuantity.
-                if (eachQuantityScanned <= stockTransferOutLine.EachQuantity)
+                // Compared as absolute values, as on the scan path, so negative lines follow the
+                // same rule.
+                if (Math.Abs(eachQuantityScanned) <= Math.Abs(stockTransferOutLine.EachQuantity))
                 {
                     stockTransferOutLine.EachQuantityScanned = eachQuantityScanned;
 
@@ -133,8 +131,8 @@ namespace Altelor.App.Views.StockTransferOuts
                 StockTransferOut stockTransferOut = selectedStockTransferOutLine.StockTransferOut;
 
                 // Scans are ignored unless picking is under way: nothing happens before it starts
-                // or after it ends. Completed still accepts scans so lines can be repicked.
-                if (!new PickingStatus[] { PickingStatus.Ended, PickingStatus.NotStarted }.Any(s => s == stockTransferOut.PickingStatus))
+                // or after all lines are picked.
+                if (!new PickingStatus[] { PickingStatus.Picked, PickingStatus.None }.Any(s => s == stockTransferOut.PickingStatus))
                 {
                     Product product = selectedStockTransferOutLine.Product;
 
@@ -241,9 +239,9 @@ namespace Altelor.App.Views.StockTransferOuts
                 StockTransferOutLine selectedStockTransferOutLine = stockTransferOutLineViewModel.StockTransferOutLine;
                 StockTransferOut stockTransferOut = selectedStockTransferOutLine.StockTransferOut;
 
-                // Marking as picked is offered only while picking is Started and this line has no
+                // Marking as picked is offered only while picking is Picking and this line has no
                 // picked quantity yet.
-                stockTransferOutLineViewModel.IsMarkItemAsPickedVisible = (selectedStockTransferOutLine.StockTransferOut.PickingStatus == PickingStatus.Started &&
+                stockTransferOutLineViewModel.IsMarkItemAsPickedVisible = (selectedStockTransferOutLine.StockTransferOut.PickingStatus == PickingStatus.Picking &&
                     !selectedStockTransferOutLine.EachQuantityPicked.HasValue) ? true : false;
                 stockTransferOutLineViewModel.IsItemPicked = selectedStockTransferOutLine.EachQuantityPicked.HasValue;
 
@@ -294,7 +292,7 @@ namespace Altelor.App.Views.StockTransferOuts
                 outstandingStockTransferOutLinesListView.ItemsSource = stockTransferOutLineDisplays;
                 outstandingStockTransferOutLinesListView.HeightRequest = ViewHelper.GetHeight<StockTransferOutLineDisplay>(outstandingStockTransferOutLinesListView);
 
-                this.txtManualQtyScanned.IsVisible = stockTransferOut.PickingStatus == PickingStatus.Started && !selectedStockTransferOutLine.EachQuantityPicked.HasValue;
+                this.txtManualQtyScanned.IsVisible = stockTransferOut.PickingStatus == PickingStatus.Picking && !selectedStockTransferOutLine.EachQuantityPicked.HasValue;
                 // Overrides the Next visibility set a few lines up: Next shows only when the
                 // manual entry box shows.
                 this.NextButton.IsVisible = this.txtManualQtyScanned.IsVisible;
@@ -302,9 +300,9 @@ namespace Altelor.App.Views.StockTransferOuts
                 this.txtManualQtyScanned.Text = Convert.ToString(selectedStockTransferOutLine.ManualEachQuantityScanned);
 
                 // Repick is shown once the line holds any scanned, manual or picked quantity,
-                // while picking is Started or Completed.
-                this.btnRepick.IsVisible = ((stockTransferOut.PickingStatus == PickingStatus.Completed ||
-                                            stockTransferOut.PickingStatus == PickingStatus.Started ) &&
+                // while picking is Picking or Picked.
+                this.btnRepick.IsVisible = ((stockTransferOut.PickingStatus == PickingStatus.Picked ||
+                                            stockTransferOut.PickingStatus == PickingStatus.Picking ) &&
                                             (selectedStockTransferOutLine.ManualEachQuantityScanned.HasValue ||  
                                             selectedStockTransferOutLine.EachQuantityScanned.HasValue ||
                                             selectedStockTransferOutLine.EachQuantityPicked.HasValue));
@@ -332,7 +330,7 @@ namespace Altelor.App.Views.StockTransferOuts
             await StockTransferOutLineHelper.InsertOrReplaceAsync(selectedStockTransferOutLine);
 
             StockTransferOut stockTransferOut = selectedStockTransferOutLine.StockTransferOut;
-            if (stockTransferOut.PickingStatus == PickingStatus.Started)
+            if (stockTransferOut.PickingStatus == PickingStatus.Picking)
             {
                 List<StockTransferOutLine> stockTransferOutLines = await StockTransferOutHelper.GetStockTransferOutLinesAsync(stockTransferOut);
                 // Prefers the next unpicked line after this one, then wraps to the first unpicked
@@ -346,9 +344,9 @@ namespace Altelor.App.Views.StockTransferOuts
                 }
                 if (nextLine == null)
                 {
-                    // Marked Completed whether or not the picker chooses to end picking; ending
+                    // Marked Picked whether or not the picker chooses to end picking; ending
                     // picking is a separate step.
-                    stockTransferOut.PickingStatus = PickingStatus.Completed;
+                    stockTransferOut.PickingStatus = PickingStatus.Picked;
                     await StockTransferOutHelper.InsertOrReplaceAsync(stockTransferOut);
 
                     if (await DisplayAlert("Information", $"All the lines are scanned, do you want to end picking?", "Yes", "No"))
@@ -459,9 +457,9 @@ namespace Altelor.App.Views.StockTransferOuts
                 await StockTransferOutLineHelper.InsertOrReplaceAsync(stockTransferOutLine);
 
                 StockTransferOut stockTransferOut = stockTransferOutLine.StockTransferOut;
-                // Reopens a Completed transfer so picking continues and the completion prompt can
+                // Reopens a Picked transfer so picking continues and the completion prompt can
                 // appear again.
-                stockTransferOut.PickingStatus = PickingStatus.Started;
+                stockTransferOut.PickingStatus = PickingStatus.Picking;
                 await StockTransferOutHelper.InsertOrReplaceAsync(stockTransferOut);
 
                 await this.UpdateBindings(this.ViewModel);
@@ -480,12 +478,11 @@ namespace Altelor.App.Views.StockTransferOuts
                 StockTransferOutLine stockTransferOutLine = this.ViewModel.StockTransferOutLine;
 
                 // Skipping picks the line straight away only when the scanned total already
-                // matches. Note that the magnitude is passed, so the sign of a negative line is
-                // dropped.
+                // matches.
                 if (Math.Abs(stockTransferOutLine.EachQuantityScanned.GetValueOrDefault()) == Math.Abs(stockTransferOutLine.EachQuantity))
                 {
                     await this.UpdateBindings(this.ViewModel);
-                    await this.PickStockTransferOutLine(Math.Abs(stockTransferOutLine.EachQuantityScanned.GetValueOrDefault()) );
+                    await this.PickStockTransferOutLine(stockTransferOutLine.EachQuantityScanned.GetValueOrDefault());
                 }
         } 
     }

@@ -89,7 +89,7 @@ namespace Altelor.App.Views.StockTransferOuts
             );
         }
 
-        public async Task SearchList(string searchText, Core.DataTransferObjects.IKey? key)
+        public async Task SearchList(string searchText, Core.DataTransferObjects.IKey? key = null)
         {
             ViewModel!.SearchText = searchText;
 
@@ -156,7 +156,7 @@ namespace Altelor.App.Views.StockTransferOuts
                     // Queued local transactions are sent before the full download, so the fresh
                     // server data already includes them.
                     await TransactionQueueHelper.ExecuteQueueAsync();
-                    await StockTransferOutHelper.DownloadAsync(full: true, showLoading: true);
+                    await StockTransferOutHelper.DownloadAsync(forceFresh: true, loadingIndicator: true);
                     // The search text is cleared, and the previously selected transfer is
                     // reselected by Oid if it is still in the list.
                     await SearchList(string.Empty, ViewModel!.SelectedObject);

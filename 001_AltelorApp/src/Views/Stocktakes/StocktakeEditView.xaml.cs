@@ -91,8 +91,8 @@ namespace Altelor.App.Views.Stocktakes
 
             // The add and remove buttons are set once here from the status at construction; a
             // later tap on a list row can show Remove Item again.
-            AddItemButton.IsVisible = stocktake.Status == StocktakeStatus.Open;
-            RemoveItemButton.IsVisible = stocktake.Status == StocktakeStatus.Open;
+            AddItemButton.IsVisible = stocktake.Status == StocktakeStatus.Counting;
+            RemoveItemButton.IsVisible = stocktake.Status == StocktakeStatus.Counting;
 
             this.PopulateToolbarItems(this);
         }
@@ -173,7 +173,7 @@ namespace Altelor.App.Views.Stocktakes
 
         /// <summary>
         /// A barcode starting with "W" sets the location; any other barcode is looked up as a
-        /// product together with a unit quantity. Finalised stocktakes ignore scans entirely.
+        /// product together with a unit quantity. Submitted stocktakes ignore scans entirely.
         /// </summary>
         public async Task HandleScannedBarcode(BarcodeScanningValueBag valueBag)
         {
@@ -182,8 +182,8 @@ namespace Altelor.App.Views.Stocktakes
             {
                 var stocktake = this.ViewModel.Stocktake;
 
-                // True for every status except Finalised.
-                var isNew = !new StocktakeStatus[] { StocktakeStatus.Finalised }.Any(s => s == stocktake.Status);
+                // True for every status except Submitted.
+                var isNew = !new StocktakeStatus[] { StocktakeStatus.Submitted }.Any(s => s == stocktake.Status);
                 if (isNew)
                 {
                     var scannableValue = valueBag.Barcode;
@@ -247,7 +247,7 @@ namespace Altelor.App.Views.Stocktakes
             finally
             {
                 // Marks the scan as handled on every path, including errors, unknown barcodes and
-                // Finalised stocktakes.
+                // Submitted stocktakes.
                 valueBag.Handled = true;
             }
         }
@@ -298,7 +298,7 @@ namespace Altelor.App.Views.Stocktakes
         public void PopulateToolbarItems(Page page)
         {
             var toolbarItems = page.ToolbarItems;
-            if (ViewModel?.Stocktake?.Status == StocktakeStatus.Open)
+            if (ViewModel?.Stocktake?.Status == StocktakeStatus.Counting)
             {
                 toolbarItems.Add(new ToolbarItem("Delete", ViewHelper.GetButtonPath("Delete"), async () =>
                 {
@@ -405,7 +405,7 @@ namespace Altelor.App.Views.Stocktakes
 
                 if(stocktake.Lines.Count > 0)
                 {
-                    // Status is set to Finalised only after this call returns; if sending throws,
+                    // Status is set to Submitted only after this call returns; if sending throws,
                     // the local stocktake keeps its previous status, but its new clear mode is
                     // already saved.
                     await AppServiceHelper.SendAsync(new Core.DataTransferObjects.App.RequestObjects.AppFinaliseStocktake
@@ -414,13 +414,13 @@ namespace Altelor.App.Views.Stocktakes
                         Stocktake = stocktake
                     });
 
-                    stocktake.Status = StocktakeStatus.Finalised;
+                    stocktake.Status = StocktakeStatus.Submitted;
                     await dbConnection.UpdateAsync(stocktake);
 
                     if (this.Navigation.NavigationStack.Count > 0)
                     {
                         // Runs before the page is popped; only done once the stocktake is
-                        // Finalised.
+                        // Submitted.
                         ViewHelper.ClearInitialization();
                         await this.Navigation.PopAsync(true);
                     }

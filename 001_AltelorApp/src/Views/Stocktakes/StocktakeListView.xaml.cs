@@ -61,9 +61,9 @@ namespace Altelor.App.Views.Stocktakes
             {
                 try
                 {
-                    // Only counts still in New status open for editing; every other status opens
+                    // Only counts still in Counting status open for editing; every other status opens
                     // the read-only detail view.
-                    if (stocktake.Status == StocktakeStatus.New)
+                    if (stocktake.Status == StocktakeStatus.Counting)
                     {
                         var viewModel = new StocktakeEditViewModel();
                         var page = Altelor.App.Common.ViewHelper.GenerateDetailPage<StocktakeEditView>(stocktake, Page.Navigation, viewModel);
@@ -108,14 +108,14 @@ namespace Altelor.App.Views.Stocktakes
 
             if (site != null)
             {
-                // Counts can only start on the device once the site has left Disabled mode; until
+                // Counts can only start on the device once the site has left None mode; until
                 // then the user is told to start one first.
-                if(site.StocktakeMode != StocktakeMode.Disabled)
+                if(site.StocktakeMode != StocktakeMode.None)
                 {
                     StocktakeEditViewModel viewModel = new StocktakeEditViewModel();
                     // Sites in ClearStock_System mode always clear by lines; any other enabled
                     // mode takes the site's own ClearStockMode.
-                    var stocktake = new Stocktake { Date = DateTime.Now, ClearStockMode = (site.StocktakeMode == StocktakeMode.ClearStock_System ? Core.Portable.Enumerations.ClearStockMode.Lines : site.ClearStockMode) };
+                    var stocktake = new Stocktake { Date = DateTime.Now, ClearStockMode = (site.StocktakeMode == StocktakeMode.ClearStock_System ? Core.Portable.Enumerations.ClearStockMode.Adhoc : site.ClearStockMode) };
                     // Takes the first two characters of the device name as the user part of the
                     // reference; a device name shorter than two characters makes Substring throw,
                     // and nothing here catches it.

@@ -1,5 +1,5 @@
 /*
- * Holds three explicitly numbered modes, 0 to 2, for clearing received or prepared stock, as the
+ * Holds four explicitly numbered modes, 0 to 3, for clearing received or prepared stock, as the
  * summary below describes.
  */
 namespace Altelor.Core.Portable.Enumerations
@@ -13,7 +13,8 @@ namespace Altelor.Core.Portable.Enumerations
         // ReSharper disable InconsistentNaming
         FinalStocktake = 0,
         Immediately = 1,
-        Adhoc = 2
+        Adhoc = 2,
+        Snapshot = 3
         // ReSharper restore InconsistentNaming
     }
 }

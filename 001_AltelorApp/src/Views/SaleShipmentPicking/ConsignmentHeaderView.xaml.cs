@@ -65,8 +65,8 @@ namespace Altelor.App.Views.SaleShipmentPicking
                 }
 
                 // Adding consignments and ending picking are only offered while the shipment is
-                // still in Picking status.
-                SubmitButton.IsVisible = saleShipment.Status == TransactionStatus.Picking;
+                // fully picked (Picked).
+                SubmitButton.IsVisible = saleShipment.PickingStatus == PickingStatus.Picked;
                 AddConsignmentsButton.IsVisible = SubmitButton.IsVisible;
                 // Instructions are only shown once at least one consignment exists.
                 InstructionsEntry.IsVisible = InstructionsEntryLabel.IsVisible = !(consignments == null || consignments.Count == 0);
@@ -114,10 +114,9 @@ namespace Altelor.App.Views.SaleShipmentPicking
                             }
                         }
 
-                        // Cancel makes the action sheet return "Cancel", which passes the empty
-                        // check below, so only a null or empty result skips the insert.
+                        // Cancel returns "Cancel"; it and a null or empty result skip the insert.
                         var typeName = await Page.DisplayActionSheet("Pick a consignment type", "Cancel", null, ItemOptions.ToArray());
-                        if (!string.IsNullOrEmpty(typeName))
+                        if (!string.IsNullOrEmpty(typeName) && typeName != "Cancel")
                         {
                             var asyncConnection = DatabaseHelper.GetAsyncConnection();
                             var consignment = new ConsignmentDetail
@@ -300,10 +299,9 @@ namespace Altelor.App.Views.SaleShipmentPicking
                                         }
 
                                         var carrier = new CarrierDetail();
-                                        // Matches by carrier, service and total price. Options
-                                        // with a null service never match, because an empty string
-                                        // is compared.
-                                        var detail = response.OtherOptions?.Where(i => i.carriername == carrierSelected && i.service == serviceSelected && (i.primarypricing + i.secondarypricing) == priceSelected).FirstOrDefault();
+                                        // Matches by carrier, service (null as empty) and total
+                                        // price.
+                                        var detail = response.OtherOptions?.Where(i => i.carriername == carrierSelected && (i.service ?? string.Empty) == serviceSelected && (i.primarypricing + i.secondarypricing) == priceSelected).FirstOrDefault();
                                         if (detail != null && detail.carriername == carrierSelected)
                                         {
                                             carrier.Name = detail.carriername;

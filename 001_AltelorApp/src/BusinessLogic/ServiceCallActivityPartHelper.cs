@@ -1,0 +1,24 @@
+using Altelor.App.Common;
+using Altelor.Core.DataTransferObjects.App;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Altelor.App.BusinessLogic
+{
+    /// <summary>
+    /// Reads and saves the parts recorded locally against a service call activity.
+    /// </summary>
+    public static class ServiceCallActivityPartHelper
+    {
+        public static Task<List<ServiceCallActivityPart>> GetServiceCallActivityPartsAsync(ServiceCallActivity serviceCallActivity)
+        {
+            return DatabaseHelper.GetAsyncConnection()
+                .QueryAsync<ServiceCallActivityPart>("SELECT * FROM ServiceCallActivityPart WHERE ServiceCallActivity = ? ORDER BY Oid", serviceCallActivity.Oid);
+        }
+
+        public static Task InsertOrReplaceAsync(ServiceCallActivityPart serviceCallActivityPart)
+        {
+            return DatabaseHelper.GetAsyncConnection().InsertOrReplaceAsync(serviceCallActivityPart);
+        }
+    }
+}

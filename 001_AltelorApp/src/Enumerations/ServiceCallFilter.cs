@@ -1,0 +1,7 @@
+namespace Altelor.App.Enumerations
+{
+    public enum ServiceCallFilter
+    {
+        AllOpen, Pending, Open
+    }
+}

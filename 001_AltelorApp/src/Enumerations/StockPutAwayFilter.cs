@@ -1,0 +1,7 @@
+namespace Altelor.App.Enumerations
+{
+    public enum StockPutAwayFilter
+    {
+        AssignedToMe, Unassigned, Picked, All
+    }
+}

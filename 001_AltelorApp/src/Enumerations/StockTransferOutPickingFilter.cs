@@ -1,0 +1,7 @@
+namespace Altelor.App.Enumerations
+{
+    public enum StockTransferOutPickingFilter
+    {
+        AssignedToMe, Unassigned, Picked, All
+    }
+}

@@ -1,0 +1,7 @@
+namespace Altelor.App.Enumerations
+{
+    public enum TransactionQueueFilter
+    {
+        All, Failed
+    }
+}
