@@ -16,9 +16,13 @@ namespace Altelor.App.BusinessLogic
                 .QueryAsync<ServiceCallActivityPart>("SELECT * FROM ServiceCallActivityPart WHERE ServiceCallActivity = ? ORDER BY Oid", serviceCallActivity.Oid);
         }
 
+        /// <summary>
+        /// A new part (Oid 0) is inserted so that it gets its own Oid.
+        /// </summary>
         public static Task InsertOrReplaceAsync(ServiceCallActivityPart serviceCallActivityPart)
         {
-            return DatabaseHelper.GetAsyncConnection().InsertOrReplaceAsync(serviceCallActivityPart);
+            var dbConnection = DatabaseHelper.GetAsyncConnection();
+            return serviceCallActivityPart.Oid == 0 ? dbConnection.InsertAsync(serviceCallActivityPart) : dbConnection.InsertOrReplaceAsync(serviceCallActivityPart);
         }
     }
 }

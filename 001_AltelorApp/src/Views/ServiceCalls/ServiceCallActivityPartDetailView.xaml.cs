@@ -226,14 +226,12 @@ namespace Altelor.App.Views.ServiceCalls
                         // Set after the update call, so the Product object is not part of the row
                         // that was just saved.
                         part.Product = product;
-                        // The part raises no change events, so the context is set afresh to
-                        // swap the Select button for the product.
-                        var viewModel = ViewModel;
-                        BindingContext = null;
-                        BindingContext = viewModel;
 
                         ProductLabel.Text = product.ProductID;
                         ProductNameLabel.Text = product.Name;
+                        // The part raises no change events, so the bound visibilities are set here.
+                        ProductLabel.IsVisible = ProductNameLabel.IsVisible = true;
+                        PickProductButton.IsVisible = false;
                         BarCodeGrid.IsVisible = false;
 
                         await Navigation.PopAsync(true);

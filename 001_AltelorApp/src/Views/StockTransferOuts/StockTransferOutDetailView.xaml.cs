@@ -178,12 +178,9 @@ namespace Altelor.App.Views.StockTransferOuts
             }
             StkMainDetails.IsVisible = stockTransferOut != null;
 
-            if (BindingContext == null)
-            {
-                BindingContext = stockTransferOutViewModel;
-            }
-
-            ViewModel.OnPropertyChanged(string.Empty);
+            // Set afresh so the header re-reads the transfer even when it is the same object.
+            BindingContext = null;
+            BindingContext = stockTransferOutViewModel;
             PopulateToolbarItems(Owner);
         }
 

@@ -361,10 +361,11 @@ namespace Altelor.App.Views.StockTransferOuts
                         await Navigation.PopAsync();
                     }
 
-                    // Travel further back if on a phone
-                    if (AltelorApplication.DeviceIdiom == TargetIdiom.Phone && Navigation.NavigationStack.Count > 0)
+                    // Travel further back if on a phone, through the navigation this page was opened
+                    // with, since this page has left the stack
+                    if (AltelorApplication.DeviceIdiom == TargetIdiom.Phone && this.ViewModel.CurrentNavigation?.NavigationStack.Count > 1)
                     {
-                        await Navigation.PopAsync();
+                        await this.ViewModel.CurrentNavigation.PopAsync();
                     }
                 }
                 else
