@@ -83,11 +83,13 @@ namespace Altelor.App.BusinessLogic
                             var response = await AppServiceHelper.SendAsync<AppGetCards, AppGetCardsResponse>(getCards);
                             if (response?.Cards != null)
                             {
-                                // After a full wipe the table is empty, so inserting only live
-                                // cards is enough and deleted ones need no handling.
+                                // After a full wipe the table is empty, so writing only live
+                                // cards is enough and deleted ones need no handling. Written with
+                                // their server Oid (a plain insert would renumber the
+                                // AutoIncrement key), which later replaces and deletes match.
                                 if (lastUpdated == DateTime.MinValue)
                                 {
-                                    await dbConnection.InsertAllAsync(response.Cards.Where(l => !l.IsDeleted));
+                                    await DatabaseHelper.InsertOrReplaceAllAsync(dbConnection, response.Cards.Where(l => !l.IsDeleted));
                                 }
                                 else
                                 {

@@ -160,7 +160,8 @@ namespace Altelor.App.Views.ServiceCalls
                                     }
                                     else
                                     {
-                                        part.ProductUnit = await DatabaseHelper.GetObjectByKey<ProductUnit>(dbConnection, part.ProductUnitOid);
+                                        // A part with no unit of its own counts in the product's sell unit.
+                                        part.ProductUnit = await DatabaseHelper.GetObjectByKey<ProductUnit>(dbConnection, part.ProductUnitOid != 0 ? part.ProductUnitOid : product.DefaultSellUnitOid);
 
                                         if (part.ProductUnit != null)
                                         {
