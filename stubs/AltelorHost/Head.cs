@@ -43,6 +43,7 @@ namespace AltelorHost
 			SQLite.SQLiteAsyncConnection.ResetPool();
 			typeof(DatabaseHelper).GetField("connection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, null);
 			AltelorApplication.LoggedUser = null;
+			typeof(Connectivity).GetField(nameof(Connectivity.ConnectivityChanged), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, null);
 		}
 
 		/// <summary>The hardware scanner read a barcode.</summary>

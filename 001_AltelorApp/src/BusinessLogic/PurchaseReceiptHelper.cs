@@ -66,10 +66,12 @@ namespace Altelor.App.BusinessLogic
 
                         if (response?.PurchaseReceipts != null)
                         {
-                            // A MinValue timestamp means nothing was ever synced, so rows are
-                            // inserted straight away without checking for existing ones.
+                            // A MinValue timestamp means a first or full download, so the local
+                            // rows are replaced with the server's.
                             if (lastUpdated == DateTime.MinValue) //First download
                             {
+                                await dbConnection.DeleteAllAsync<PurchaseReceiptLine>();
+                                await dbConnection.DeleteAllAsync<PurchaseReceipt>();
                                 await dbConnection.InsertAllAsync(response.PurchaseReceipts.Where(l => !l.IsDeleted));
                                 foreach (PurchaseReceipt purchaseReceipt in response.PurchaseReceipts.Where(l => !l.IsDeleted))
                                 {

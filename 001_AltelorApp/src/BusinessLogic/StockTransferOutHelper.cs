@@ -88,10 +88,12 @@ namespace Altelor.App.BusinessLogic
 
                         if (response?.StockTransferOuts != null)
                         {
-                            // On the first download the rows are inserted in bulk, and deleted
-                            // transfers are skipped because none exist locally yet.
+                            // On a first or full download the local rows are replaced in bulk,
+                            // and deleted transfers are skipped.
                             if (lastUpdated == DateTime.MinValue)
                             {
+                                await dbConnection.DeleteAllAsync<StockTransferOutLine>();
+                                await dbConnection.DeleteAllAsync<StockTransferOut>();
                                 await dbConnection.InsertAllAsync(response.StockTransferOuts.Where(l => !l.IsDeleted), true);
 
                                 foreach (var pickList in response.StockTransferOuts.Where(l => !l.IsDeleted))

@@ -378,7 +378,7 @@ namespace Altelor.App.Common
             {
                 menus.Add(GetMenuItem("ProductLabels", "Product Labels", "ProductLabels.png", typeof(ProductLabel), true));
                 menus.Add(GetMenuItem("StockPutAways", "Stock Put Away", "StockPutAway.png", typeof(PurchaseReceipt), true));
-                menus.Add(GetMenuItem("SaleShipmentPickings", "Sale Shipment Picking", "SaleShipmentPicking.png", typeof(SaleShipmentLine), true));
+                menus.Add(GetMenuItem("SaleShipmentPickings", "Sale Shipment Picking", "SaleShipmentPicking.png", typeof(SaleShipment), true));
                 menus.Add(GetMenuItem("Stocktakes", "Stocktakes", "Stocktakes.png", typeof(Stocktake), true));
                 menus.Add(GetMenuItem("StockTransferOuts", "Stock Transfer Picking", "StockTransferPicking.png", typeof(StockTransferOut), true));
             }

@@ -122,6 +122,7 @@ namespace Altelor.App.Views.Deliveries
                 {
                     Address address = new Address();
                     address.DisplayName = ViewModel.DeliveryLine.ContactName;
+                    address.Name = ViewModel.DeliveryLine.ContactName;
                     address.Street1 = ViewModel.DeliveryLine.CustomerAddressStreet1;
                     address.Street2 = ViewModel.DeliveryLine.CustomerAddressStreet2;
                     address.Street3 = ViewModel.DeliveryLine.CustomerAddressStreet3;
