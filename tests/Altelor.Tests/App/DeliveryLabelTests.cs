@@ -68,11 +68,10 @@ namespace Altelor.Tests.App
 			app.WaitFor(nameof(DeliveryLineDetailView));
 		}
 
-		void Complete(string acceptedBy, string notes = null)
+		void Complete(string acceptedBy)
 		{
 			Sign();
 			Field(7).Text = acceptedBy;
-			Field(8).Text = notes;
 			Click("Complete Delivery");
 		}
 
@@ -131,8 +130,8 @@ namespace Altelor.Tests.App
 			Assert.Equal(DateTime.Today.AddHours(14.5), Local(7101).DeliveryLineDate);
 			Geolocation.Position = new Xamarin.Essentials.Location(-34.0, 150.0);
 			Complete("Alice Wong");
-			var sent = Sent(7101);
 			Geolocation.Position = null;
+			var sent = Sent(7101);
 			Assert.Equal((DateTime.Today.AddHours(14.5), -33.86, 151.2), (sent.DeliveryLineDate, sent.Latitude, sent.Longitude));
 		}
 
