@@ -98,7 +98,7 @@ public sealed class Store
 
 	private void On<T>(Func<T, User, object> handler) => this.handlers[typeof(T).Name] = (json, user) => handler(json.ToObject<T>(), user);
 
-	private void Touch(object row) => this.modified[row] = DateTime.Now;
+	public void Touch(object row) => this.modified[row] = DateTime.Now;
 
 	/// <summary>MinValue: every live row; otherwise every row (tombstones too) changed at or after since.</summary>
 	private List<T> Changed<T>(IEnumerable<T> rows, DateTime since)

@@ -105,8 +105,7 @@ namespace Altelor.Tests.App
 		ListView FirstList() => ((IElementController)Host.CurrentPage).Descendants().OfType<ListView>().First();
 
 		/// <summary>Stamps a server row as changed now, as the server does when its data changes (for incremental downloads).</summary>
-		public void Changed(object row) =>
-			((System.Collections.Generic.Dictionary<object, DateTime>)typeof(Store).GetField("modified", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Store))[row] = DateTime.Now;
+		public void Changed(object row) => Store.Touch(row);
 
 		public void Dispose()
 		{

@@ -25,10 +25,6 @@ namespace Altelor.Tests.App
 		void Click(string text) { app.Host.Click(text); app.Host.PumpUntilIdle(10000); }
 		void Tap(string button) { app.Host.Find<Button>(button).SendClicked(); app.Host.PumpUntilIdle(10000); }
 
-		/// <summary>Stamps a server row as changed now, as the server does when its data changes.</summary>
-		void Changed(object row) =>
-			((Dictionary<object, DateTime>)typeof(AltelorServer.Store).GetField("modified", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(app.Store))[row] = DateTime.Now;
-
 		/// <summary>Driver logged on, on the Deliveries list.</summary>
 		void OpenDeliveries()
 		{
@@ -84,8 +80,8 @@ namespace Altelor.Tests.App
 			// The office gives demo's run to the driver and takes the driver's own away: Refresh List shows the change.
 			var runs = app.Store.Data.Deliveries;
 			(runs[0].AssignedTo, runs[1].AssignedTo) = (1, 4);
-			Changed(runs[0]);
-			Changed(runs[1]);
+			app.Changed(runs[0]);
+			app.Changed(runs[1]);
 			Click("Refresh List");
 			Assert.Equal(new[] { "SALDLY # 70002" }, app.Rows().Select(r => r.Split(" | ")[0]));
 			Assert.Equal(new[] { 7002 }, All<Delivery>().Select(d => d.Oid));
