@@ -45,7 +45,7 @@ namespace Altelor.App.BusinessLogic
                 DateTime localTime = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
                 var dbConnection = DatabaseHelper.GetAsyncConnection();
 
-                var setting = await SettingHelper.GetOrCreateAsync(dbConnection, "NotesUpdated");
+                var setting = await SettingHelper.GetOrCreateAsync(dbConnection, "NotesLastUpdated");
                 var lastUpdated = await SettingHelper.GetLastUpdatedDateTime(dbConnection, setting);
 
                 var lastRefreshed = await SettingHelper.GetDateTimeAsync(dbConnection, "NotesLastRefreshed");

@@ -316,7 +316,7 @@ namespace Altelor.App.BusinessLogic
                     args.Add(product.Oid);
                 }
 
-                andConditions.Add(searchQuery);
+                andConditions.Add($"({searchQuery})");
             }
 
             if (andConditions.Count > 0)

@@ -54,8 +54,23 @@ namespace Altelor.App.BusinessLogic
                         {
                             await DatabaseHelper.InsertOrReplaceAllAsync(dbConnection, response.ServiceCalls.Where(l => !l.IsDeleted));
 
+                            // The server's activities (with their parts) and meter counts travel with
+                            // each call; rows added on the device are kept.
+                            foreach (var o in response.ServiceCalls.Where(l => !l.IsDeleted))
+                            {
+                                foreach (var activity in o.Activities ?? new List<ServiceCallActivity>())
+                                {
+                                    await dbConnection.InsertOrReplaceAsync(activity);
+                                    await DatabaseHelper.InsertOrReplaceAllAsync(dbConnection, activity.Parts ?? new List<ServiceCallActivityPart>());
+                                }
+                                await DatabaseHelper.InsertOrReplaceAllAsync(dbConnection, o.MeterCounts ?? new List<ServiceCallMeterCount>());
+                            }
+
                             foreach (var o in response.ServiceCalls.Where(l => l.IsDeleted))
                             {
+                                await dbConnection.ExecuteAsync("DELETE FROM ServiceCallActivityPart WHERE ServiceCallActivity IN (SELECT Oid FROM ServiceCallActivity WHERE ServiceCall = ?)", o.Oid);
+                                await dbConnection.ExecuteAsync("DELETE FROM ServiceCallActivity WHERE ServiceCall = ?", o.Oid);
+                                await dbConnection.ExecuteAsync("DELETE FROM ServiceCallMeterCount WHERE ServiceCall = ?", o.Oid);
                                 await dbConnection.DeleteAsync(o);
                             }
                         }

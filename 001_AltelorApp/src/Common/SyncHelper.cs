@@ -177,7 +177,7 @@ namespace Altelor.App.Common
                 var machineLastUpdated = await SettingHelper.GetLastUpdatedDateTime(dbConnection, "MachineLastUpdated", false);
                 var serviceCallLastUpdated = await SettingHelper.GetLastUpdatedDateTime(dbConnection, "ServiceCallLastUpdated", false);
                 var deliveryLastUpdated = await SettingHelper.GetLastUpdatedDateTime(dbConnection, "DeliveryLastUpdated", false);
-                var notesLastUpdated = await SettingHelper.GetLastUpdatedDateTime(dbConnection, "NotesUpdated", false);
+                var notesLastUpdated = await SettingHelper.GetLastUpdatedDateTime(dbConnection, "NotesLastUpdated", false);
                 // A MinValue last-updated time is sent as null, so a data set that has never been
                 // updated carries no date in the request.
                 var request = new Core.DataTransferObjects.App.RequestObjects.AppGetRefreshOverview

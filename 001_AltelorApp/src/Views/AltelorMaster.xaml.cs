@@ -139,8 +139,8 @@ namespace Altelor.App.Views
         /// </summary>
         public void LoadDefaultView()
         {
-            // The menu items are built only once; later calls, for example after a new login, keep
-            // the existing list.
+            // The menu items are built while none are set; log-off clears them, so the next login
+            // builds the menu for the new user's roles.
             if (MenuList.ItemsSource == null)
             {
                 //Set Items in the List View
@@ -383,10 +383,11 @@ namespace Altelor.App.Views
                 });
 
                 //Log Off: the stored user and the local database are already cleared, so recreate
-                //the empty database and ask for a log on again
+                //the empty database, drop the user's menu and ask for a log on again
                 MessagingCenter.Subscribe<SyncStatus, bool>(this, "LogOff", async (sender, loggedOff) =>
                 {
                     AltelorApplication.LoggedUser = null;
+                    MenuList.ItemsSource = null;
                     await DatabaseHelper.MigrateDatabase();
                     await Navigation.PushModalAsync(new Welcome());
                 });

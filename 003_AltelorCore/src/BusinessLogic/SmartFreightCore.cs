@@ -164,7 +164,7 @@ namespace Altelor.Core.BusinessLogic
                     add4 = site?.IfsState,
                     add5 = site?.IfsPostcode,
                 }, // IFS site dis cannot be null, because IFS require defaul dispatch address from the Dealer Support call ... 
-                applyleastcost = "Y",
+                applyleastcost = applyLeastCost ? "Y" : null, // default is No, as in the consignment XML
                 tpyadhoc = "YES",
                 recaddr = new Address
                 {

@@ -133,15 +133,16 @@ namespace Altelor.Core.Functions
 
 		/// <summary>
 		/// Counts three cases as a web failure. The first is a TaskCanceledException whose own
-		/// token was not cancelled, which is how an HttpClient timeout shows up. The second is an
-		/// HttpRequestException. The third is any exception whose full text, inner exceptions
-		/// included, mentions SocketException, IOException or UnknownHostException.
+		/// token was not cancelled, or whose inner exception is a TimeoutException: the two ways an
+		/// HttpClient timeout shows up. The second is an HttpRequestException. The third is any
+		/// exception whose full text, inner exceptions included, mentions SocketException,
+		/// IOException or UnknownHostException.
 		/// </summary>
 		public static bool IsWebException(Exception ex)
 		{
 			if (ex is TaskCanceledException cancelEx)
 			{
-				if (!cancelEx.CancellationToken.IsCancellationRequested)
+				if (!cancelEx.CancellationToken.IsCancellationRequested || cancelEx.InnerException is TimeoutException)
 				{
 					return true;
 				}

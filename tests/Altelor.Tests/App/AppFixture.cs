@@ -69,18 +69,21 @@ namespace Altelor.Tests.App
 		{
 			Start();
 			if (user == null) Host.Click("Login to demo system");
-			else
-			{
-				Host.Click("Login to your own system");
-				WaitFor("LogOn");
-				Host.Type("ServerHostEntry", "localhost:8206");
-				Host.Type("UsernameEntry", user);
-				Host.Type("PasswordEntry", password);
-				Host.Type("EnvironmentPicker", environment);
-				Host.Click("Log On");
-			}
+			else SignIn(user, password, environment);
 			WaitFor("Menu");
 			return Host;
+		}
+
+		/// <summary>From Welcome, logs on to localhost:8206 on the LogOn page.</summary>
+		public void SignIn(string user, string password, string environment = "Production")
+		{
+			Host.Click("Login to your own system");
+			WaitFor("LogOn");
+			Host.Type("ServerHostEntry", "localhost:8206");
+			Host.Type("UsernameEntry", user);
+			Host.Type("PasswordEntry", password);
+			Host.Type("EnvironmentPicker", environment);
+			Host.Click("Log On");
 		}
 
 		/// <summary>Opens the slide-out menu and taps the item with this text.</summary>

@@ -155,6 +155,12 @@ namespace Altelor.Tests.App
 			app.Changed(stapler);
 			Tap("Refresh List");
 			Assert.Equal(new[] { "STAPLER | Heavy Duty Stapler" }, app.Rows());
+
+			// Archived products stay out whichever alternative of the search text matches.
+			stapler.Status = Altelor.Core.Portable.Enumerations.ProductStatus.Archived;
+			app.Changed(stapler);
+			Tap("Refresh List");
+			Assert.Empty(app.Rows());
 		}
 
 		[Fact]

@@ -235,14 +235,18 @@ namespace Altelor.Tests.App
 		[Fact]
 		public void J39_AddLabelLinesByLookupAndScanAndRemove()
 		{
+			void Pick(string id)
+			{
+				Tap("ProductButton");
+				app.WaitFor("Select Product");
+				app.Host.Type("SearchBar", id);
+				app.Host.PumpUntilIdle(10000);
+				app.Host.Row(id);
+				app.WaitFor("Product Label");
+			}
 			OpenLabels();
 			NewBatch();
-			Tap("ProductButton");
-			app.WaitFor("Select Product");
-			app.Host.Type("SearchBar", "PEN");
-			app.Host.PumpUntilIdle(10000);
-			app.Host.Row("PEN-BLUE");
-			app.WaitFor("Product Label");
+			Pick("PEN-BLUE");
 			app.Host.Type("QuantityEntry", "5");
 			Tap("AddItemButton");
 
@@ -262,6 +266,11 @@ namespace Altelor.Tests.App
 			Assert.Equal(new[] { 501 }, All<ProductLabelLine>().Select(l => l.Product));
 			Assert.Equal(new[] { "PAPER-A4 | 24 labels of 9300000000028" }, app.Rows("ProductLabelLinesListView"));
 			Assert.Equal(("PEN-BLUE", "5"), (app.Host.Find<Button>("ProductButton").Text, app.Host.Find<Entry>("QuantityEntry").Text));
+
+			// A product picked after a scan does not take the scanned barcode.
+			Pick("STAPLER");
+			Tap("AddItemButton");
+			Assert.Equal(((string)null, -1), All<ProductLabelLine>().Where(l => l.Product == 503).Select(l => (l.Barcode, l.AlternateProductID)).Single());
 		}
 
 		[Fact]

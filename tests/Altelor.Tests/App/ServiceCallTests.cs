@@ -93,14 +93,37 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J65_ReviewOpenCallActivitiesMetersAndParts()
+		public void J65_ReviewOpenCallActivitiesMetersAndPartsAsTheServerHoldsThem()
 		{
 			OpenList();
-			var start = DateTime.Today.AddHours(9).ToUniversalTime();
-			Db(c => c.InsertAsync(new ServiceCallActivity { ServiceCallOid = 5003, TypeOid = 1, Date = DateTime.Today, StartTime = start, EndTime = start.AddMinutes(90), RepairedDescription = "Adjusted density" }));
 			OpenOpen();
 			Assert.Equal("SRVORD # 50003 - Call # 1", app.Host.Find<Label>("ServiceOrderTransactionNumberLabel").Text);
-			Assert.Equal(new[] { "Labour 09:00 - 10:30 | Adjusted density" }, app.Rows("ServiceOrderActivityListView"));
+			var start = new DateTime(2025, 6, 13, 9, 0, 0, DateTimeKind.Utc).ToLocalTime();
+			Assert.Equal(new[] { $"Labour {start:HH:mm} - {start.AddMinutes(90):HH:mm} | Adjusted density" }, app.Rows("ServiceOrderActivityListView"));
+			Assert.Equal(new[] { "Black | 15230", "Colour | 4410" }, app.Rows("MeterCountListView"));
+			app.Host.Row("Labour", "ServiceOrderActivityListView");
+			app.WaitFor("Service Order Activity");
+			Assert.Equal(new[] { "TONER-X1 | 1" }, app.Rows("ServiceOrderActivityPartListView"));
+
+			// The office closes the call: the next refresh removes it with its activities, parts and meter counts.
+			var call = app.Store.Data.ServiceCalls.Single(c => c.Oid == 5003);
+			call.IsDeleted = true;
+			app.Changed(call);
+			app.OpenMenu("Service Calls");
+			app.WaitFor("Service Calls");
+			Click("Refresh List");
+			Assert.Equal(new[] { "SRVORD # 50002 - Call 1" }, app.Rows().Select(r => r.Split(" | ")[0]));
+			Assert.Equal((0, 0, 0), (All<ServiceCallActivity>().Count(a => a.ServiceCallOid == 5003), All<ServiceCallActivityPart>().Count, All<ServiceCallMeterCount>().Count(m => m.ServiceCall == 5003)));
+		}
+
+		[Fact]
+		public void J65_OpenCallWithoutServerRowsProposesMetersAndParts()
+		{
+			OpenList();
+			Db(c => c.ExecuteAsync("DELETE FROM ServiceCallActivityPart"));
+			Db(c => c.ExecuteAsync("DELETE FROM ServiceCallMeterCount"));
+			Db(c => c.InsertOrReplaceAsync(new ServiceCallActivity { Oid = 5201, ServiceCallOid = 5003, TypeOid = 1, Date = DateTime.Today }));
+			OpenOpen();
 			Assert.Equal(new[] { "Black | 0", "Colour | 0" }, app.Rows("MeterCountListView"));
 			Assert.Equal(new[] { 4101, 4102 }, All<ServiceCallMeterCount>().Where(m => m.ServiceCall == 5003).Select(m => m.MeterOid));
 
@@ -108,8 +131,7 @@ namespace Altelor.Tests.App
 			app.Host.Row("Labour", "ServiceOrderActivityListView");
 			app.WaitFor("Service Order Activity");
 			Assert.Equal(new[] { "TONER-X1 | 0", "DRUM-X1 | 0" }, app.Rows("ServiceOrderActivityPartListView"));
-			var activity = All<ServiceCallActivity>().Single(a => a.ServiceCallOid == 5003).Oid;
-			Assert.Equal(new[] { 506, 507 }, All<ServiceCallActivityPart>().Where(p => p.ServiceCallActivity == activity).Select(p => p.ProductOid));
+			Assert.Equal(new[] { 506, 507 }, All<ServiceCallActivityPart>().Where(p => p.ServiceCallActivity == 5201).Select(p => p.ProductOid));
 		}
 
 		[Fact]
@@ -199,7 +221,7 @@ namespace Altelor.Tests.App
 			Fill(entries[2], "2");
 			Fill(entries[3], "SN-77");
 			Fill(entries[4], "Spare left on site");
-			var part = Assert.Single(All<ServiceCallActivityPart>());
+			var part = Assert.Single(All<ServiceCallActivityPart>(), p => p.ServiceCallActivity == activity);
 			Assert.Equal((activity, 501, 3m, 2m, "SN-77", "Spare left on site"), (part.ServiceCallActivity, part.ProductOid, part.UnitQuantityUsed, part.BackOrderQuantity, part.SerialNumber, part.Notes));
 
 			// A part without a product keeps its manual code; deleting asks first.
@@ -210,7 +232,7 @@ namespace Altelor.Tests.App
 			app.Host.AnswerWith("Yes");
 			Tap(manual.FindByName<Button>("DeleteServiceOrderActivityPartButton"));
 			Assert.Single(On<ServiceCallActivityPartDetailView>(labour));
-			Assert.Single(All<ServiceCallActivityPart>());
+			Assert.Single(All<ServiceCallActivityPart>(), p => p.ServiceCallActivity == activity);
 
 			// Scans go to the latest labour activity; the same product again adds to its quantity.
 			app.Host.AnswerWith("Time on site");
@@ -222,8 +244,8 @@ namespace Altelor.Tests.App
 			ZXing.Net.Mobile.Forms.ZXingScannerPage.ScanProvider = null;
 			app.Host.Scan("9300000000066");
 			app.Host.PumpUntilIdle(10000);
-			var toner = Assert.Single(All<ServiceCallActivityPart>(), p => p.ProductOid == 506);
-			Assert.Equal((latest.ViewModel.ServiceCallActivity.Oid, 2m), (toner.ServiceCallActivity, toner.UnitQuantityUsed));
+			var toner = Assert.Single(All<ServiceCallActivityPart>(), p => p.ServiceCallActivity == latest.ViewModel.ServiceCallActivity.Oid);
+			Assert.Equal((506, 2m), (toner.ProductOid, toner.UnitQuantityUsed));
 			Assert.Equal("2", Assert.Single(On<ServiceCallActivityPartDetailView>(latest)).FindByName<Entry>("UsedQuantityEntry").Text);
 		}
 
@@ -235,7 +257,7 @@ namespace Altelor.Tests.App
 			Fill(entry, "12345");
 			Fill(entry, "12a");
 			Assert.Equal("New count entered is not a valid number.", app.Host.Dialogs.Last().Message);
-			var count = Assert.Single(All<ServiceCallMeterCount>());
+			var count = Assert.Single(All<ServiceCallMeterCount>(), m => m.ServiceCall == 5002);
 			Assert.Equal((5002, 4103, 12345m), (count.ServiceCall, count.MeterOid, count.NewCount));
 		}
 

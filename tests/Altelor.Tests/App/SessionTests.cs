@@ -118,15 +118,17 @@ namespace Altelor.Tests.App
 			var host = app.LogOn();
 			Settings(null);
 			app.Db.ExecuteAsync("DELETE FROM SaleShipment WHERE Oid = 1002").Wait();
+			app.Db.ExecuteAsync("DELETE FROM Note").Wait();
+			int Notes() => app.Db.ExecuteScalarAsync<int>("SELECT COUNT(*) FROM Note").Result;
 			OliveClaims(1001);
 			host.AnswerWith("Differential");
 			host.Click("Sync Data");
 			host.PumpUntilIdle();
-			Assert.Equal("1001:Picking,1003:Picking", Shipments());
+			Assert.Equal(("1001:Picking,1003:Picking", 0), (Shipments(), Notes()));
 			host.AnswerWith("Full");
 			host.Click("Sync Data");
 			host.PumpUntilIdle();
-			Assert.Equal("1001:Picking,1002:None,1003:Picking", Shipments());
+			Assert.Equal(("1001:Picking,1002:None,1003:Picking", app.Store.Data.Notes.Count), (Shipments(), Notes()));
 			Assert.Equal(new[] { "Confirm", "Confirm" }, host.Dialogs.Select(d => d.Kind));
 		}
 
@@ -212,6 +214,18 @@ namespace Altelor.Tests.App
 			Assert.Empty(app.Db.QueryAsync<Card>("SELECT * FROM Card").Result);
 			host.Restart(keepData: true);
 			app.WaitFor("Welcome");
+		}
+
+		[Fact]
+		public void J12_NextUserAfterLogOffGetsTheirOwnMenu()
+		{
+			var host = app.LogOn("store", "store123");
+			host.AnswerWith("Yes");
+			Settings("Log Off");
+			app.WaitFor("Welcome");
+			app.SignIn("driver", "driver123");
+			app.WaitFor("Menu");
+			Assert.Equal(new[] { "Customers", "Products", "Deliveries", "Settings", "About" }, app.Rows());
 		}
 
 		[Fact]

@@ -65,6 +65,7 @@ namespace Altelor.Tests.Core
             Assert.True(ServiceHelper.IsWebException(refused));
             var timeout = await Assert.ThrowsAnyAsync<Exception>(() => ServiceHelper.SendAsync<AppPing, AppPingResponse>(server, new AppPing { DelayMs = 2000 }, 1));
             Assert.True(ServiceHelper.IsWebException(timeout));
+            Assert.True(ServiceHelper.IsWebException(new TaskCanceledException("timed out", new TimeoutException(), new CancellationToken(true))));
             var status = await Assert.ThrowsAsync<HttpRequestException>(() => ServiceHelper.SendAsync(server, new AppPing { Status = 500 }));
             Assert.Equal(HttpStatusCode.InternalServerError, status.StatusCode);
             Assert.False(ServiceHelper.IsWebException(new InvalidOperationException("bad state")));

@@ -39,6 +39,8 @@ namespace Altelor.Tests.Core
             var json = SmartFreightCore.BuildSmartFreightDeliveryOptionCoreJson(new Site { IfsName = "Main Store" }, "1 High Street", null, new Suburb { Name = "Oakdale" }, Cartons, true);
             Assert.Contains("\"freightlinedetails\":[{\"amt\":\"2\",\"desc\":\"CARTON\"", json);
             Assert.Contains("\"add6\":\"AUSTRALIA\"", json);
+            Assert.Contains("\"applyleastcost\":\"Y\"", json);
+            Assert.DoesNotContain("applyleastcost", SmartFreightCore.BuildSmartFreightDeliveryOptionCoreJson(null, "1 High Street", null, null, Cartons, false));
 
             Assert.False(SmartFreightCore.CheckErrorResponse("<Connote><conno>X1</conno><labels><labelno_tracking>T1</labelno_tracking></labels></Connote>", out _, out var note));
             Assert.Equal("T1", note);

@@ -63,9 +63,7 @@ namespace Altelor.App.Views.ProductLabels
                 if (product != null)
                 {
                     List<AlternateProductID> alternateProductIDs = await AlternateProductIdHelper.GetAlternateProductIDs(product);
-                    // The barcode label is matched exactly against the product's alternate IDs; a
-                    // product picked through the lookup can still show the barcode of an earlier
-                    // scan.
+                    // The barcode label is matched exactly against the product's alternate IDs.
                     AlternateProductID alternateProductID = alternateProductIDs.Find(a => a.ID == BarcodeEntry.Text);
                     // -1 is stored when no alternate ID matched the barcode.
                     int alternateProductIDOID = alternateProductID?.Oid??-1;
@@ -179,8 +177,8 @@ namespace Altelor.App.Views.ProductLabels
 
             Button button = sender as Button;
             ProductLookupView productLookupView = new ProductLookupView();
-            // Writes the chosen product ID to the button that opened the lookup and closes it; a
-            // null selection leaves the lookup page open.
+            // Writes the chosen product ID to the button that opened the lookup, clears the barcode
+            // of an earlier scan and closes it; a null selection leaves the lookup page open.
             productLookupView.OnSelected += async (object selectedSender, DataEventArgs<Product> selectedArgs) =>
             {
                 Product product = selectedArgs.Data;
@@ -190,6 +188,7 @@ namespace Altelor.App.Views.ProductLabels
                     {
                         button.Text = product.ProductID;
                     }
+                    BarcodeEntry.Text = null;
                     await Navigation.PopAsync();
                 }
             };
