@@ -39,6 +39,7 @@ namespace AltelorHost
 		{
 			Loop.OnError = e => { e = (e as System.Reflection.TargetInvocationException)?.InnerException ?? e; Errors.Add(e); Log("[Error] " + e); };
 			Attach();
+			new RequestWatch(Loop);
 			Device.PlatformServices = new PlatformServices(Loop);
 			Device.Info = new PhoneInfo();
 			Device.SetIdiom(TargetIdiom.Phone);

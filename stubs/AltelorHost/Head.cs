@@ -1,5 +1,5 @@
 // Start program playing the Android head's part, on a platform stand-in: the head's own services the
-// App relies on (database export, permissions, hardware scanner, keyboard, file viewer).
+// App relies on (database export, permissions, hardware scanner and camera, keyboard, file viewer).
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -8,6 +8,7 @@ using Altelor.App.Common;
 using Altelor.App.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using ZXing.Net.Mobile.Forms;
 
 namespace AltelorHost
 {
@@ -46,20 +47,22 @@ namespace AltelorHost
 			typeof(Connectivity).GetField(nameof(Connectivity.ConnectivityChanged), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, null);
 		}
 
-		/// <summary>The hardware scanner read a barcode.</summary>
+		/// <summary>The hardware scanner read a barcode; while the camera scanner page is open, the barcode is in front of the camera.</summary>
 		public void Scan(string barcode)
 		{
 			UpdateScreen();
 			Log("[Scan] " + barcode);
-			MessagingCenter.Send(new SyncStatus(), "ReceiveBarcodeText", barcode);
+			if (CurrentPage is ZXingScannerPage camera) camera.Scan(barcode);
+			else MessagingCenter.Send(new SyncStatus(), "ReceiveBarcodeText", barcode);
 		}
 
-		/// <summary>The phone's back key, as MainActivity handled it: at a root view it opens the menu; where the App may close,
-		/// or no page takes it, the phone leaves the App (false).</summary>
+		/// <summary>The phone's back key, as MainActivity handled it: it closes the camera scanner page; at a root view it opens the menu;
+		/// where the App may close, or no page takes it, the phone leaves the App (false).</summary>
 		public bool Back()
 		{
 			UpdateScreen();
-			if (AltelorApplication.GoBackToMenu) AltelorApplication.MasterDetailGoBack();
+			if (CurrentPage is ZXingScannerPage) App.MainPage.Navigation.PopModalAsync();
+			else if (AltelorApplication.GoBackToMenu) AltelorApplication.MasterDetailGoBack();
 			else if (AltelorApplication.CanClose || Top?.SendBackButtonPressed() != true)
 			{
 				Log("[Back] the phone leaves the App");

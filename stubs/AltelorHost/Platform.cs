@@ -1,7 +1,10 @@
 // Start program playing the Android head's part, on a platform stand-in: the stand-in itself
-// (Xamarin.Forms platform services, device info, system resources) and the UI thread's loop.
+// (Xamarin.Forms platform services, device info, system resources), the UI thread's loop and the
+// server requests it waits for.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
@@ -18,6 +21,7 @@ namespace AltelorHost
 		readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
 		int threadId = Environment.CurrentManagedThreadId;
 		int operations;
+		long lastBusy = Stopwatch.GetTimestamp();
 
 		/// <summary>Makes the calling thread the UI thread.</summary>
 		public void Attach() => threadId = Environment.CurrentManagedThreadId;
@@ -25,6 +29,8 @@ namespace AltelorHost
 		public bool IsUiThread => Environment.CurrentManagedThreadId == threadId;
 		/// <summary>Nothing queued and no async-void operation running.</summary>
 		public bool IsIdle => queue.Count == 0 && Volatile.Read(ref operations) == 0;
+		/// <summary>How long the loop has been idle: work still to come back to it (a database query, a reply being read) shows up within a moment.</summary>
+		public TimeSpan IdleFor => IsIdle ? Stopwatch.GetElapsedTime(Volatile.Read(ref lastBusy)) : TimeSpan.Zero;
 		/// <summary>Receives every exception thrown by work run on the loop (async-void handlers included).</summary>
 		public Action<Exception> OnError { get; set; } = e => Console.WriteLine("[Error] " + e);
 
@@ -35,7 +41,11 @@ namespace AltelorHost
 			else { using var done = new ManualResetEventSlim(); Post(_ => { try { d(state); } finally { done.Set(); } }, null); done.Wait(); }
 		}
 		public override void OperationStarted() => Interlocked.Increment(ref operations);
-		public override void OperationCompleted() => Interlocked.Decrement(ref operations);
+		public override void OperationCompleted()
+		{
+			Volatile.Write(ref lastBusy, Stopwatch.GetTimestamp());
+			Interlocked.Decrement(ref operations);
+		}
 		public override SynchronizationContext CreateCopy() => this;
 
 		/// <summary>Runs one queued item, waiting up to timeoutMs for one; false when none came.</summary>
@@ -43,8 +53,26 @@ namespace AltelorHost
 		{
 			if (!queue.TryTake(out var work, timeoutMs)) return false;
 			try { work(); } catch (Exception e) { OnError(e); }
+			Volatile.Write(ref lastBusy, Stopwatch.GetTimestamp());
 			return true;
 		}
+	}
+
+	/// <summary>Counts each HTTP request in flight as an operation of the loop, so the App is not idle while it waits for the server
+	/// (replies it has not awaited, such as a label filled by a continuation, included).</summary>
+	public sealed class RequestWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+	{
+		readonly UiLoop loop;
+		public RequestWatch(UiLoop loop) { this.loop = loop; DiagnosticListener.AllListeners.Subscribe(this); }
+
+		public void OnNext(DiagnosticListener listener) { if (listener.Name == "HttpHandlerDiagnosticListener") listener.Subscribe(this); }
+		public void OnNext(KeyValuePair<string, object> e)
+		{
+			if (e.Key == "System.Net.Http.HttpRequestOut.Start") loop.OperationStarted();
+			else if (e.Key == "System.Net.Http.HttpRequestOut.Stop") loop.OperationCompleted();
+		}
+		public void OnCompleted() { }
+		public void OnError(Exception error) { }
 	}
 
 	/// <summary>What MainActivity's Forms.Init gave Xamarin.Forms on the phone.</summary>

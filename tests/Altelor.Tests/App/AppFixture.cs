@@ -89,7 +89,7 @@ namespace Altelor.Tests.App
 		/// <summary>Opens the slide-out menu and taps the item with this text.</summary>
 		public void OpenMenu(string text)
 		{
-			((MasterDetailPage)Host.App.MainPage).IsPresented = true;
+			Host.OpenMenu();
 			Host.Row(text);
 		}
 

@@ -6,7 +6,6 @@ using Altelor.App.Enumerations;
 using Altelor.App.Models;
 using Altelor.App.Views.Deliveries;
 using Altelor.Core.DataTransferObjects.App;
-using SignaturePad.Forms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -47,19 +46,13 @@ namespace Altelor.Tests.App
 		/// <summary>The entry in a row of the drop's grid (7 Accepted By, 8 Notes).</summary>
 		Entry Field(int row) => ((IElementController)app.Host.CurrentPage).Descendants().OfType<Entry>().Single(e => Grid.GetRow(e) == row && e.Parent == app.Host.Find<Grid>("DeliveryLineDataGrid"));
 
-		void Fill(Entry e, string text)
-		{
-			e.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
-			e.Text = text;
-			e.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
-			app.Host.PumpUntilIdle(10000);
-		}
+		void Fill(Entry e, string text) { app.Host.Fill(e, text); app.Host.PumpUntilIdle(10000); }
 
 		void Sign()
 		{
 			Click("Sign Now");
 			app.WaitFor("Signature");
-			app.Host.Find<SignaturePadView>("signaturePadView").AddStroke(new[] { new Point(2, 2), new Point(30, 12) });
+			app.Host.Sign(new Point(2, 2), new Point(30, 12));
 			Click("Accept Signature");
 			app.WaitFor(nameof(DeliveryLineDetailView));
 		}

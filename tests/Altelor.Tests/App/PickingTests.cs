@@ -25,14 +25,7 @@ namespace Altelor.Tests.App
 		string[] Numbers() => app.Rows().Select(r => r.Split(" | ").First(p => p.Contains("# ")).Split("# ")[1]).ToArray();
 
 		/// <summary>Types into a field and leaves it, as a person moving to the next field does.</summary>
-		void Fill(string name, string text)
-		{
-			var e = app.Host.Find<InputView>(name);
-			e.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
-			e.Text = text;
-			e.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
-			app.Host.PumpUntilIdle(10000);
-		}
+		void Fill(string name, string text) { app.Host.Type(name, text); app.Host.PumpUntilIdle(10000); }
 
 		/// <summary>Waits until the page (or the view it hosts) of this type is on screen and the App idle.</summary>
 		void On(string view)

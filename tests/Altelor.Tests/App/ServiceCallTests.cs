@@ -9,7 +9,6 @@ using Altelor.App.Models;
 using Altelor.App.Views.ServiceCalls;
 using Altelor.Core.DataTransferObjects.App;
 using Altelor.Core.Portable.Enumerations;
-using SignaturePad.Forms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -56,13 +55,7 @@ namespace Altelor.Tests.App
 		void Tap(Button b) { b.SendClicked(); app.Host.PumpUntilIdle(10000); }
 
 		/// <summary>Types into a field and leaves it, as a person moving to the next field does.</summary>
-		void Fill(InputView e, string text)
-		{
-			e.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
-			e.Text = text;
-			e.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
-			app.Host.PumpUntilIdle(10000);
-		}
+		void Fill(InputView e, string text) { app.Host.Fill(e, text); app.Host.PumpUntilIdle(10000); }
 
 		void Click(string text) { app.Host.Click(text); app.Host.PumpUntilIdle(10000); }
 
@@ -282,7 +275,7 @@ namespace Altelor.Tests.App
 		{
 			Click("Sign Now");
 			app.WaitFor("Signature");
-			app.Host.Find<SignaturePadView>("signaturePadView").AddStroke(new[] { new Point(10, 10), new Point(60, 30), new Point(90, 12) });
+			app.Host.Sign(new Point(10, 10), new Point(60, 30), new Point(90, 12));
 			Click("Accept Signature");
 			app.WaitFor("Service Call");
 		}
