@@ -43,7 +43,7 @@ namespace AltelorHost
 
 		static bool Same(string a, string b) => string.Equals(a?.Trim(), b?.Trim(), StringComparison.OrdinalIgnoreCase);
 
-		/// <summary>The controls that show lists, in screen order; "#n" names the n-th of them.</summary>
+		/// <summary>The controls that the show command lists, in reading order; "#n" names the n-th of them.</summary>
 		static List<Element> Controls(Page page) => Elements(page).Where(e => e is Label ? !string.IsNullOrWhiteSpace(TextOf(e))
 			: e is Button || e is InputView || e is Picker || e is Switch || e is CheckBox || e is DatePicker || e is TimePicker || e is ListView).ToList();
 
@@ -51,7 +51,7 @@ namespace AltelorHost
 		public T Find<T>(string name) where T : Element
 		{
 			var page = CurrentPage;
-			if (name.StartsWith("#") && int.TryParse(name.Substring(1), out var n)) return Controls(page).ElementAtOrDefault(n) as T;
+			if (name.StartsWith("#") && int.TryParse(name.Substring(1), out var number)) return Controls(page).ElementAtOrDefault(number) as T;
 			return Names(page).Where(n => n.Value == name).Select(n => n.Key).OfType<T>().FirstOrDefault()
 				?? Elements(page).OfType<T>().FirstOrDefault(e => Same(TextOf(e), name) || e.AutomationId == name);
 		}

@@ -27,7 +27,7 @@ namespace AltelorHost
 		public void Attach() => threadId = Environment.CurrentManagedThreadId;
 
 		public bool IsUiThread => Environment.CurrentManagedThreadId == threadId;
-		/// <summary>Nothing queued and no async-void operation running.</summary>
+		/// <summary>Nothing queued and no async-void operation or server request (see RequestWatch) running.</summary>
 		public bool IsIdle => queue.Count == 0 && Volatile.Read(ref operations) == 0;
 		/// <summary>How long the loop has been idle: work still to come back to it (a database query, a reply being read) shows up within a moment.</summary>
 		public TimeSpan IdleFor => IsIdle ? Stopwatch.GetElapsedTime(Volatile.Read(ref lastBusy)) : TimeSpan.Zero;

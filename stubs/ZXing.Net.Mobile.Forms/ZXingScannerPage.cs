@@ -1,7 +1,7 @@
 // Stand-in for the ZXing.Net.Mobile.Forms package, which no registry here serves: there is no
-// camera; when the page appears it asks ZXingScannerPage.ScanProvider for the barcode in front of
-// it (the start program reads it from the console, tests set it in code) and raises OnScanResult
-// with it. Scan(text) raises it for a page on screen. Result and BarcodeFormat come from ZXing.Net.
+// camera; when the page appears it asks ZXingScannerPage.ScanProvider (set by tests) for the
+// barcode in front of it and raises OnScanResult with it. Scan(text) raises it for a page on screen
+// (the start program's scan command, or its next console line). Result and BarcodeFormat come from ZXing.Net.
 using System;
 using System.Collections.Generic;
 using System.Text;
