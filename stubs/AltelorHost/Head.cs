@@ -41,8 +41,12 @@ namespace AltelorHost
 		/// <summary>Leaves no open database and no signed-on user behind for the next App, as a new process would start.</summary>
 		static void EndApp()
 		{
-			SQLite.SQLiteAsyncConnection.ResetPool();
-			typeof(DatabaseHelper).GetField("connection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, null);
+			// A query the App left running (not awaited on the UI loop) ends before its connection closes, as the end of the
+			// process would stop it: the connection's own lock, which every query holds, keeps them apart.
+			var connection = typeof(DatabaseHelper).GetField("connection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+			using ((connection?.GetValue(null) as SQLite.SQLiteAsyncConnection)?.GetConnection().Lock())
+				SQLite.SQLiteAsyncConnection.ResetPool();
+			connection?.SetValue(null, null);
 			AltelorApplication.LoggedUser = null;
 			typeof(Connectivity).GetField(nameof(Connectivity.ConnectivityChanged), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, null);
 		}

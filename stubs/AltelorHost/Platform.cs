@@ -63,13 +63,17 @@ namespace AltelorHost
 	public sealed class RequestWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
 	{
 		readonly UiLoop loop;
+		/// <summary>The requests seen starting: one that started before the watch does not end an operation.</summary>
+		readonly ConcurrentDictionary<object, byte> open = new ConcurrentDictionary<object, byte>();
 		public RequestWatch(UiLoop loop) { this.loop = loop; DiagnosticListener.AllListeners.Subscribe(this); }
 
 		public void OnNext(DiagnosticListener listener) { if (listener.Name == "HttpHandlerDiagnosticListener") listener.Subscribe(this); }
 		public void OnNext(KeyValuePair<string, object> e)
 		{
-			if (e.Key == "System.Net.Http.HttpRequestOut.Start") loop.OperationStarted();
-			else if (e.Key == "System.Net.Http.HttpRequestOut.Stop") loop.OperationCompleted();
+			var request = e.Value?.GetType().GetProperty("Request")?.GetValue(e.Value);
+			if (request == null) return;
+			if (e.Key == "System.Net.Http.HttpRequestOut.Start" && open.TryAdd(request, 0)) loop.OperationStarted();
+			else if (e.Key == "System.Net.Http.HttpRequestOut.Stop" && open.TryRemove(request, out _)) loop.OperationCompleted();
 		}
 		public void OnCompleted() { }
 		public void OnError(Exception error) { }
