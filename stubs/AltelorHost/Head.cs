@@ -38,15 +38,16 @@ namespace AltelorHost
 			});
 		}
 
-		/// <summary>Leaves no open database and no signed-on user behind for the next App, as a new process would start.</summary>
+		/// <summary>Gives the next App its own database connection and no signed-on user, as a new process would start.</summary>
 		static void EndApp()
 		{
-			// A query the App left running (not awaited on the UI loop) ends before its connection closes, as the end of the
-			// process would stop it: the connection's own lock, which every query holds, keeps them apart.
-			var connection = typeof(DatabaseHelper).GetField("connection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-			using ((connection?.GetValue(null) as SQLite.SQLiteAsyncConnection)?.GetConnection().Lock())
-				SQLite.SQLiteAsyncConnection.ResetPool();
-			connection?.SetValue(null, null);
+			// sqlite-net's pool forgets the App's connections without closing them, as the end of the process leaves them: a query
+			// the App left running (not awaited on the UI loop) may still be inside one, and closing it would free what it reads.
+			var pool = typeof(SQLite.SQLiteAsyncConnection).Assembly.GetType("SQLite.SQLiteConnectionPool");
+			var shared = pool.GetProperty("Shared").GetValue(null);
+			lock (pool.GetField("_entriesLock", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(shared))
+				((System.Collections.IDictionary)pool.GetField("_entries", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(shared)).Clear();
+			typeof(DatabaseHelper).GetField("connection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, null);
 			AltelorApplication.LoggedUser = null;
 			typeof(Connectivity).GetField(nameof(Connectivity.ConnectivityChanged), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, null);
 		}
