@@ -235,7 +235,7 @@ namespace Altelor.Tests.App
 			OpenProduct("KIT-DESK");
 			Tap("Kit Items");
 			app.WaitFor("Product Kit Items");
-			Assert.Equal(2, app.Rows().Length);
+			Assert.Equal(new[] { "Desktop Stapler", "Blue Ballpoint Pen" }, app.Rows());
 			Row("1");
 			app.WaitFor("Product Kit Item");
 			Shows("Desk Starter Kit", "Blue Ballpoint Pen", "10.00");
@@ -300,6 +300,7 @@ namespace Altelor.Tests.App
 			Row("RECV");
 			app.WaitFor("Product Location");
 			Shows("RECV", "Main Warehouse", "Waiting", "24");
+			Assert.Contains("24", Labels());
 		}
 	}
 }

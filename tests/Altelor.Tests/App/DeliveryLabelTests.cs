@@ -253,12 +253,13 @@ namespace Altelor.Tests.App
 				All<ProductLabelLine>().Select(l => (l.ProductLabel, l.Product, l.ProductID, l.Barcode, l.AlternateProductID, l.Quantity)));
 			Assert.Equal(new[] { "PEN-BLUE | 5 labels", "PAPER-A4 | 24 labels of 9300000000028" }, app.Rows("ProductLabelLinesListView"));
 
-			// Removing a line gives its product and quantity back to the fields.
+			// Removing a line gives its product, barcode label and quantity back to the fields.
 			app.Host.Row("PEN-BLUE");
 			Tap("RemoveItemButton");
 			Assert.Equal(new[] { 501 }, All<ProductLabelLine>().Select(l => l.Product));
 			Assert.Equal(new[] { "PAPER-A4 | 24 labels of 9300000000028" }, app.Rows("ProductLabelLinesListView"));
 			Assert.Equal(("PEN-BLUE", "5"), (app.Host.Find<Button>("ProductButton").Text, app.Host.Find<Entry>("QuantityEntry").Text));
+			Assert.Null(app.Host.Find<Label>("BarcodeEntry").Text);
 
 			// A product picked after a scan does not take the scanned barcode.
 			Pick("STAPLER");

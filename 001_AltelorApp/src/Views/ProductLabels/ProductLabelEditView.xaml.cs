@@ -199,9 +199,10 @@ namespace Altelor.App.Views.ProductLabels
             object selectedItem = ProductLabelLinesListView.SelectedItem;
             if (selectedItem is ProductLabelLineDisplay productLabelLineDisplay)
             {
-                // Product and quantity are copied back so the line can be re-added after editing;
-                // the barcode label is not restored.
+                // Product, barcode label and quantity are copied back so the line can be re-added
+                // after editing.
                 ProductButton.Text = productLabelLineDisplay.ProductLabelLine.ProductID;
+                BarcodeEntry.Text = productLabelLineDisplay.ProductLabelLine.Barcode;
                 QuantityEntry.Text = productLabelLineDisplay.ProductLabelLine.Quantity.ToString();
                 // The stored line is deleted before the displayed row is removed.
                 await ProductLabelHelper.DeleteProductLabelLineAsync(productLabelLineDisplay.ProductLabelLine);
