@@ -17,6 +17,7 @@ namespace Altelor.App.BusinessLogic
     public static class AddressHelper
     {
         private static readonly object SyncObject = new object();
+        private static readonly SemaphoreSlim SyncSemaphore = new SemaphoreSlim(1, 1);
 
         /// <summary>
         /// Syncs addresses incrementally from the stored AddressLastUpdated time. It does nothing
@@ -26,7 +27,7 @@ namespace Altelor.App.BusinessLogic
         {
             if (DeviceHelper.IsConnected)
             {
-                if (Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+                if (await SyncSemaphore.WaitAsync(SettingHelper.TimeoutMaxWait))
                 {
                     int retryCout = 0;
                     do
@@ -42,13 +43,7 @@ namespace Altelor.App.BusinessLogic
                             var setting = await SettingHelper.GetOrCreateAsync(dbConnection, "AddressLastUpdated");
                             DateTime lastUpdated = await SettingHelper.GetLastUpdatedDateTime(dbConnection, setting, false);
 
-                            // With no stored sync time, local addresses are wiped so the full
-                            // download below can use plain inserts.
-                            if (lastUpdated == DateTime.MinValue)
-                            {
-                                await dbConnection.DeleteAllAsync<Address>();
-                            }
-                            if (forceFresh)
+                            if (forceFresh || retryCout > 0)
                             {
                                 await SettingHelper.SetAsync(dbConnection, "AdressesLastRefreshed", DateTime.Now.ToString());
                             }
@@ -56,13 +51,24 @@ namespace Altelor.App.BusinessLogic
                             {
                                 DateTime lastRefreshed = await SettingHelper.GetDateTimeAsync(dbConnection, "AdressesLastRefreshed");
                                 // When not forced, the download is skipped if the last refresh is
-                                // within DataRefreshInterval minutes. The continue still runs
-                                // finally, which ends the loop.
+                                // within DataRefreshInterval minutes. The continue then ends
+                                // the loop.
                                 if (!(lastRefreshed.AddMinutes(SettingHelper.DataRefreshInterval) > DateTime.Now))
                                 {
                                     await SettingHelper.SetAsync(dbConnection, "AdressesLastRefreshed", DateTime.Now.ToString());
                                 }
-                                else continue;
+                                else
+                                {
+                                    retryCout = int.MaxValue;
+                                    continue;
+                                }
+                            }
+
+                            // With no stored sync time, local addresses are wiped so the full
+                            // download below can use plain inserts.
+                            if (lastUpdated == DateTime.MinValue)
+                            {
+                                await dbConnection.DeleteAllAsync<Address>();
                             }
 
                             if (loadingIndicator)
@@ -95,13 +101,14 @@ namespace Altelor.App.BusinessLogic
                                 }
                             }
 
-                            if (setting != null)
+                            if (setting != null && response?.Addresses != null)
                             {
                                 // The sync mark advances only after the rows are written, so a
                                 // failed download is fetched again from the old mark.
                                 setting.Value = localTime.ToString();
                                 await SettingHelper.SetAsync(setting);
                             }
+                            retryCout = int.MaxValue;
                         }
                         catch (Exception ex)
                         {
@@ -119,17 +126,16 @@ namespace Altelor.App.BusinessLogic
                             else
                             {
                                 UserDialogs.Instance.HideLoading();
+                                retryCout = int.MaxValue;
                                 throw;
                             }
                         }
                         finally
                         {
                             if (hideLoadingIndicatorWhenDone) UserDialogs.Instance.HideLoading();
-                            // finally runs on every pass, including retries, and sets retryCout to
-                            // MaxValue, so the loop never repeats. The lock is released even when
-                            // the exception is rethrown.
-                            Monitor.Exit(SyncObject);
-                            retryCout = int.MaxValue;
+                            // finally runs on every pass, including retries. The lock is released
+                            // once the loop ends, even when the exception is rethrown.
+                            if (retryCout > 3) SyncSemaphore.Release();
                         }
                     } while (retryCout <= 3);
                 }
