@@ -38,6 +38,7 @@ namespace Altelor.App.BusinessLogic
                 var retryCount = 0;
                 while (true)
                 {
+                    var retrying = false;
                     try
                     {
                         // Captured before the request, so the stored watermark is no later than
@@ -57,10 +58,10 @@ namespace Altelor.App.BusinessLogic
                         }
 
                         var lastRefreshed = await SettingHelper.GetDateTimeAsync(dbConnection, "CardLastRefreshed");
-                        // Runs when forced or when DataRefreshInterval minutes have passed since
-                        // the last refresh. For example, a refresh at 10:00 with a 30-minute
+                        // Runs when forced, on a retry, with no watermark, or when
+                        // DataRefreshInterval minutes have passed since the last refresh. For example, a refresh at 10:00 with a 30-minute
                         // interval is next due at 10:30.
-                        if (forceFresh || !(lastRefreshed.AddMinutes(SettingHelper.DataRefreshInterval) > DateTime.Now))
+                        if (forceFresh || retryCount > 0 || lastUpdated == DateTime.MinValue || !(lastRefreshed.AddMinutes(SettingHelper.DataRefreshInterval) > DateTime.Now))
                         {
                             // Stamped before the request, so a failed attempt still counts as a
                             // refresh for the throttle.
@@ -110,7 +111,7 @@ namespace Altelor.App.BusinessLogic
 
                             // The watermark moves only after the response has been applied, so an
                             // exception leaves it in place for the next attempt.
-                            if (setting != null)
+                            if (setting != null && response?.Cards != null)
                             {
                                 setting.Value = localTime.ToString();
                                 await SettingHelper.SetAsync(setting);
@@ -131,6 +132,8 @@ namespace Altelor.App.BusinessLogic
                                 UserDialogs.Instance.HideLoading();
                                 throw;
                             }
+
+                            retrying = true;
                         }
                         else
                         {
@@ -140,16 +143,19 @@ namespace Altelor.App.BusinessLogic
                     }
                     finally
                     {
-                        if (hideLoadingIndicatorWhenDone)
+                        if (!retrying)
                         {
-                            UserDialogs.Instance.HideLoading();
+                            if (hideLoadingIndicatorWhenDone)
+                            {
+                                UserDialogs.Instance.HideLoading();
+                            }
+                            // Cleared on every path that ends the download, including rethrows, so
+                            // a failed download never blocks later calls.
+                            syncObject = 0;
+                            // Forces the loop below to exit after this pass unless a retry is
+                            // pending.
+                            retryCount = int.MaxValue;
                         }
-                        // Cleared on every path, including rethrows, so a failed download never
-                        // blocks later calls.
-                        syncObject = 0;
-                        // Forces the loop below to exit after this pass, whatever happened in the
-                        // try block.
-                        retryCount = int.MaxValue;
                     }
 
                     if (retryCount > 3) break;
