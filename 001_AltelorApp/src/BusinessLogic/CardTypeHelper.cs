@@ -20,11 +20,12 @@ namespace Altelor.App.BusinessLogic
     public static class CardTypeHelper
     {
         private static readonly object SyncObject = new object();
+        private static readonly System.Threading.SemaphoreSlim SyncSemaphore = new System.Threading.SemaphoreSlim(1, 1);
         public static async Task DownloadAsync(bool forceFresh, bool loadingIndicator, bool hideLoadingIndicatorWhenDone = true)
         {
             // Waits up to TimeoutMaxWait for any running download. If it times out, the call does
             // nothing.
-            if (DeviceHelper.IsConnected && System.Threading.Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+            if (DeviceHelper.IsConnected && await SyncSemaphore.WaitAsync(SettingHelper.TimeoutMaxWait))
             {
                 try
                 {
@@ -64,7 +65,7 @@ namespace Altelor.App.BusinessLogic
                             }
                         }
 
-                        if (setting != null)
+                        if (setting != null && response?.CardTypes != null)
                         {
                             setting.Value = localTime.ToString();
                             await SettingHelper.SetAsync(setting);
@@ -84,8 +85,8 @@ namespace Altelor.App.BusinessLogic
                     {
                         UserDialogs.Instance.HideLoading();
                     }
-                    // Releases the lock taken by TryEnter.
-                    System.Threading.Monitor.Exit(SyncObject);
+                    // Releases the lock taken by WaitAsync.
+                    SyncSemaphore.Release();
                 }
             }
         }
