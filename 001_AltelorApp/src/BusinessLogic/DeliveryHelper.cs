@@ -20,6 +20,7 @@ namespace Altelor.App.BusinessLogic
     public static class DeliveryHelper
     {
         private static readonly object SyncObject = new object();
+        private static readonly System.Threading.SemaphoreSlim SyncSemaphore = new System.Threading.SemaphoreSlim(1, 1);
 
         public static async Task DownloadAsync(bool forceFresh, bool loadingIndicator, bool hideLoadingIndicatorWhenDone = true)
         {
@@ -27,7 +28,7 @@ namespace Altelor.App.BusinessLogic
             // while offline.
             if (forceFresh || DeviceHelper.IsConnected)
             {
-                if (System.Threading.Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+                if (await SyncSemaphore.WaitAsync(SettingHelper.TimeoutMaxWait))
                 {
                     try
                     {
@@ -104,7 +105,7 @@ namespace Altelor.App.BusinessLogic
                                 }
                             }
 
-                            if (setting != null)
+                            if (setting != null && response?.Deliveries != null)
                             {
                                 setting.Value = localTime.ToString();
                                 await SettingHelper.SetAsync(setting);
@@ -122,7 +123,7 @@ namespace Altelor.App.BusinessLogic
                         {
                             UserDialogs.Instance.HideLoading();
                         }
-                        System.Threading.Monitor.Exit(SyncObject);
+                        SyncSemaphore.Release();
                     }
                 }
             }
