@@ -54,6 +54,7 @@ namespace Altelor.App.BusinessLogic
             catch (Exception ex)
             {
                 AltelorMaster.ShowErrorMessage(ex);
+                return false;
             }
 
             return true;
