@@ -23,6 +23,11 @@ namespace Altelor.App.BusinessLogic
         /// </summary>
         private static readonly object SyncObject = new object();
 
+        /// <summary>
+        /// Gate that is not tied to a thread, so it can be released after an await.
+        /// </summary>
+        private static readonly System.Threading.SemaphoreSlim DownloadGate = new System.Threading.SemaphoreSlim(1, 1);
+
         #endregion Fields
 
         #region Methods
@@ -35,9 +40,9 @@ namespace Altelor.App.BusinessLogic
         public static async Task DownloadAsync(bool forceFresh, bool loadingIndicator,
             bool hideLoadingIndicatorWhenDone = true)
         {
-            // Monitor holds the lock per thread. Exit in the finally is reached only after this
+            // The gate is not owned by a thread. Release in the finally is reached only after this
             // succeeds, because the early return comes before the try.
-            if (!DeviceHelper.IsConnected || !System.Threading.Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+            if (!DeviceHelper.IsConnected || !await DownloadGate.WaitAsync(SettingHelper.TimeoutMaxWait))
                 return;
 
             try
@@ -75,9 +80,9 @@ namespace Altelor.App.BusinessLogic
                         }
                     }
 
-                    // Unlike the machine sync, the stamp moves forward only when a download
-                    // actually ran.
-                    if (setting != null)
+                    // The stamp moves forward only when a download actually ran and brought a
+                    // list.
+                    if (setting != null && response?.Notes != null)
                     {
                         setting.Value = localTime.ToString();
                         await SettingHelper.SetAsync(setting);
@@ -97,7 +102,7 @@ namespace Altelor.App.BusinessLogic
                 {
                     UserDialogs.Instance.HideLoading();
                 }
-                System.Threading.Monitor.Exit(SyncObject);
+                DownloadGate.Release();
             }
         }
 
