@@ -21,6 +21,7 @@ namespace Altelor.App.BusinessLogic
         #region Fields
 
         private static readonly object SyncObject = new object();
+        private static readonly System.Threading.SemaphoreSlim SyncSemaphore = new System.Threading.SemaphoreSlim(1, 1);
 
         #endregion Fields
 
@@ -33,7 +34,7 @@ namespace Altelor.App.BusinessLogic
         public static async Task DownloadAsync(bool forceFresh, bool loadingIndicator,
             bool hideLoadingIndicatorWhenDone = true)
         {
-            if (!DeviceHelper.IsConnected || !System.Threading.Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+            if (!DeviceHelper.IsConnected || !await SyncSemaphore.WaitAsync(SettingHelper.TimeoutMaxWait))
                 return;
 
             // Allows up to three retries for timeouts and socket errors: the fourth such failure
@@ -60,7 +61,7 @@ namespace Altelor.App.BusinessLogic
                     var lastRefreshed = await SettingHelper.GetDateTimeAsync(dbConnection,
                         "PersonLastRefreshed");
 
-                    if (forceFresh || lastRefreshed.AddMinutes(SettingHelper.DataRefreshInterval) <= DateTime.Now)
+                    if (forceFresh || retryCount > 0 || lastUpdated == DateTime.MinValue || lastRefreshed.AddMinutes(SettingHelper.DataRefreshInterval) <= DateTime.Now)
                     {
                         await SettingHelper.SetAsync(dbConnection, "PersonLastRefreshed", DateTime.Now.ToString());
 
@@ -98,12 +99,13 @@ namespace Altelor.App.BusinessLogic
                             }
                         }
 
-                        if (setting != null)
+                        if (setting != null && response?.People != null)
                         {
                             setting.Value = localTime.ToString();
                             await SettingHelper.SetAsync(setting);
                         }
                     }
+                    retryCount = int.MaxValue;
                 }
                 catch (Exception ex)
                 {
@@ -121,6 +123,7 @@ namespace Altelor.App.BusinessLogic
                     else
                     {
                         UserDialogs.Instance.HideLoading();
+                        retryCount = int.MaxValue;
                         throw;
                     }
                 }
@@ -130,12 +133,10 @@ namespace Altelor.App.BusinessLogic
                     {
                         UserDialogs.Instance.HideLoading();
                     }
-                    // Runs on every pass, including those that go on to retry, so a retry runs
-                    // after the lock was released.
-                    System.Threading.Monitor.Exit(SyncObject);
-                    // Set in finally, so the loop always ends after one pass, whatever the catch
-                    // did.
-                    retryCount = int.MaxValue;
+                    // Released only on the pass that ends the loop, so retries run while the
+                    // lock is still held.
+                    if (retryCount > 3)
+                        SyncSemaphore.Release();
                 }
             } while (retryCount <= 3);
         }
@@ -155,9 +156,10 @@ namespace Altelor.App.BusinessLogic
 
         public static async Task<int> GetPersonNewId()
         {
-            // Locally created people get negative ids: with 2 of them stored, this returns -3.
-            // Deleting one can make the next id repeat a used one.
-            return (await DatabaseHelper.GetAsyncConnection().Table<Person>().Where(person => person.Oid < 0).CountAsync() * -1) - 1;
+            // Locally created people get negative ids: the next one is one below the lowest
+            // stored negative id, so with -1 and -2 stored this returns -3.
+            var lowest = await DatabaseHelper.GetAsyncConnection().Table<Person>().Where(person => person.Oid < 0).OrderBy(person => person.Oid).FirstOrDefaultAsync();
+            return (lowest?.Oid ?? 0) - 1;
         }
 
         public static async Task<List<Person>> GetPersonsByCardAsync(int key)
