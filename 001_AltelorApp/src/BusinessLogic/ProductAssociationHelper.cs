@@ -11,13 +11,13 @@ namespace Altelor.App.BusinessLogic
     public static class ProductAssociationHelper
     {
         /// <summary>
-        /// Fills only Oid and ProductAssociatedToName, sorted by ProductAssociatedFromName, for
+        /// Fills only Oid and ProductAssociatedToName, sorted by ProductAssociatedToName, for
         /// associations that start from the given product.
         /// </summary>
         public static async Task<List<ProductAssociation>> GetProductAssociations(Product product)
         {
             string query = "select Oid, ProductAssociatedToName from ProductAssociation where ProductAssociatedFrom = ?"
-                + " ORDER BY ProductAssociatedFromName";
+                + " ORDER BY ProductAssociatedToName";
 
             return await DatabaseHelper.GetAsyncConnection()
                 .QueryAsync<ProductAssociation>(query, product.Oid);
