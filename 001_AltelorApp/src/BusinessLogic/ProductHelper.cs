@@ -21,6 +21,8 @@ namespace Altelor.App.BusinessLogic
 
         static readonly object SyncObject = new object();
 
+        static readonly SemaphoreSlim DownloadSemaphore = new SemaphoreSlim(1, 1);
+
         #endregion
 
         #region Methods
@@ -29,7 +31,7 @@ namespace Altelor.App.BusinessLogic
         {
             // Only one download runs at a time; a caller that cannot get the lock within the
             // configured wait, or that has no connection, returns without doing anything.
-            if (DeviceHelper.IsConnected && Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+            if (DeviceHelper.IsConnected && await DownloadSemaphore.WaitAsync(SettingHelper.TimeoutMaxWait))
             {
                 try
                 {
@@ -78,10 +80,10 @@ namespace Altelor.App.BusinessLogic
 
                 	var productLastRefreshed = await SettingHelper.GetDateTimeAsync(dbConnection, "ProductLastRefreshed");
 
-                	// The refresh interval throttles downloads unless forceFresh is set. The
-                	// refresh time is recorded before downloading, so a failed download still
-                	// waits for the next interval.
-                	if (forceFresh || productLastRefreshed.AddMinutes(SettingHelper.DataRefreshInterval) <= DateTime.Now)
+                	// The refresh interval throttles downloads unless forceFresh is set or none has
+                	// completed yet. The refresh time is recorded before downloading, so a failed
+                	// update still waits for the next interval.
+                	if (forceFresh || lastUpdated == DateTime.MinValue || productLastRefreshed.AddMinutes(SettingHelper.DataRefreshInterval) <= DateTime.Now)
                 	{
                 		await SettingHelper.SetAsync(dbConnection, "ProductLastRefreshed", DateTime.Now.ToString());
 
@@ -226,9 +228,9 @@ namespace Altelor.App.BusinessLogic
                 finally
                 {
                     UserDialogs.Instance.HideLoading();
-                    // Exit is reached only from inside the lock, because the whole try block sits
-                    // inside the successful TryEnter.
-                    Monitor.Exit(SyncObject);
+                    // Release is reached only from inside the lock, because the whole try block sits
+                    // inside the successful WaitAsync.
+                    DownloadSemaphore.Release();
                 }	
             }
         }
@@ -253,7 +255,7 @@ namespace Altelor.App.BusinessLogic
 
                 // Each site and primary location is filled from the local database before sorting
                 // by SiteID.
-                result.AddRange(productSites.OrderBy(p => p.Site.SiteID));
+                result.AddRange(productSites.OrderBy(p => p.Site?.SiteID));
             }
 
             return result;
@@ -298,8 +300,8 @@ namespace Altelor.App.BusinessLogic
                     args.Add($"%{searchWord}%");
                 }
 
-                // Trim takes the characters of "AND " one by one, so it strips any trailing run of
-                // A, N, D and spaces, not just the final " AND ".
+                // The Core Trim extension removes the string "AND " from the ends, so only the
+                // final "AND " goes.
                 filterQuery = filterQuery.Trim("AND ");
                 
                 searchQuery = $"{searchQuery} OR ({filterQuery})";
