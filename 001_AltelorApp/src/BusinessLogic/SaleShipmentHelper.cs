@@ -18,6 +18,7 @@ namespace Altelor.App.BusinessLogic
     public static class SaleShipmentHelper
     {
         private static readonly object SyncObject = new object();
+        private static readonly SemaphoreSlim SyncSemaphore = new SemaphoreSlim(1, 1);
 
         public static async Task DownloadAsync(bool forceFresh, bool loadingIndicator, bool fullRefresh, 
             bool hideLoadingIndicatorWhenDone = true)
@@ -27,7 +28,7 @@ namespace Altelor.App.BusinessLogic
 
             // Only one download runs at a time. A caller that can't get the lock within the
             // timeout returns without downloading.
-            if (Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+            if (await SyncSemaphore.WaitAsync(SettingHelper.TimeoutMaxWait))
             {
                 try
                 {
@@ -50,7 +51,7 @@ namespace Altelor.App.BusinessLogic
                     var lastRefreshed = await SettingHelper.GetDateTimeAsync(connection, "SaleShipmentLastRefreshed");
                     // Example: with an interval of 5 minutes and a last refresh at 10:00, a
                     // refresh without force runs only from 10:05 on.
-                    if (!(forceFresh || lastRefreshed.AddMinutes(SettingHelper.ShortDataRefreshInterval) <= DateTime.Now))
+                    if (!(forceFresh || lastUpdated == DateTime.MinValue || lastRefreshed.AddMinutes(SettingHelper.ShortDataRefreshInterval) <= DateTime.Now))
                         return;
 
                     // Record refresh action
@@ -83,7 +84,8 @@ namespace Altelor.App.BusinessLogic
                             await connection.InsertAllAsync(response.SaleShipments.Where(l => !l.IsDeleted));
                             foreach (var shipment in response.SaleShipments.Where(l => !l.IsDeleted))
                             {
-                                await connection.InsertAllAsync(shipment.Lines.Select(l => l));
+                                if (shipment.Lines != null)
+                                    await connection.InsertAllAsync(shipment.Lines.Select(l => l));
                             }
                         }
                         else
@@ -111,15 +113,18 @@ namespace Altelor.App.BusinessLogic
 
 
                                 // delete any lines locally that are no longer on the server
-                                var downloadedLines = shipment.Lines.Select(l => l.Oid);
-                                var lines = await connection.Table<SaleShipmentLine>()
-                                    .Where(l => l.SaleShipmentOid == shipment.Oid && !downloadedLines.Contains(l.Oid))
-                                    .ToListAsync();
-                                if (lines != null)
-                                    foreach (var line in lines)
-                                    {
-                                        await connection.DeleteAsync(line);
-                                    }
+                                if (shipment.Lines != null)
+                                {
+                                    var downloadedLines = shipment.Lines.Select(l => l.Oid);
+                                    var lines = await connection.Table<SaleShipmentLine>()
+                                        .Where(l => l.SaleShipmentOid == shipment.Oid && !downloadedLines.Contains(l.Oid))
+                                        .ToListAsync();
+                                    if (lines != null)
+                                        foreach (var line in lines)
+                                        {
+                                            await connection.DeleteAsync(line);
+                                        }
+                                }
 
 
                                 // reset the scan and pick quantities of shipments that are still being picked locally
@@ -171,7 +176,7 @@ namespace Altelor.App.BusinessLogic
 
                     // On an exception this is skipped, so the next incremental download starts
                     // again from the previous timestamp.
-                    if (setting != null)
+                    if (setting != null && response?.SaleShipments != null)
                     {
                         setting.Value = downloadStarted.ToString();
                         await SettingHelper.SetAsync(setting);
@@ -187,7 +192,7 @@ namespace Altelor.App.BusinessLogic
                     // A caller that chains several downloads can pass false to keep one indicator
                     // up across them.
                     if (hideLoadingIndicatorWhenDone) UserDialogs.Instance.HideLoading();
-                    Monitor.Exit(SyncObject);
+                    SyncSemaphore.Release();
                 }
             }
         }
