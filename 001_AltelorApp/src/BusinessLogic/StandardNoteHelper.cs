@@ -22,6 +22,9 @@ namespace Altelor.App.BusinessLogic
     // Object to lock for synchronisation
     private static readonly object SyncObject = new object();
 
+    // Semaphore that serialises downloads across awaits and threads
+    private static readonly SemaphoreSlim SyncSemaphore = new SemaphoreSlim(1, 1);
+
     /// <summary>
     /// Downloads the latest standard notes from the cloud and saves them to the local database.
     /// </summary>
@@ -39,8 +42,8 @@ namespace Altelor.App.BusinessLogic
         return;
       }
 
-      // Lock the synchronisation object to prevent simultaneous accesses
-      if (Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+      // Wait on the synchronisation semaphore to prevent simultaneous accesses
+      if (await SyncSemaphore.WaitAsync(SettingHelper.TimeoutMaxWait))
       {
         // When the lock is not won within the timeout the method returns without downloading and
         // without touching the loading indicator.
@@ -95,9 +98,8 @@ namespace Altelor.App.BusinessLogic
               }
             }
 
-            // The watermark moves forward only when the request did not throw; if the response is
-            // null it still moves forward.
-            if (setting != null)
+            // The watermark moves forward only when the request did not throw and brought a list.
+            if (setting != null && response?.StandardNotes != null)
             {
               // Update the last updated time of the setting.
               setting.Value = localTime.ToString();
@@ -120,7 +122,7 @@ namespace Altelor.App.BusinessLogic
           }
 
           // Released in finally so an exception cannot leave later downloads waiting for the lock.
-          Monitor.Exit(SyncObject);
+          SyncSemaphore.Release();
         }
       }
     }
