@@ -25,6 +25,11 @@ namespace Altelor.App.BusinessLogic
     private static readonly object SyncObject = new object();
 
     /// <summary>
+    /// A semaphore that serialises downloads across awaits.
+    /// </summary>
+    private static readonly SemaphoreSlim SyncSemaphore = new SemaphoreSlim(1, 1);
+
+    /// <summary>
     /// Ends the picking the stock transfer.
     /// </summary>
     /// <param name="stockTransferOut">The instance of the stock trnasfer to end picking.</param>
@@ -57,7 +62,7 @@ namespace Altelor.App.BusinessLogic
         if (forceFresh || DeviceHelper.IsConnected)
         {
             // Lock the synchronisation object to prevent simultaneous accesses
-            if (Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+            if (await SyncSemaphore.WaitAsync(SettingHelper.TimeoutMaxWait))
             {
                 try
                 {
@@ -96,7 +101,7 @@ namespace Altelor.App.BusinessLogic
                                 await dbConnection.DeleteAllAsync<StockTransferOut>();
                                 await dbConnection.InsertAllAsync(response.StockTransferOuts.Where(l => !l.IsDeleted), true);
 
-                                foreach (var pickList in response.StockTransferOuts.Where(l => !l.IsDeleted))
+                                foreach (var pickList in response.StockTransferOuts.Where(l => !l.IsDeleted && l.Lines != null))
                                 {
                                     await dbConnection.InsertAllAsync(pickList.Lines.Select(l => l), true);
                                 }
@@ -113,8 +118,8 @@ namespace Altelor.App.BusinessLogic
                                     if (transferOutInDb == null ||
                                         transferOutInDb.PickingStatus != Core.Portable.Enumerations.PickingStatus.Picking)
                                     {
-                                        // This path dereferences Lines, so a downloaded transfer
-                                        // with null Lines throws and the whole download stops.
+                                        // A downloaded transfer with null Lines is treated as
+                                        // having no lines.
                                         await dbConnection.InsertOrReplaceAsync(stockTransferOut);
                                         if (stockTransferOut.Lines != null)
                                         {
@@ -127,7 +132,7 @@ namespace Altelor.App.BusinessLogic
                                         // we therefore need to delete lines in the database that are no longer in the cloud.
 
                                         // get the lines that were downloaded.
-                                        var downloadedLines = stockTransferOut.Lines.Select(l => l.Oid);
+                                        var downloadedLines = (stockTransferOut.Lines ?? Enumerable.Empty<StockTransferOutLine>()).Select(l => l.Oid);
                                         // get database lines with the given stock transfer out key which do not contain items with keys in downloaded lines
                                         var linesInDatabase = await dbConnection.Table<StockTransferOutLine>()
                                             .Where(l => l.StockTransferOutOid == transferOut.Oid && !downloadedLines.Contains(l.Oid)).ToListAsync();
@@ -154,7 +159,7 @@ namespace Altelor.App.BusinessLogic
 
                         }
 
-                        if (setting != null)
+                        if (setting != null && response?.StockTransferOuts != null)
                         {
                             // Update the setting with the current date time
                             setting.Value = localTime.ToString();
@@ -170,7 +175,7 @@ namespace Altelor.App.BusinessLogic
                 {
                     // Always hides the indicator, even when the caller did not show one.
                     UserDialogs.Instance.HideLoading();
-                    Monitor.Exit(SyncObject);
+                    SyncSemaphore.Release();
                 }
             }
         }
