@@ -135,6 +135,11 @@ namespace Altelor.App.BusinessLogic
         {
           await DatabaseHelper.InsertOrReplaceAllAsync(dbConnection,
             response.Stocktakes.Where(l => l.IsDeleted == false));
+
+          foreach (var deletedStocktake in response.Stocktakes.Where(l => l.IsDeleted == true))
+          {
+            await DeleteStocktakeAsync(deletedStocktake);
+          }
         }
       }
       catch (Exception e)
