@@ -20,6 +20,7 @@ namespace Altelor.App.BusinessLogic
     public static class SystemReferenceHelper
     {
         private static readonly object SyncObject = new object();
+        private static readonly SemaphoreSlim DownloadLock = new SemaphoreSlim(1, 1);
 
         /// <summary>
         /// Skips silently when offline or when another download holds the lock past the timeout; no
@@ -27,9 +28,9 @@ namespace Altelor.App.BusinessLogic
         /// </summary>
         public static async Task DownloadAsync(bool forceFresh, bool loadingIndicator, bool hideLoadingIndicatorWhenDone = true)
         {
-            // Monitor is thread-affine, yet the awaits below may resume on another thread, so the
-            // Exit in finally can run on a thread that does not own the lock.
-            if (DeviceHelper.IsConnected && Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+            // A semaphore is not thread-affine, so the release in finally is safe even when the
+            // awaits below resume on another thread.
+            if (DeviceHelper.IsConnected && await DownloadLock.WaitAsync(SettingHelper.TimeoutMaxWait))
             {
                 try
                 {
@@ -66,8 +67,8 @@ namespace Altelor.App.BusinessLogic
                                 LastUpdated = lastUpdated
                             });
 
-                        // A null response or list leaves the table as it was, while the
-                        // last-updated stamp below still advances.
+                        // A null response or list leaves the table and the last-updated stamp
+                        // below as they were.
                         if (serviceResponse?.SystemReferences != null)
                         {
                             // Rows flagged IsDeleted are removed instead of stored; any other row
@@ -82,7 +83,7 @@ namespace Altelor.App.BusinessLogic
 
                         // The stamp moves only after the rows are written; an exception above
                         // skips this, so the next run asks again from the old time.
-                        if (lastUpdatedSetting != null)
+                        if (lastUpdatedSetting != null && serviceResponse?.SystemReferences != null)
                         {
                             lastUpdatedSetting.Value = localTime.ToString();
                             await SettingHelper.SetAsync(lastUpdatedSetting);
@@ -102,7 +103,7 @@ namespace Altelor.App.BusinessLogic
                     {
                         UserDialogs.Instance.HideLoading();
                     }
-                    Monitor.Exit(SyncObject);
+                    DownloadLock.Release();
                 }
             }
         }
@@ -116,7 +117,7 @@ namespace Altelor.App.BusinessLogic
             var query = DatabaseHelper.GetAsyncConnection().Table<SystemReference>().Where(systemreference => systemreference.SystemTypeName == "SERVICE-ORDER-ACTIVITY-TYPE");
 
             if (!string.IsNullOrEmpty(searchText))
-                query = query.Where(s => s.SystemTypeName.IndexOf(searchText, StringComparison.CurrentCultureIgnoreCase) >= 0);
+                query = query.Where(s => s.Code.Contains(searchText));
 
             return (await query.ToListAsync()).OrderBy(systemreference => systemreference.SystemTypeName).ToList();
         }
@@ -140,7 +141,8 @@ namespace Altelor.App.BusinessLogic
 
         public async static Task<List<SystemReference>> GetSearchLookupSystemReferences(string searchText)
         {
-            var items =   await DatabaseHelper.GetAsyncConnection().Table<SystemReference>().Where(s => s.SystemTypeName == "SERVICE-ORDER-ACTIVITY-TYPE" && s.SystemTypeName.IndexOf(searchText, StringComparison.CurrentCultureIgnoreCase) >= 0).ToListAsync();
+            var text = searchText ?? string.Empty;
+            var items =   await DatabaseHelper.GetAsyncConnection().Table<SystemReference>().Where(s => s.SystemTypeName == "SERVICE-ORDER-ACTIVITY-TYPE" && s.Code.Contains(text)).ToListAsync();
             return items.OrderBy(systemreference => systemreference.SystemTypeName).ToList();
         }
 
