@@ -32,7 +32,7 @@ namespace Altelor.App.Common
             var customerName = await SettingHelper.GetAsync("HostName");
             if (customerName != null)
             {
-                properties.Add("Customer", customerName.Value);
+                properties = new Dictionary<string, string>(properties) { ["Customer"] = customerName.Value };
             }
 
             Analytics.TrackEvent(name, properties);
