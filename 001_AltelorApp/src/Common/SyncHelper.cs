@@ -19,9 +19,10 @@ namespace Altelor.App.Common
         {
             if (!DeviceHelper.IsConnected) return;
 
-            // If another sync holds SyncObject for longer than 50 ms, this call returns without
+            // If another sync holds SyncSemaphore for longer than 50 ms, this call returns without
             // doing anything and without showing any error.
-            if (!Monitor.TryEnter(SyncObject, TimeoutMaxWait)) return;
+            if (!await SyncSemaphore.WaitAsync(TimeoutMaxWait)) return;
+            SyncHeld.Value = true;
 
             try
             {
@@ -102,8 +103,9 @@ namespace Altelor.App.Common
             finally
             {
                 // The lock is released and the loading indicator is hidden on every path that got
-                // past TryEnter, including the early interval return.
-                Monitor.Exit(SyncObject);
+                // past the wait, including the early interval return.
+                SyncHeld.Value = false;
+                SyncSemaphore.Release();
                 UserDialogs.Instance.HideLoading();
             }
         }
@@ -150,7 +152,8 @@ namespace Altelor.App.Common
 
             // This uses SettingHelper.TimeoutMaxWait, not the TimeoutMaxWait constant declared in
             // this class.
-            if (!Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait)) return null;
+            var ownsLock = !SyncHeld.Value;
+            if (ownsLock && !await SyncSemaphore.WaitAsync(SettingHelper.TimeoutMaxWait)) return null;
 
             try
             {
@@ -211,7 +214,7 @@ namespace Altelor.App.Common
             }
             finally
             {
-                Monitor.Exit(SyncObject);
+                if (ownsLock) SyncSemaphore.Release();
             }
 
             // Reached only after an exception has been caught and shown. The null result makes
@@ -219,5 +222,7 @@ namespace Altelor.App.Common
             return null;
         }
         private static readonly object SyncObject = new object();
+        private static readonly SemaphoreSlim SyncSemaphore = new SemaphoreSlim(1, 1);
+        private static readonly AsyncLocal<bool> SyncHeld = new AsyncLocal<bool>();
     }
 }
