@@ -8,7 +8,7 @@ namespace Altelor.App.Convertor
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            long result = System.Convert.ToInt64(value);
+            double result = System.Convert.ToInt64(value);
 
             var order = 0;
             var sizes = new[] {"B", "KB", "MB", "GB", "TB"};
