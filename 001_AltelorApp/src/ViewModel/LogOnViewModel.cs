@@ -96,11 +96,10 @@ namespace Altelor.App.ViewModel
             {
                 hostName = "https://" + hostName;
             }
-            // Works from the original HostName rather than the https-prefixed value, lower-casing
-            // it and removing every "debug".
+            // Works from the https-prefixed value, lower-casing it and removing every "debug".
             if (this.HostName?.ToLower().Contains("debug") == true)
             {
-                hostName = this.HostName.ToLower().Replace("debug", string.Empty);
+                hostName = hostName.ToLower().Replace("debug", string.Empty);
             }
 
             var uri = new Uri(hostName);
