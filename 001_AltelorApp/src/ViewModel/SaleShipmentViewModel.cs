@@ -323,13 +323,21 @@ namespace Altelor.App.ViewModel
             }
             base.IsBusy = true;
             List<SaleShipment> listItems = new List<SaleShipment>();
-            if (this.SaleShipments.Count == 0)
+            try
             {
-                // The fetch always asks for the Unassigned filter with the current search text and
-                // user Oid. It only runs when the cache is empty; FilterText is applied below to
-                // whatever was fetched.
-                List<SaleShipment> sl = await SaleShipmentHelper.GetSaleShipmentsAsync(SaleShipmentPickingFilter.Unassigned, SearchText, AltelorApplication.LoggedUser.Oid);
-                SaleShipments = new ObservableCollection<SaleShipment>(sl);
+                if (this.SaleShipments.Count == 0)
+                {
+                    // The fetch always asks for the Unassigned filter with the current search text and
+                    // user Oid. It only runs when the cache is empty; FilterText is applied below to
+                    // whatever was fetched.
+                    List<SaleShipment> sl = await SaleShipmentHelper.GetSaleShipmentsAsync(SaleShipmentPickingFilter.Unassigned, SearchText, AltelorApplication.LoggedUser.Oid);
+                    SaleShipments = new ObservableCollection<SaleShipment>(sl);
+                }
+            }
+            catch
+            {
+                base.IsBusy = false;
+                throw;
             }
             // An empty or null FilterText keeps every cached shipment. A value other than the two
             // known strings leaves listItems empty, so nothing is listed.
@@ -403,9 +411,9 @@ namespace Altelor.App.ViewModel
             // Writes the edited copy first, then puts it into the list in place of the item with
             // the same Oid.
             await SaleShipmentHelper.InsertOrReplaceAsync(EditSaleShipment);
-            // The selection is set to the list's existing instance before that instance is
-            // replaced by EditSaleShipment.
-            SelectedSaleShipment = SaleShipments.FirstOrDefault(l => l.Oid == EditSaleShipment.Oid);
+            // The selection is set to EditSaleShipment, which replaces the list's existing
+            // instance below.
+            SelectedSaleShipment = EditSaleShipment;
             SaleShipment originalItem = SaleShipments.FirstOrDefault(l => l.Oid == EditSaleShipment.Oid);
             int position = SaleShipments.IndexOf(originalItem);
             SaleShipments.Remove(originalItem);
@@ -424,7 +432,7 @@ namespace Altelor.App.ViewModel
             if (EditSaleShipmentLine.ProductOid != 0)
             {
                 await SaleShipmentLineHelper.InsertOrReplaceAsync(EditSaleShipmentLine);
-                SelectedSaleShipmentLine = SaleShipmentLines.FirstOrDefault(l => l.Oid == EditSaleShipmentLine.Oid);
+                SelectedSaleShipmentLine = EditSaleShipmentLine;
                 SaleShipmentLine originalItem = SaleShipmentLines.FirstOrDefault(l => l.Oid == EditSaleShipmentLine.Oid);
                 int position = SaleShipmentLines.IndexOf(originalItem);
                 SaleShipmentLines.Remove(originalItem);
