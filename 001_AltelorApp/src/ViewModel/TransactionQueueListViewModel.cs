@@ -40,10 +40,15 @@ namespace Altelor.App.ViewModel
             UserDialogs.Instance.HideLoading();
             UserDialogs.Instance.ShowLoading("Loading queues items...", AltelorApplication.DefaultMaskType);
 
-            var items = await TransactionQueueHelper.GetTransactionQueues(Filter);
-            TransactionQueues = new ObservableCollection<Models.TransactionQueue>(items);
-
-            UserDialogs.Instance.HideLoading();
+            try
+            {
+                var items = await TransactionQueueHelper.GetTransactionQueues(Filter);
+                TransactionQueues = new ObservableCollection<Models.TransactionQueue>(items);
+            }
+            finally
+            {
+                UserDialogs.Instance.HideLoading();
+            }
         }
     }
 }
