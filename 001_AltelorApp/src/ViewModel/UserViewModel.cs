@@ -59,10 +59,18 @@ namespace Altelor.App.ViewModel
 
             IsBusy = true;
 
-            if (Users == null || Users.Count == 0)
+            try
             {
-                var lookups = await UserHelper.GetUsers();
-                Users = new ObservableCollection<User>(lookups);
+                if (Users == null || Users.Count == 0)
+                {
+                    var lookups = await UserHelper.GetUsers();
+                    Users = new ObservableCollection<User>(lookups);
+                }
+            }
+            catch
+            {
+                IsBusy = false;
+                throw;
             }
 
             var resultList = string.IsNullOrEmpty(SearchText) ? Users.ToList() : Users.Where(u => u.UserName.IndexOf(SearchText, StringComparison.CurrentCultureIgnoreCase) >= 0).ToList();
