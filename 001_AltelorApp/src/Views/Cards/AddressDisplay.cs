@@ -22,29 +22,28 @@ namespace Altelor.App.Views.Cards
                 }
                 if (!string.IsNullOrEmpty(address.Street1))
                 {
-                    // Each part after Name gets a leading comma, so a missing Name leaves the line
-                    // starting with ", ", e.g. ", 1 Main St".
-                    builder.Append(", ").Append(address.Street1);
+                    // Each part after Name gets a leading comma only when text precedes it.
+                    builder.Append(builder.Length > 0 ? ", " : string.Empty).Append(address.Street1);
                 }
                 if (!string.IsNullOrEmpty(address.Street2))
                 {
-                    builder.Append(", ").Append(address.Street2);
+                    builder.Append(builder.Length > 0 ? ", " : string.Empty).Append(address.Street2);
                 }
                 if (!string.IsNullOrEmpty(address.Street3))
                 {
-                    builder.Append(", ").Append(address.Street3);
+                    builder.Append(builder.Length > 0 ? ", " : string.Empty).Append(address.Street3);
                 }
                 if (!string.IsNullOrEmpty(address.Street4))
                 {
-                    builder.Append(", ").Append(address.Street4);
+                    builder.Append(builder.Length > 0 ? ", " : string.Empty).Append(address.Street4);
                 }
                 if (!string.IsNullOrEmpty(address.Suburb))
                 {
-                    builder.Append(", ").Append(address.Suburb);
+                    builder.Append(builder.Length > 0 ? ", " : string.Empty).Append(address.Suburb);
                 }
                 if (!string.IsNullOrEmpty(address.State))
                 {
-                    builder.Append(", ").Append(address.State);
+                    builder.Append(builder.Length > 0 ? ", " : string.Empty).Append(address.State);
                 }
                 if (!string.IsNullOrEmpty(address.PostCode))
                 {
