@@ -11,6 +11,7 @@ using Altelor.App.BusinessLogic;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -135,13 +136,13 @@ namespace Altelor.App.Views.Deliveries
                 // the button hides and the message shows.
                 foreach (var deliveryLine in deliveryDetailViewModel.DeliveryLines.Where(l => l.IsDelivered == false))
                 {
-                    // The address joins five parts with spaces; Replace turns each pair of
+                    // The address joins five parts with spaces; Regex.Replace turns each run of
                     // adjacent spaces left by empty parts into one.
                     DeliveryLineDisplay deliveryLineDisplay = new DeliveryLineDisplay()
                     {
                         DeliveryLine = deliveryLine,
                         CardIDWithName = $"{deliveryLine.DeliverToName} ({deliveryLine.ContactName})",
-                        AddressDisplay = $"{deliveryLine.CustomerAddressStreet1} {deliveryLine.CustomerAddressStreet2} {deliveryLine.CustomerAddressStreet3} {deliveryLine.CustomerAddressStreet4} {deliveryLine.CustomerAddressSuburb}".Replace("  ", " ")
+                        AddressDisplay = Regex.Replace($"{deliveryLine.CustomerAddressStreet1} {deliveryLine.CustomerAddressStreet2} {deliveryLine.CustomerAddressStreet3} {deliveryLine.CustomerAddressStreet4} {deliveryLine.CustomerAddressSuburb}", " {2,}", " ")
                     };
 
                     deliveryLineDisplays.Add(deliveryLineDisplay);
