@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -101,7 +102,7 @@ namespace Altelor.App.Views.Deliveries
                     {
                         DeliveryLine = item,
                         CardIDWithName = item.DeliverToName + " (" + item.ContactName + ")",
-                        AddressDisplay = (item.CustomerAddressStreet1 + " " + item.CustomerAddressStreet2 + " " + item.CustomerAddressStreet3 + " " + item.CustomerAddressStreet4 + " " + item.CustomerAddressSuburb).Replace("  ", " ")
+                        AddressDisplay = Regex.Replace(item.CustomerAddressStreet1 + " " + item.CustomerAddressStreet2 + " " + item.CustomerAddressStreet3 + " " + item.CustomerAddressStreet4 + " " + item.CustomerAddressSuburb, " {2,}", " ")
                     };
                     list.Add(obj);
                 }
@@ -284,14 +285,24 @@ namespace Altelor.App.Views.Deliveries
 
             if (Return)
             {
-                UserDialogs.Instance.ShowLoading("Updating...", AltelorApplication.DefaultMaskType);
+                try
+                {
+                    UserDialogs.Instance.ShowLoading("Updating...", AltelorApplication.DefaultMaskType);
 
-                // Disabled during completion so a double tap cannot complete the same line twice.
-                NextButton.IsEnabled = false;
-                await CompleteDeliveryLine();
-                NextButton.IsEnabled = true;
-
-                UserDialogs.Instance.HideLoading();
+                    // Disabled during completion so a double tap cannot complete the same line twice.
+                    NextButton.IsEnabled = false;
+                    await CompleteDeliveryLine();
+                }
+                catch (Exception exception)
+                {
+                    UserDialogs.Instance.HideLoading();
+                    AltelorMaster.ShowErrorMessage(exception);
+                }
+                finally
+                {
+                    NextButton.IsEnabled = true;
+                    UserDialogs.Instance.HideLoading();
+                }
             }
         }
 
@@ -351,7 +362,7 @@ namespace Altelor.App.Views.Deliveries
 
             if (photo != null)
             {
-                var stream = await photo.OpenReadAsync();
+                using var stream = await photo.OpenReadAsync();
 
                 if (stream != null)
                 {
