@@ -46,6 +46,7 @@ namespace Altelor.App.Views.ProductLabels
                     productLabelLineDisplays.Add(await productLabelLine.ToDisplay());
                 }
                 productLabelEditViewModel.ProductLabelLines = new System.Collections.ObjectModel.ObservableCollection<ProductLabelLineDisplay>(productLabelLineDisplays);
+                UpdateDetails();
             };
             // Must follow the BindingContext assignment, since PopulateToolbarItems adds nothing
             // while ViewModel is null.
@@ -168,7 +169,14 @@ namespace Altelor.App.Views.ProductLabels
                 }, ToolbarItemOrder.Primary, 0));
                 toolbarItems.Add(new ToolbarItem("Submit", ViewHelper.GetButtonPath("Save"), async () =>
                 {
-                    await SubmitProductLabel();
+                    try
+                    {
+                        await SubmitProductLabel();
+                    }
+                    catch (Exception ex)
+                    {
+                        AltelorMaster.ShowErrorMessage(ex);
+                    }
                 }, ToolbarItemOrder.Primary, 0));
             }
         }
