@@ -65,7 +65,11 @@ namespace Altelor.App.Views.ProductLabels
                 new ToolbarItem(
                      "New",
                      ViewHelper.GetButtonPath("Add"),
-                     async () => { await NewProductLabel(); },
+                     async () =>
+                     {
+                         try { await NewProductLabel(); }
+                         catch (Exception ex) { AltelorMaster.ShowErrorMessage(ex); }
+                     },
                      ToolbarItemOrder.Primary,
                      0
                 )
