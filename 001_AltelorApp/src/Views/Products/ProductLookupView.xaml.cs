@@ -24,9 +24,9 @@ namespace Altelor.App.Views.Products
 
             BindingContext = new ProductLookupViewModel { CategoryType = CategoryType.StockControlProducts };
 
-            Appearing += (sender, e) =>
+            Appearing += async (sender, e) =>
             {
-                Task.Run(() => Task.Delay(1));
+                await Task.Delay(1);
                 SearchBar.Focus();
             };
         }
