@@ -150,6 +150,10 @@ namespace Altelor.App.Views.PurchaseReceipts
                     await SearchList(string.Empty, ViewModel.SelectedObject);
                     await ViewModel.ExecuteLoadItemsCommand();
                 }
+                catch (Exception ex)
+                {
+                    AltelorMaster.ShowErrorMessage(ex);
+                }
                 finally
                 {
                     // Reset in finally so a failed send or download cannot leave refresh blocked
