@@ -163,6 +163,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
             lineGrid.Children.Add(AcceptVarianceButton);
 
             RepickButton = CreateActionButton("Repick", 7);
+            RepickButton.IsVisible = false;
             RepickButton.Clicked += RepickButton_Clicked;
             lineGrid.Children.Add(RepickButton);
 
