@@ -98,6 +98,9 @@ namespace Altelor.App.Views.SaleShipmentPicking
             }
             catch (Exception ex)
             {
+                ScrollView.IsVisible = true;
+                ((SaleShipmentPickingLineDetailViewModel)BindingContext).IsPageReady = true;
+                PageBusy.HideBusy();
                 Logging.LogException(ex);
                 Logging.DisplayErrorMessage(ex);
             }
@@ -160,6 +163,9 @@ namespace Altelor.App.Views.SaleShipmentPicking
             }
             catch (Exception ex)
             {
+                ScrollView.IsVisible = true;
+                ((SaleShipmentPickingLineDetailViewModel)BindingContext).IsPageReady = true;
+                PageBusy.HideBusy();
                 Logging.LogException(ex);
                 Logging.DisplayErrorMessage(ex);
             }
