@@ -184,9 +184,10 @@ namespace Altelor.App.Views.ServiceCalls
                 {
                     var selectedServiceCallActivityPart = ViewModel.SelectedServiceCallActivityPart;
 
-                    // No blank-to-zero step here: clearing this field saves nothing and shows no
-                    // warning, so the previous back-order quantity stays stored.
-                    if (decimal.TryParse(BackOrderQuantityEntry.Text, out var result))
+                    // Blank or whitespace input saves the back-order quantity as 0, so clearing
+                    // the field resets it instead of raising a warning.
+                    var quantityText = string.IsNullOrWhiteSpace(BackOrderQuantityEntry.Text) ? "0" : BackOrderQuantityEntry.Text;
+                    if (decimal.TryParse(quantityText, out var result))
                     {
                         selectedServiceCallActivityPart.BackOrderQuantity = result;
 
