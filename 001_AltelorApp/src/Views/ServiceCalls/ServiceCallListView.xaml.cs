@@ -145,24 +145,23 @@ namespace Altelor.App.Views.ServiceCalls
             var dbConnection = DatabaseHelper.GetAsyncConnection();
 
             // Only labour activities count toward the time shown. If the labour type row is
-            // absent, every row is skipped and the list is shown empty even when calls exist.
+            // absent, every row falls back to the call's own date.
             var type = await dbConnection.Table<SystemReference>().Where(r => r.SystemTypeName == "SERVICE-ORDER-ACTIVITY-TYPE" && r.Code == "LBR").FirstOrDefaultAsync();
-            if (type != null)
+            foreach (var serviceCall in ViewModel.ServiceCalls)
             {
-                foreach (var serviceCall in ViewModel.ServiceCalls)
+                var call = serviceCall;
+                call.Customer = await DatabaseHelper.GetObjectByServerOid<Card>(dbConnection, call.CustomerOid);
+                // Takes the first labour activity dated today or later. With none, the row
+                // falls back to the call's own date.
+                ServiceCallActivity activity = null;
+                if (type != null)
+                    activity = await dbConnection.Table<ServiceCallActivity>().Where(a => a.ServiceCallOid == call.Oid && a.TypeOid == type.Oid && a.Date >= DateTime.Today).FirstOrDefaultAsync();
+                listViewDisplays.Add(new ListViewDisplay()
                 {
-                    var call = serviceCall;
-                    call.Customer = await DatabaseHelper.GetObjectByServerOid<Card>(dbConnection, call.CustomerOid);
-                    // Takes the first labour activity dated today or later. With none, the row
-                    // falls back to the call's own date.
-                    var activity = await dbConnection.Table<ServiceCallActivity>().Where(a => a.ServiceCallOid == call.Oid && a.TypeOid == type.Oid && a.Date >= DateTime.Today).FirstOrDefaultAsync();
-                    listViewDisplays.Add(new ListViewDisplay()
-                    {
-                        Data = serviceCall,
-                        Text = String.Format("SRVORD # {0} - Call {1}", serviceCall.ServiceOrderTransactionNumber, serviceCall.TransactionNumber),
-                        Detail = String.Format("{0:dd/MM HH:mm} - {1}", activity == null ? serviceCall.Date.ToLocalTime() : activity.Date.Date.Add(activity.StartTime.ToLocalTime().TimeOfDay), serviceCall.Customer?.Name)
-                    });
-                }
+                    Data = serviceCall,
+                    Text = String.Format("SRVORD # {0} - Call {1}", serviceCall.ServiceOrderTransactionNumber, serviceCall.TransactionNumber),
+                    Detail = String.Format("{0:dd/MM HH:mm} - {1}", activity == null ? serviceCall.Date.ToLocalTime() : activity.Date.Date.Add(activity.StartTime.ToLocalTime().TimeOfDay), serviceCall.Customer?.Name)
+                });
             }
 
             ListServiceOrderCall.ItemsSource = listViewDisplays;
