@@ -140,13 +140,22 @@ namespace Altelor.App.Views
             UserDialogs.Instance.HideLoading();
             UserDialogs.Instance.ShowLoading("Uploading database...", AltelorApplication.DefaultMaskType);
 
-            AppSaveLocalDatabaseResponse response = await SaveRestLocalDatabaseResponse();
+            try
+            {
+                AppSaveLocalDatabaseResponse response = await SaveRestLocalDatabaseResponse();
 
-            // A response with Result false reports a failed upload. Errors thrown before this line
-            // skip both the alert and the hide below.
-            UserDialogs.Instance.Alert((response.Result == false) ? "Upload failed" : "Filename: " + response.Filename);
-
-            UserDialogs.Instance.HideLoading();
+                // A response with Result false reports a failed upload. Errors thrown before this line
+                // are shown as errors, and the mask is hidden either way.
+                UserDialogs.Instance.Alert((response.Result == false) ? "Upload failed" : "Filename: " + response.Filename);
+            }
+            catch (Exception ex)
+            {
+                AltelorMaster.ShowErrorMessage(ex);
+            }
+            finally
+            {
+                UserDialogs.Instance.HideLoading();
+            }
         }
 
         protected override void OnAppearing()
