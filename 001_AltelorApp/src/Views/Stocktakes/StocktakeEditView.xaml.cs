@@ -87,6 +87,7 @@ namespace Altelor.App.Views.Stocktakes
                 // Replaces the whole collection rather than merging, so lines added or removed
                 // elsewhere show up after the next appearance.
                 stocktakeViewModel.StocktakeLines = new System.Collections.ObjectModel.ObservableCollection<StocktakeLineDisplay>(stocktakeLineDisplays);
+                UpdateDetails();
             };
 
             // The add and remove buttons are set once here from the status at construction; a
@@ -288,7 +289,7 @@ namespace Altelor.App.Views.Stocktakes
         /// </summary>
         public void OnStocktakeLineItemSelected(object sender, ItemTappedEventArgs args)
         {
-            this.RemoveItemButton.IsVisible = this.stocktakeLineListView.SelectedItem != null;
+            this.RemoveItemButton.IsVisible = this.stocktakeLineListView.SelectedItem != null && ViewModel?.Stocktake?.Status == StocktakeStatus.Counting;
         }
 
         /// <summary>
@@ -408,11 +409,19 @@ namespace Altelor.App.Views.Stocktakes
                     // Status is set to Submitted only after this call returns; if sending throws,
                     // the local stocktake keeps its previous status, but its new clear mode is
                     // already saved.
-                    await AppServiceHelper.SendAsync(new Core.DataTransferObjects.App.RequestObjects.AppFinaliseStocktake
+                    try
                     {
-                        RequestHeader = AppServiceHelper.GetRequestHeader(),
-                        Stocktake = stocktake
-                    });
+                        await AppServiceHelper.SendAsync(new Core.DataTransferObjects.App.RequestObjects.AppFinaliseStocktake
+                        {
+                            RequestHeader = AppServiceHelper.GetRequestHeader(),
+                            Stocktake = stocktake
+                        });
+                    }
+                    catch (Exception e)
+                    {
+                        AltelorMaster.ShowErrorMessage(e);
+                        return;
+                    }
 
                     stocktake.Status = StocktakeStatus.Submitted;
                     await dbConnection.UpdateAsync(stocktake);
