@@ -242,7 +242,7 @@ namespace Altelor.Core.BusinessLogic
                             p.ContractPriceType != ContractPriceType.QuantityMinimumOptional &&
                             p.ContractPriceType != ContractPriceType.ProductDisabled))
                             {
-                                if (ValidateContract(contract, productContract, priceLine.Product))
+                                if (priceLine.Product != null && ValidateContract(contract, productContract, priceLine.Product))
                                 {
                                     if (priceLine.Product.Oid == productContract.Product)
                                     {
@@ -308,7 +308,7 @@ namespace Altelor.Core.BusinessLogic
                     {
                         // Takes the first category entry the comparer accepts, whatever its price
                         // type.
-                        var categoryContract = contract.CategoryContracts.FirstOrDefault(l => categoryComparer(l.Category, product.Category.Oid));
+                        var categoryContract = contract.CategoryContracts.FirstOrDefault(l => product.Category != null && categoryComparer(l.Category, product.Category.Oid));
                         if (categoryContract != null)
                         {
                             value = categoryContract.Value;
@@ -345,7 +345,7 @@ namespace Altelor.Core.BusinessLogic
             // Markup from cost applies only to products whose category is of the stock control
             // type.
             if (contractPrice.ContractPriceType == ContractPriceType.MarkupFromCost)
-                return product.Category.CategoryType == CategoryType.StockControlProducts;
+                return product.Category?.CategoryType == CategoryType.StockControlProducts;
 
             if (contractPrice.ContractPriceType == ContractPriceType.PriceLevel)
                 return product.ProductPriceLevels.Any(l => l.PriceLevel == contractPrice.PriceLevel);
