@@ -80,19 +80,19 @@ namespace Altelor.Core.BusinessLogic
 
                     case ContractPriceType.GrossProfitFromCostPrice1Cost:
                         // A gross-margin price grossed up by tax, for example EachCost 60, Value
-                        // 40, tax 15 gives 100 * 60 / 60 = 100, then 115. taxCode must be non-null
-                        // and Value must not be 100 here.
-                        discountedPrice = 100 * product.EachCost / (100 - contractPrice.Value) * (100 + taxCode.Value) / 100;
+                        // 40, tax 15 gives 100 * 60 / 60 = 100, then 115. Tax is added only when a
+                        // tax code is present, and Value must not be 100 here.
+                        discountedPrice = taxCode != null ? 100 * product.EachCost / (100 - contractPrice.Value) * (100 + taxCode.Value) / 100 : 100 * product.EachCost / (100 - contractPrice.Value);
                         break;
 
                     case ContractPriceType.GrossProfitFromFifoCost:
-                        discountedPrice = 100 * product.EachCost / (100 - contractPrice.Value) * (100 + taxCode.Value) / 100;
+                        discountedPrice = taxCode != null ? 100 * product.EachCost / (100 - contractPrice.Value) * (100 + taxCode.Value) / 100 : 100 * product.EachCost / (100 - contractPrice.Value);
                         break;
                     case ContractPriceType.MatchCompetitor:
                         // Enumerable.Min throws on an empty sequence, so the product needs at
                         // least one competitor price level with a non-zero price. For example,
                         // level 12 and competitor 10.99 give 10.99.
-                        var competitorPrice = product.ProductPriceLevels.Where(ppl => ppl.PriceLevel.CompetitorPrice && ppl.FixedPriceIncTax != 0).Min(ppl => ppl.FixedPriceIncTax);
+                        var competitorPrice = product.ProductPriceLevels.Where(ppl => ppl.PriceLevel != null && ppl.PriceLevel.CompetitorPrice && ppl.FixedPriceIncTax != 0).Min(ppl => ppl.FixedPriceIncTax);
                         discountedPrice = Math.Min(levelPrice, competitorPrice);
                         break;
                 }
