@@ -109,21 +109,22 @@ namespace Altelor.Core.BusinessLogic
                                                break;
                                            case ContractPriceType.GrossProfitFromCostPrice1Cost:
                                                // Grosses cost up so that the contract value is the
-                                               // margin on the ex-tax price, then adds tax. An
+                                               // margin on the ex-tax price, then adds tax if a tax
+                                               // code is present. An
                                                // EachCost of 60 and a value of 40 give 6000 / 60 =
                                                // 100, and a tax value of 10 makes that 100 × 110 /
                                                // 100 = 110.
-                                               price = 100 * product.EachCost / (100 - contractPrice.Value) * (100 + taxCode.Value) / 100;
+                                               price = taxCode != null ? 100 * product.EachCost / (100 - contractPrice.Value) * (100 + taxCode.Value) / 100 : 100 * product.EachCost / (100 - contractPrice.Value);
                                                break;
                                            case ContractPriceType.GrossProfitFromFifoCost:
-                                               price = 100 * product.EachCost / (100 - contractPrice.Value) * (100 + taxCode.Value) / 100;
+                                               price = taxCode != null ? 100 * product.EachCost / (100 - contractPrice.Value) * (100 + taxCode.Value) / 100 : 100 * product.EachCost / (100 - contractPrice.Value);
                                                break;
                                            case ContractPriceType.MatchCompetitor:
                                                // Only competitor levels with a non-zero fixed
                                                // inc-tax price count. The result is the lower of
                                                // the cheapest such price and the level price, so
                                                // matching never raises the price.
-                                               var competitorPriceLevels = product.ProductPriceLevels.Where(ppl => ppl.PriceLevel.CompetitorPrice && ppl.FixedPriceIncTax != 0).ToList();
+                                               var competitorPriceLevels = product.ProductPriceLevels.Where(ppl => ppl.PriceLevel != null && ppl.PriceLevel.CompetitorPrice && ppl.FixedPriceIncTax != 0).ToList();
                                                if (competitorPriceLevels.Count > 0)
                                                {
                                                    price = Math.Min(levelPrice, competitorPriceLevels.Min(ppl => ppl.FixedPriceIncTax));
@@ -373,7 +374,7 @@ namespace Altelor.Core.BusinessLogic
                     // The default level wins over everything chosen so far when it is strictly
                     // cheaper, so a stock product's each price never exceeds its default level's
                     // price.
-                    var defaultPricelevel = product.ProductPriceLevels.ToList().Find(l => l.PriceLevel.Default);
+                    var defaultPricelevel = product.ProductPriceLevels.ToList().Find(l => l.PriceLevel?.Default ?? false);
                     if (defaultPricelevel != null)
                     {
                         var defaultPricelevelPriceIncTax = GetEachSellPrice(defaultPricelevel, ThresholdValueType.IncTax);
