@@ -54,8 +54,15 @@ namespace Altelor.Core.Functions
                         foreach (var d in dirsToDelete)
                         {
                             infoLog += $"{logIndentation}Deleting {d}" + Environment.NewLine;
-                            directoriesDeleted += $"{d.Replace(directoryRootPath, string.Empty)}{reportNewline}";
-                            Directory.Delete(d, true);
+                            try
+                            {
+                                Directory.Delete(d, true);
+                                directoriesDeleted += $"{d.Replace(directoryRootPath, string.Empty)}{reportNewline}";
+                            }
+                            catch (Exception ex)
+                            {
+                                infoLog += $"{logIndentation}{ex.Message}" + Environment.NewLine;
+                            }
                         }
                     }
                     else
