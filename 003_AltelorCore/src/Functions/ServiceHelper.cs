@@ -35,23 +35,24 @@ namespace Altelor.Core.Functions
 		public static async Task<T> SendAsync<TR, T>(Uri url, TR request, int timeoutSeconds)
 			where T : new()
 		{
-			var client = GetHttpClient(url, timeoutSeconds);
-
-			var relativeServiceSegment = $"json/reply/{request.ToString().Substring(request.ToString().LastIndexOf('.') + 1)}";
-
-			HttpContent content = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
-			var target = new Uri(client.BaseAddress, relativeServiceSegment);
-			using (var response = await client.PostAsync(target, content))
+			using (var client = GetHttpClient(url, timeoutSeconds))
 			{
-				response.EnsureSuccessStatusCode();
+				var relativeServiceSegment = $"json/reply/{request.ToString().Substring(request.ToString().LastIndexOf('.') + 1)}";
 
-				using (var stream = await response.Content.ReadAsStreamAsync())
-				using (var streamReader = new StreamReader(stream))
-				using (var jsonReader = new JsonTextReader(streamReader))
+				HttpContent content = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
+				var target = new Uri(client.BaseAddress, relativeServiceSegment);
+				using (var response = await client.PostAsync(target, content))
 				{
-					// T is read straight from the response stream, so the reply body is never
-					// buffered as a whole string.
-					return new JsonSerializer().Deserialize<T>(jsonReader);
+					response.EnsureSuccessStatusCode();
+
+					using (var stream = await response.Content.ReadAsStreamAsync())
+					using (var streamReader = new StreamReader(stream))
+					using (var jsonReader = new JsonTextReader(streamReader))
+					{
+						// T is read straight from the response stream, so the reply body is never
+						// buffered as a whole string.
+						return new JsonSerializer().Deserialize<T>(jsonReader);
+					}
 				}
 			}
 		}
@@ -63,15 +64,16 @@ namespace Altelor.Core.Functions
 
 		public static async Task SendAsync<TR>(Uri url, TR request, int timeoutSeconds)
 		{
-			var client = GetHttpClient(url, timeoutSeconds);
-
-			var relativeServiceSegment = $"json/reply/{request.ToString().Substring(request.ToString().LastIndexOf('.') + 1)}";
-
-			HttpContent content = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
-			var target = new Uri(client.BaseAddress, relativeServiceSegment);
-			using (var response = await client.PostAsync(target, content))
+			using (var client = GetHttpClient(url, timeoutSeconds))
 			{
-				response.EnsureSuccessStatusCode();
+				var relativeServiceSegment = $"json/reply/{request.ToString().Substring(request.ToString().LastIndexOf('.') + 1)}";
+
+				HttpContent content = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
+				var target = new Uri(client.BaseAddress, relativeServiceSegment);
+				using (var response = await client.PostAsync(target, content))
+				{
+					response.EnsureSuccessStatusCode();
+				}
 			}
 		}
 
