@@ -151,11 +151,6 @@ namespace Altelor.Core.Functions
 				"™"
 			};
 
-			for (var i = 0; i < placesToFind.Length; i++)
-			{
-				sb.Replace(placesToFind[i], replacements[i]);
-			}
-
 			// Uppercase BR and P are lowered first so that the marker insertions below also match
 			// them.
 			sb.Replace("<BR", "<br");
@@ -172,6 +167,11 @@ namespace Altelor.Core.Functions
 			sb.Replace("</div>", $"{Environment.NewLine}{Environment.NewLine}</div>");
 
 			var noHTMLText = Regex.Replace(sb.ToString(), @"<[^>]*>", string.Empty);
+
+			for (var i = 0; i < placesToFind.Length; i++)
+			{
+				noHTMLText = noHTMLText.Replace(placesToFind[i], replacements[i]);
+			}
 
 			// Trims every line, which removes the spaces left around the inserted breaks by the
 			// earlier whitespace collapsing.
@@ -260,7 +260,7 @@ namespace Altelor.Core.Functions
 			// depends on the platform. Runs of the replacement are then merged, so "a<>b" with "_"
 			// gives "a__b" and then "a_b".
 			var s = Regex.Replace(fileName, "[" + Regex.Escape(new string(Path.GetInvalidFileNameChars())) + "]", replaceWith);
-			while (s.Contains(replaceWith + replaceWith))
+			while (!string.IsNullOrEmpty(replaceWith) && s.Contains(replaceWith + replaceWith))
 			{
 				s = s.Replace(replaceWith + replaceWith, replaceWith);
 			}
@@ -506,7 +506,7 @@ namespace Altelor.Core.Functions
 			var wordStartIndex = 0;
 
 			var letters = source.ToCharArray();
-			var previousChar = '\0';
+			var previousChar = letters[0];
 
 			// Skip the first letter - we always want to break on the next
 			for (var i = 1; i < letters.Length; i++)
