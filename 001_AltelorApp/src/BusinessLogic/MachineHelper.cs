@@ -81,14 +81,12 @@ namespace Altelor.App.BusinessLogic
                             await dbConnection.DeleteAsync(theDeletedMachine);
                         }
                     }
-                }
 
-                // Runs even when the refresh was skipped, so the last-updated stamp moves forward
-                // without any download.
-                if (setting != null)
-                {
-                    setting.Value = localTime.ToString();
-                    await SettingHelper.SetAsync(setting);
+                    if (setting != null && response?.Machines != null)
+                    {
+                        setting.Value = localTime.ToString();
+                        await SettingHelper.SetAsync(setting);
+                    }
                 }
             }
             catch (Exception ex)

@@ -17,12 +17,12 @@ namespace Altelor.App.BusinessLogic
     /// </summary>
     public static class ProductUnitHelper
     {
-        private static readonly object SyncObject = new object();
+        private static readonly System.Threading.SemaphoreSlim SyncSemaphore = new System.Threading.SemaphoreSlim(1, 1);
         public static async Task DownloadAsync(bool forceFresh, bool loadingIndicator, bool hideLoadingIndicatorWhenDone = true)
         {
             // Waits up to TimeoutMaxWait for any running download. If it times out, the call does
             // nothing.
-            if (DeviceHelper.IsConnected && System.Threading.Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+            if (DeviceHelper.IsConnected && await SyncSemaphore.WaitAsync(SettingHelper.TimeoutMaxWait))
             {
                 try
                 {
@@ -60,7 +60,7 @@ namespace Altelor.App.BusinessLogic
                             }
                         }
 
-                        if (setting != null)
+                        if (setting != null && response?.ProductUnits != null)
                         {
                             setting.Value = localTime.ToString();
                             await SettingHelper.SetAsync(setting);
@@ -78,7 +78,7 @@ namespace Altelor.App.BusinessLogic
                     {
                         UserDialogs.Instance.HideLoading();
                     }
-                    System.Threading.Monitor.Exit(SyncObject);
+                    SyncSemaphore.Release();
                 }
             }
         }

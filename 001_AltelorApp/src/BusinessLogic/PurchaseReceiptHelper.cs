@@ -24,7 +24,7 @@ namespace Altelor.App.BusinessLogic
         /// <summary>
         /// Lock that keeps two receipt downloads from running at once on any thread.
         /// </summary>
-        private static readonly object SyncObject = new object();
+        private static readonly SemaphoreSlim SyncSemaphore = new SemaphoreSlim(1, 1);
 
         /// <summary>
         /// Downloads receipts changed since the last sync. forceFresh skips both the connectivity
@@ -36,7 +36,7 @@ namespace Altelor.App.BusinessLogic
             {
                 // If another download holds the lock past the wait limit, this call returns and
                 // does nothing rather than queueing behind it.
-                if (!Monitor.TryEnter(SyncObject, SettingHelper.TimeoutMaxWait))
+                if (!await SyncSemaphore.WaitAsync(SettingHelper.TimeoutMaxWait))
                     return;
 
                 try
@@ -73,7 +73,7 @@ namespace Altelor.App.BusinessLogic
                                 await dbConnection.DeleteAllAsync<PurchaseReceiptLine>();
                                 await dbConnection.DeleteAllAsync<PurchaseReceipt>();
                                 await dbConnection.InsertAllAsync(response.PurchaseReceipts.Where(l => !l.IsDeleted));
-                                foreach (PurchaseReceipt purchaseReceipt in response.PurchaseReceipts.Where(l => !l.IsDeleted))
+                                foreach (PurchaseReceipt purchaseReceipt in response.PurchaseReceipts.Where(l => !l.IsDeleted && l.Lines != null))
                                 {
                                     await dbConnection.InsertAllAsync(purchaseReceipt.Lines.Select(l => l));
                                 }
@@ -108,9 +108,8 @@ namespace Altelor.App.BusinessLogic
                                         }
 
                                         // Local lines of this receipt that the server no longer
-                                        // returned are removed. Lines must not be null at this
-                                        // point, or Select throws and the download fails.
-                                        var downloadedLines = receipt.Lines.Select(l => l.ServerOid);
+                                        // returned are removed; null Lines count as no lines.
+                                        var downloadedLines = (receipt.Lines ?? Enumerable.Empty<PurchaseReceiptLine>()).Select(l => l.ServerOid);
                                         var existingPurchaseReceiptLines = await dbConnection
                                             .Table<PurchaseReceiptLine>()
                                             .Where(l => l.PurchaseReceiptOid == receipt.Oid && !downloadedLines.Contains(l.ServerOid))
@@ -136,7 +135,7 @@ namespace Altelor.App.BusinessLogic
                         }
                         // The timestamp only moves on after a download that did not throw, so a
                         // failed run is retried from the same point.
-                        if (setting != null)
+                        if (setting != null && response?.PurchaseReceipts != null)
                         {
                             setting.Value = localTime.ToString();
                             await SettingHelper.SetAsync(setting);
@@ -152,7 +151,7 @@ namespace Altelor.App.BusinessLogic
                     // Runs on every path that took the lock, including when no download was due,
                     // so the lock is always released.
                     UserDialogs.Instance.HideLoading();
-                    Monitor.Exit(SyncObject);
+                    SyncSemaphore.Release();
                 }
             }
         }
