@@ -22,7 +22,7 @@ namespace Altelor.App.BusinessLogic
             {
                 UserDialogs.Instance.HideLoading();
                 UserDialogs.Instance.ShowLoading("Downloading attachment...", AltelorApplication.DefaultMaskType);
-                var httpClient = ServiceHelper.GetHttpClient(AppServiceHelper.GetUrl());
+                using var httpClient = ServiceHelper.GetHttpClient(AppServiceHelper.GetUrl());
                 // Asks for an identity encoding, so the bytes arrive uncompressed.
                 httpClient.DefaultRequestHeaders.AcceptEncoding.Add(new System.Net.Http.Headers.StringWithQualityHeaderValue("Identity"));
 

@@ -31,7 +31,7 @@ namespace Altelor.App.ViewModel
         /// </summary>
         public async Task<AppValidateCredentialsResponse> GetRestClientLoginResponse()
         {
-            HttpClient httpClient = ServiceHelper.GetHttpClient(AppServiceHelper.GetUrl(), AppServiceHelper.GetTimeout(true));
+            using HttpClient httpClient = ServiceHelper.GetHttpClient(AppServiceHelper.GetUrl(), AppServiceHelper.GetTimeout(true));
             StringContent stringContent = new StringContent(JsonConvert.SerializeObject(new AppValidateCredentials() { RequestHeader = AppServiceHelper.GetRequestHeader(), DeviceID = DeviceInfo.Name }), Encoding.UTF8, "application/json");
             HttpResponseMessage httpResponseMessage = await httpClient.PostAsync("json/reply/AppValidateCredentials", stringContent);
             httpResponseMessage.EnsureSuccessStatusCode();

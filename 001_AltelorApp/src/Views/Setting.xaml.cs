@@ -261,7 +261,7 @@ namespace Altelor.App.Views
 
             if (data != null)
             {
-                var httpClient = ServiceHelper.GetHttpClient(AppServiceHelper.GetUrl(), AppServiceHelper.GetTimeout(shortTimeout: false)); // Use alternate setting as this can take a long time
+                using var httpClient = ServiceHelper.GetHttpClient(AppServiceHelper.GetUrl(), AppServiceHelper.GetTimeout(shortTimeout: false)); // Use alternate setting as this can take a long time
                 // The byte array is serialized by Json.NET as a Base64 string, which is about a
                 // third larger than the file.
                 var httpContent = new StringContent(JsonConvert.SerializeObject(new AppSaveLocalDatabase
