@@ -93,6 +93,7 @@ namespace Altelor.Tests.Core
         public void Text_ConvertAndFormat()
         {
             Assert.Equal("Hello World\nNext\n\nPara", "<html><head><title>t</title></head>Hello&nbsp;<b>World</b><br>Next<p>Para</p><script>x()</script>".ConvertHtmlToPlainText().Replace(Environment.NewLine, "\n"));
+            Assert.Equal("a < b and c > d", "a &lt; b and c &gt; d".ConvertHtmlToPlainText());
             Assert.Equal("| Red | Blue", "<ul><li>Red</li><li>Blue</li></ul>".ConvertHtmlToMitaRenDescription());
             Assert.Equal("<DIV style=\"FONT-SIZE: 10pt; FONT-FAMILY: Arial\"><li>Red</DIV>", "|Red".ConvertMitaRenDescriptionToHtml());
             Assert.Equal("Bold", @"{\fonttbl Arial;}\b Bold\b0}".ConvertRtfToPlainText());
@@ -100,6 +101,7 @@ namespace Altelor.Tests.Core
             Assert.Equal("1234", "123456".FixLength(4, ' ', FixLengthDirection.Left));
             Assert.Equal("[   abc    ]", "[##########]".ReplaceVariable("##########", "abc", "C"));
             Assert.Equal("Customer ID for Sale", "CustomerIDForSale".SplitUpperCase());
+            Assert.Equal("ID Number", "IDNumber".SplitUpperCase());
             Assert.Equal("O%27%27Neil", "O'Neil".EncodeODataParameter());
             Assert.Equal("a &amp; b", "a, & b".EscapeWebEdi().Replace("  ", " "));
             Assert.Equal("a\r\nb\r\nc", "a\nb\rc".NormalizeNewLines());

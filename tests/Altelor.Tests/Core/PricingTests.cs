@@ -50,6 +50,15 @@ namespace Altelor.Tests.Core
             Assert.Equal((10, 11m, 1m, PriceLevelType.Default), (credit.Product, credit.Price, credit.Quantity, credit.PriceLevelType));
         }
 
+        [Fact]
+        public void GrossProfitContract_LineWithoutTaxCodeIsPricedExTax()
+        {
+            var p = new Prod { Oid = 40, Category = Stock, EachCost = 60 }.At(retail, 120);
+            var g = SellPriceHelper.GetProductPriceCollection(null, retail, new[] { ForProduct(40, ContractPriceType.GrossProfitFromCostPrice1Cost, 40) },
+                new[] { new SellLine { Product = p, EachQuantity = 1 } }, Same, false).GetPrice(PriceGroup.Sell, 40);
+            Assert.Equal((100m, (int?)7), (g.Price, g.Contract));
+        }
+
         [Theory]
         [InlineData(false, 20, null)]
         [InlineData(true, 25, 7)]
