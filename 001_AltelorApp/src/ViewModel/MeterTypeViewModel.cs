@@ -76,10 +76,18 @@ namespace Altelor.App.ViewModel
             this.IsBusy = true;
             // Meter types are fetched only while the list is empty. Later searches filter the
             // cached list.
-            if (this.MeterTypes == null || this.MeterTypes.Count == 0)
+            try
             {
-                List<MeterType> meterTypeList = await MeterTypeHelper.GetMeterTypes();
-                this.MeterTypes = new ObservableCollection<MeterType>(meterTypeList);
+                if (this.MeterTypes == null || this.MeterTypes.Count == 0)
+                {
+                    List<MeterType> meterTypeList = await MeterTypeHelper.GetMeterTypes();
+                    this.MeterTypes = new ObservableCollection<MeterType>(meterTypeList);
+                }
+            }
+            catch
+            {
+                this.IsBusy = false;
+                throw;
             }
             // Matches SearchText anywhere in Code, ignoring case. An empty search returns every
             // item.
