@@ -83,7 +83,13 @@ namespace Altelor.Tests.App
 		[Fact]
 		public void J33_StartRunOpensFirstDrop()
 		{
-			StartRun();
+			OpenDeliveries();
+			app.Host.Row("# 70001");
+			app.WaitFor("Delivery");
+			Assert.Contains("12 George St Sydney", app.Rows()[0]);
+			app.Host.AnswerWith("Yes");
+			Tap("StartDeliveryButton");
+			app.WaitFor(nameof(DeliveryLineDetailView));
 			Assert.Equal("InProgress", app.Db.FindAsync<Delivery>(7001).Result.Status);
 			Assert.NotNull(app.Host.Find<Label>("Acme Office Supplies"));
 			Assert.Equal(new[] { "Bright Cafe (Carla Diaz)" }, app.Rows("OutstandingDeliveryLinesListView").Select(r => r.Split(" | ")[0]));
@@ -277,6 +283,13 @@ namespace Altelor.Tests.App
 			Assert.Equal("Lines are required for this product label", app.Host.Dialogs.Last().Message);
 			Scan("9300000000011");
 			Tap("AddItemButton");
+			// With the server down the batch stays open and unposted, and the error is shown.
+			app.StopServer();
+			app.Host.AnswerWith("Yes");
+			Click("Submit");
+			Assert.Equal(("Unable to Connect", 0), (app.Host.Dialogs.Last().Title, app.Host.Errors.Count));
+			Assert.False(Assert.Single(All<ProductLabel>()).Posted);
+			app.StartServer();
 			app.Host.AnswerWith("Yes");
 			Click("Submit");
 			app.WaitFor("Product Labels");

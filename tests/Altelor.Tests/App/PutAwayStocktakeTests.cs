@@ -255,6 +255,13 @@ namespace Altelor.Tests.App
 			Scan("9300000000035");
 			Click("Add Item");
 			app.Host.Type("ClearStockModePicker", "Immediately");
+			// With the server down the count stays open for another try, and the error is shown.
+			app.StopServer();
+			app.Host.AnswerWith("Yes");
+			Click("Submit");
+			Assert.Equal(("Unable to Connect", 0), (app.Host.Dialogs.Last().Title, app.Host.Errors.Count));
+			Assert.Equal(StocktakeStatus.Counting, app.Db.Table<Stocktake>().FirstAsync().Result.Status);
+			app.StartServer();
 			app.Host.AnswerWith("Yes");
 			Click("Submit");
 			app.WaitFor("Stocktakes");

@@ -216,6 +216,9 @@ namespace Altelor.Tests.App
 			Fill(entries[4], "Spare left on site");
 			var part = Assert.Single(All<ServiceCallActivityPart>(), p => p.ServiceCallActivity == activity);
 			Assert.Equal((activity, 501, 3m, 2m, "SN-77", "Spare left on site"), (part.ServiceCallActivity, part.ProductOid, part.UnitQuantityUsed, part.BackOrderQuantity, part.SerialNumber, part.Notes));
+			// A cleared back-order quantity is stored as none.
+			Fill(entries[2], "");
+			Assert.Equal(0m, Assert.Single(All<ServiceCallActivityPart>(), p => p.ServiceCallActivity == activity).BackOrderQuantity);
 
 			// A part without a product keeps its manual code; deleting asks first.
 			Tap(labour.FindByName<Button>("AddServiceOrderActivityPartButton"));

@@ -150,6 +150,11 @@ namespace Altelor.Tests.App
 			var name = Assert.Single(app.Store.Uploads);
 			Assert.True(new FileInfo(Path.Combine(app.Server.DataDirectory, "uploads", name)).Length > 0);
 			Assert.Equal("Filename: " + name, app.Host.Dialogs.Last().Message);
+
+			// With the server down the error is shown and nothing is left hanging.
+			app.StopServer();
+			Settings("Upload Database");
+			Assert.Equal(("Unable to Connect", 0), (app.Host.Dialogs.Last().Title, app.Host.Errors.Count));
 		}
 
 		[Fact]
