@@ -16,7 +16,6 @@ namespace Altelor.App.BusinessLogic
 {
     public static class AddressHelper
     {
-        private static readonly object SyncObject = new object();
         private static readonly SemaphoreSlim SyncSemaphore = new SemaphoreSlim(1, 1);
 
         /// <summary>

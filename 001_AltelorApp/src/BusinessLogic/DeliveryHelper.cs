@@ -19,7 +19,6 @@ namespace Altelor.App.BusinessLogic
     /// </summary>
     public static class DeliveryHelper
     {
-        private static readonly object SyncObject = new object();
         private static readonly System.Threading.SemaphoreSlim SyncSemaphore = new System.Threading.SemaphoreSlim(1, 1);
 
         public static async Task DownloadAsync(bool forceFresh, bool loadingIndicator, bool hideLoadingIndicatorWhenDone = true)

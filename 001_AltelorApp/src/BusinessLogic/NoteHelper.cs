@@ -19,12 +19,8 @@ namespace Altelor.App.BusinessLogic
         #region Fields
 
         /// <summary>
-        /// Lets only one note download run at a time.
-        /// </summary>
-        private static readonly object SyncObject = new object();
-
-        /// <summary>
-        /// Gate that is not tied to a thread, so it can be released after an await.
+        /// Lets only one note download run at a time; not tied to a thread, so it can be released
+        /// after an await.
         /// </summary>
         private static readonly System.Threading.SemaphoreSlim DownloadGate = new System.Threading.SemaphoreSlim(1, 1);
 

@@ -20,7 +20,6 @@ namespace Altelor.App.BusinessLogic
     {
         #region Fields
 
-        private static readonly object SyncObject = new object();
         private static readonly System.Threading.SemaphoreSlim SyncSemaphore = new System.Threading.SemaphoreSlim(1, 1);
 
         #endregion Fields

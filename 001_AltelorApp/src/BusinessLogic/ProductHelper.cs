@@ -19,8 +19,6 @@ namespace Altelor.App.BusinessLogic
     {
         #region Fields
 
-        static readonly object SyncObject = new object();
-
         static readonly SemaphoreSlim DownloadSemaphore = new SemaphoreSlim(1, 1);
 
         #endregion

@@ -17,7 +17,6 @@ namespace Altelor.App.BusinessLogic
 {
     public static class SaleShipmentHelper
     {
-        private static readonly object SyncObject = new object();
         private static readonly SemaphoreSlim SyncSemaphore = new SemaphoreSlim(1, 1);
 
         public static async Task DownloadAsync(bool forceFresh, bool loadingIndicator, bool fullRefresh, 

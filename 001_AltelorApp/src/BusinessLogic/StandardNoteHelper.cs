@@ -19,9 +19,6 @@ namespace Altelor.App.BusinessLogic
   /// </summary>
   public static class StandardNoteHelper
   {
-    // Object to lock for synchronisation
-    private static readonly object SyncObject = new object();
-
     // Semaphore that serialises downloads across awaits and threads
     private static readonly SemaphoreSlim SyncSemaphore = new SemaphoreSlim(1, 1);
 

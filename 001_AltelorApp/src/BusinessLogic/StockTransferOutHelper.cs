@@ -20,11 +20,6 @@ namespace Altelor.App.BusinessLogic
   public static class StockTransferOutHelper
   {
     /// <summary>
-    /// An object to lock synchronisation.
-    /// </summary>
-    private static readonly object SyncObject = new object();
-
-    /// <summary>
     /// A semaphore that serialises downloads across awaits.
     /// </summary>
     private static readonly SemaphoreSlim SyncSemaphore = new SemaphoreSlim(1, 1);

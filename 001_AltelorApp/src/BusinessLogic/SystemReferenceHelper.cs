@@ -19,7 +19,6 @@ namespace Altelor.App.BusinessLogic
     /// </summary>
     public static class SystemReferenceHelper
     {
-        private static readonly object SyncObject = new object();
         private static readonly SemaphoreSlim DownloadLock = new SemaphoreSlim(1, 1);
 
         /// <summary>

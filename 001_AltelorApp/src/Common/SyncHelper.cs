@@ -221,7 +221,6 @@ namespace Altelor.App.Common
             // DownloadDataAsync treat every data set as updated.
             return null;
         }
-        private static readonly object SyncObject = new object();
         private static readonly SemaphoreSlim SyncSemaphore = new SemaphoreSlim(1, 1);
         private static readonly AsyncLocal<bool> SyncHeld = new AsyncLocal<bool>();
     }
