@@ -36,7 +36,7 @@ namespace Altelor.Tests.App
 		void WaitForSites() => Assert.True(app.Host.PumpUntil(() => app.Rows("ProductSitesList").Any(r => r.Contains("QOH: ")), 10000), app.Host.Describe());
 
 		[Fact]
-		public void J15_FindCustomersByFilterTypeAndSearch()
+		public void FindCustomersByFilterTypeAndSearch()
 		{
 			OpenCustomers();
 			Assert.Equal(new[] { "C001", "C002" }, Ids());
@@ -76,7 +76,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J16_LookUpCustomerCardWithContactsAndAddresses()
+		public void LookUpCustomerCardWithContactsAndAddresses()
 		{
 			OpenCard("C001");
 			Shows("Acme Office Supplies", "C001", "TRADE", "Active", "02 9000 1001", "accounts@acme.example", "Head office", "BatchInvoicing", "20/05/2025", "1,520.50", "120.00");
@@ -97,7 +97,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J17_PhoneAndEmailCustomerFromCard()
+		public void PhoneAndEmailCustomerFromCard()
 		{
 			OpenCard("C001");
 			Tap("02 9000 1001");
@@ -106,7 +106,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J18_MapToCustomerAddress()
+		public void MapToCustomerAddress()
 		{
 			OpenCard("C001");
 			Tap("Head office");
@@ -115,7 +115,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J19_ViewContactAndPhoneOrEmailThem()
+		public void ViewContactAndPhoneOrEmailThem()
 		{
 			OpenCard("C001");
 			Row("Alice Wong", "ContactList");
@@ -128,7 +128,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J20_FindProductByIdNameOrBarcodeAndRefresh()
+		public void FindProductByIdNameOrBarcodeAndRefresh()
 		{
 			OpenProducts();
 			Search("PAPER");
@@ -164,7 +164,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J21_ViewProductDetails()
+		public void ViewProductDetails()
 		{
 			OpenProduct("PAPER-A4");
 			Shows("A4 Copy Paper 80gsm Ream", "PAPER-A4", "Paper", "Active", "01/05/2025", "08/05/2025", "01/06/2025", "S001", "A4-80", "GST", "EA");
@@ -176,7 +176,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J22_CheckLiveStockPerSite()
+		public void CheckLiveStockPerSite()
 		{
 			OpenProducts();
 			// Stock moved on the server after the catalogue came down: the Sites list shows the server's figure.
@@ -187,7 +187,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J23_ViewSellPriceByLevel()
+		public void ViewSellPriceByLevel()
 		{
 			OpenProduct("PAPER-A4");
 			Row("TRADE", "ProductPriceLevelListView");
@@ -196,7 +196,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J24_ViewProductSupplier()
+		public void ViewProductSupplier()
 		{
 			OpenProduct("PAPER-A4");
 			Row("S001", "ListProductSupplier");
@@ -206,7 +206,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J25_ViewAlternateIds()
+		public void ViewAlternateIds()
 		{
 			OpenProduct("PAPER-A4");
 			Tap("Alternate IDs");
@@ -218,7 +218,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J26_ViewAssociatedProducts()
+		public void ViewAssociatedProducts()
 		{
 			OpenProduct("PAPER-A4");
 			Tap("Associated Products");
@@ -230,7 +230,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J27_ViewKitComponents()
+		public void ViewKitComponents()
 		{
 			OpenProduct("KIT-DESK");
 			Tap("Kit Items");
@@ -242,7 +242,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J28_ViewProductParts()
+		public void ViewProductParts()
 		{
 			OpenProduct("COPIER-X1");
 			Tap("Parts");
@@ -254,7 +254,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J29_ReadProductNotes()
+		public void ReadProductNotes()
 		{
 			OpenProduct("PAPER-A4");
 			Tap("Notes");
@@ -266,7 +266,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J30_ViewProductImage()
+		public void ViewProductImage()
 		{
 			OpenProduct("PAPER-A4");
 			Tap("Image");
@@ -287,7 +287,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J31_OpenSiteStockAndBinLocations()
+		public void OpenSiteStockAndBinLocations()
 		{
 			OpenProduct("PAPER-A4");
 			WaitForSites();

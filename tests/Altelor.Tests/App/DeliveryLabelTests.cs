@@ -65,7 +65,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J32_SeeAndRefreshOnlyMyDeliveryRuns()
+		public void SeeAndRefreshOnlyMyDeliveryRuns()
 		{
 			OpenDeliveries();
 			Assert.Equal(new[] { "SALDLY # 70001" }, app.Rows().Select(r => r.Split(" | ")[0]));
@@ -81,7 +81,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J33_StartRunOpensFirstDrop()
+		public void StartRunOpensFirstDrop()
 		{
 			OpenDeliveries();
 			app.Host.Row("# 70001");
@@ -96,7 +96,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J34_NavigateToOrPhoneDrop()
+		public void NavigateToOrPhoneDrop()
 		{
 			StartRun();
 			DeviceRequests.Log.Clear();
@@ -106,7 +106,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J35_RecordDeliveryTimeWithPositionReachesServer()
+		public void RecordDeliveryTimeWithPositionReachesServer()
 		{
 			StartRun();
 			Geolocation.Position = new Xamarin.Essentials.Location(-33.86, 151.2);
@@ -131,7 +131,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J36_CaptureSignatureOrPhotoAcceptedByAndNotes()
+		public void CaptureSignatureOrPhotoAcceptedByAndNotes()
 		{
 			StartRun();
 			Sign();
@@ -153,7 +153,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J37_CompleteDropsQueuedUntilServerReachableThenPostRun()
+		public void CompleteDropsQueuedUntilServerReachableThenPostRun()
 		{
 			StartRun();
 			app.Host.Dialogs.Clear();
@@ -211,7 +211,7 @@ namespace Altelor.Tests.App
 		void Scan(string barcode) { app.Host.Scan(barcode); app.Host.PumpUntilIdle(10000); }
 
 		[Fact]
-		public void J38_NewBatchNeedsCurrentSite()
+		public void NewBatchNeedsCurrentSite()
 		{
 			OpenLabels();
 			NewBatch();
@@ -232,7 +232,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J39_AddLabelLinesByLookupAndScanAndRemove()
+		public void AddLabelLinesByLookupAndScanAndRemove()
 		{
 			void Pick(string id)
 			{
@@ -274,7 +274,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J40_SubmitBatchReachesServerAndIsPosted()
+		public void SubmitBatchReachesServerAndIsPosted()
 		{
 			OpenLabels();
 			NewBatch();
@@ -299,7 +299,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J41_DeleteBatchRemovesItAndItsLinesOnly()
+		public void DeleteBatchRemovesItAndItsLinesOnly()
 		{
 			OpenLabels();
 			NewBatch();

@@ -68,7 +68,7 @@ namespace Altelor.Tests.App
 		void PickWhole(string qty, params string[] answers) { Tap("SkipLocationScanningButton"); Manual("ManualQtyScannedTextEntry", qty, answers); }
 
 		[Fact]
-		public void J47_FindShipmentsBySearchScanFilterAndRefresh()
+		public void FindShipmentsBySearchScanFilterAndRefresh()
 		{
 			OpenShipments("olive", "olive123");
 			Assert.Equal(new[] { "10001", "10002", "10003" }, Numbers());
@@ -95,7 +95,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J48_StartPickingClaimsShipmentOnServerAndOpensFirstLine()
+		public void StartPickingClaimsShipmentOnServerAndOpensFirstLine()
 		{
 			StartShipment("10001");
 			Assert.Equal("Deliver to rear dock.", app.Host.Dialogs.Single(d => d.Title == "Shipment Notes").Message);
@@ -106,7 +106,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J48_ShipmentClaimedByAnotherUserIsRefusedWithTheirName()
+		public void ShipmentClaimedByAnotherUserIsRefusedWithTheirName()
 		{
 			OpenShipments();
 			OpenShipment("10003");
@@ -123,7 +123,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J49_CustomerLabelOpensCustomerCard()
+		public void CustomerLabelOpensCustomerCard()
 		{
 			OpenShipments();
 			OpenShipment("10002");
@@ -133,7 +133,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J50_ScansMustMatchLineLocationAndProduct()
+		public void ScansMustMatchLineLocationAndProduct()
 		{
 			StartShipment("10001");
 			Scan("9300000000028");
@@ -152,7 +152,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J50_WithoutLocationValidationProductScanPicksAtOnce()
+		public void WithoutLocationValidationProductScanPicksAtOnce()
 		{
 			StartShipment("10001", "VALIDATE-SHIPMENT-PICKING-LOCATION");
 			Assert.Null(app.Host.Find<Button>("SkipLocationScanningButton"));
@@ -161,7 +161,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J51_ManualQuantityAndVarianceKeepShortPicksPerLine()
+		public void ManualQuantityAndVarianceKeepShortPicksPerLine()
 		{
 			StartShipment("10001");
 			Manual("ManualQtyScannedTextEntry", "12");
@@ -186,7 +186,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J51_KitLineRefusesPartialQuantity()
+		public void KitLineRefusesPartialQuantity()
 		{
 			StartShipment("10002");
 			PickWhole("2");
@@ -198,7 +198,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J52_RepickClearsOnlyThatLineAndReopensShipment()
+		public void RepickClearsOnlyThatLineAndReopensShipment()
 		{
 			StartShipment("10001");
 			PickWhole("12");
@@ -215,7 +215,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J53_FinaliseAfterLastLineSendsOptionQuantitiesAndItems()
+		public void FinaliseAfterLastLineSendsOptionQuantitiesAndItems()
 		{
 			StartShipment("10001", "IFS-ENABLED-SHIPMENTS");
 			PickWhole("12");
@@ -232,7 +232,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J53_EndPickingOnDetailOffersInvoiceForPaidOrderAndCanLeaveOpen()
+		public void EndPickingOnDetailOffersInvoiceForPaidOrderAndCanLeaveOpen()
 		{
 			StartShipment("10002", "IFS-ENABLED-SHIPMENTS");
 			PickWhole("2");
@@ -249,7 +249,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J54_ConsignmentsGetServerQuotesAndTravelWithChosenCarrier()
+		public void ConsignmentsGetServerQuotesAndTravelWithChosenCarrier()
 		{
 			StartShipment("10001");
 			PickWhole("12");
@@ -300,7 +300,7 @@ namespace Altelor.Tests.App
 		void PickTransferLine(string qty, params string[] answers) { Tap("SkipLocationScanningButton"); Manual("txtManualQtyScanned", qty, answers); }
 
 		[Fact]
-		public void J60_FindTransfersBySearchFilterAndRefresh()
+		public void FindTransfersBySearchFilterAndRefresh()
 		{
 			OpenTransfers("olive", "olive123");
 			Assert.Equal(new[] { "20001", "20002" }, Numbers());
@@ -318,7 +318,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J61_StartPickingClaimsTransferAndOpensItsLines()
+		public void StartPickingClaimsTransferAndOpensItsLines()
 		{
 			StartTransfer();
 			Assert.Equal((2, PickingStatus.Picking), (ServerTransfer(2001).PickerOid.Value, ServerTransfer(2001).PickingStatus));
@@ -333,7 +333,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J61_TransferClaimedByAnotherUserIsRefusedWithTheirName()
+		public void TransferClaimedByAnotherUserIsRefusedWithTheirName()
 		{
 			OpenTransfers();
 			OpenTransfer("20002");
@@ -349,7 +349,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J62_PickTransferLinesByScanVarianceManualAndRepick()
+		public void PickTransferLinesByScanVarianceManualAndRepick()
 		{
 			StartTransfer();
 			Scan("W|B01");
@@ -382,7 +382,7 @@ namespace Altelor.Tests.App
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]
-		public void J63_EndTransferPickingReachesServerAndLeavesList(bool fromPrompt)
+		public void EndTransferPickingReachesServerAndLeavesList(bool fromPrompt)
 		{
 			StartTransfer();
 			PickTransferLine("5");

@@ -55,7 +55,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J42_FindReceiptsByFilterSearchAndRefresh()
+		public void FindReceiptsByFilterSearchAndRefresh()
 		{
 			OpenPutAway("olive", "olive123");
 			Assert.Equal(new[] { "30002" }, Receipts());
@@ -73,7 +73,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J43_StartPutAwayClaimsReceiptOnServer()
+		public void StartPutAwayClaimsReceiptOnServer()
 		{
 			StartPutAway();
 			var receipt = app.Store.Data.PurchaseReceipts.Single(r => r.Oid == 3001);
@@ -83,7 +83,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J43_ReceiptClaimedByAnotherUserIsRefusedWithTheirName()
+		public void ReceiptClaimedByAnotherUserIsRefusedWithTheirName()
 		{
 			StartPutAway(claimedByOlive: true);
 			Assert.Equal("Purchase receipt '30001' has already been picked by 'olive'", Said);
@@ -92,7 +92,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J44_PutAwayLineChecksLocationAndProduct()
+		public void PutAwayLineChecksLocationAndProduct()
 		{
 			StartPutAway();
 			Click("Confirm");
@@ -116,7 +116,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J45_SplitLineKeepsQuantitiesAddingUp()
+		public void SplitLineKeepsQuantitiesAddingUp()
 		{
 			StartPutAway();
 			app.Host.AnswerWith("2");
@@ -130,7 +130,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J46_EndPutAwaySendsLocationsAndMovesStock()
+		public void EndPutAwaySendsLocationsAndMovesStock()
 		{
 			StartPutAway();
 			app.Host.AnswerWith("1");
@@ -189,7 +189,7 @@ namespace Altelor.Tests.App
 		[Theory]
 		[InlineData(2, "Please start stocktake in Altelor before proceeding")]
 		[InlineData(0, "Unable to determine the current site.")]
-		public void J55_NewStocktakeNeedsSiteWithStocktakeMode(int site, string alert)
+		public void NewStocktakeNeedsSiteWithStocktakeMode(int site, string alert)
 		{
 			OpenStocktakes();
 			AltelorApplication.LoggedUser.SiteOid = site;
@@ -200,7 +200,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J55_NewStocktakeOpensCountAtUsersSite()
+		public void NewStocktakeOpensCountAtUsersSite()
 		{
 			NewStocktake();
 			var stocktake = Assert.Single(app.Db.Table<Stocktake>().ToListAsync().Result);
@@ -210,7 +210,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J56_CountByScanAndLookupBuildsLines()
+		public void CountByScanAndLookupBuildsLines()
 		{
 			NewStocktake();
 			Click("Add Item");
@@ -245,7 +245,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J57_J59_SubmitSendsStocktakeThenShowsItReadOnly()
+		public void SubmitSendsStocktakeThenShowsItReadOnly()
 		{
 			NewStocktake();
 			app.Host.AnswerWith("Yes");
@@ -279,7 +279,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J58_DeleteStocktakeRemovesItAndItsLines()
+		public void DeleteStocktakeRemovesItAndItsLines()
 		{
 			NewStocktake();
 			Scan("W|A02");

@@ -62,7 +62,7 @@ namespace Altelor.Tests.App
 		static Button Now(ServiceCallActivityEditView a, int i) => On<Button>(a).Where(b => b.Text == "Now").ElementAt(i);
 
 		[Fact]
-		public void J64_FindAndRefreshMyServiceCallsByFilter()
+		public void FindAndRefreshMyServiceCallsByFilter()
 		{
 			OpenList();
 			var label = app.Host.Find<Label>("filterLabel");
@@ -86,7 +86,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J65_ReviewOpenCallActivitiesMetersAndPartsAsTheServerHoldsThem()
+		public void ReviewOpenCallActivitiesMetersAndPartsAsTheServerHoldsThem()
 		{
 			OpenList();
 			OpenOpen();
@@ -110,7 +110,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J65_OpenCallWithoutServerRowsProposesMetersAndParts()
+		public void OpenCallWithoutServerRowsProposesMetersAndParts()
 		{
 			OpenList();
 			Db(c => c.ExecuteAsync("DELETE FROM ServiceCallActivityPart"));
@@ -128,7 +128,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J66_ContactServiceCustomerFromEitherCallScreen()
+		public void ContactServiceCustomerFromEitherCallScreen()
 		{
 			OpenList();
 			DeviceRequests.Log.Clear();
@@ -144,7 +144,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J67_RecordActivitiesTimesPositionNotesAndDelete()
+		public void RecordActivitiesTimesPositionNotesAndDelete()
 		{
 			var acts = OpenPending();
 			Assert.Equal(new[] { 2, 1 }, All<ServiceCallActivity>().Where(a => a.ServiceCallOid == 5002).Select(a => a.TypeOid));
@@ -196,7 +196,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J68_RecordPartsOnActivityByHandAndScan()
+		public void RecordPartsOnActivityByHandAndScan()
 		{
 			var labour = OpenPending()[1];
 			int activity = labour.ViewModel.ServiceCallActivity.Oid;
@@ -246,7 +246,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J69_CaptureMeterReadingsAgainstMachineMeter()
+		public void CaptureMeterReadingsAgainstMachineMeter()
 		{
 			OpenPending();
 			var entry = app.Host.Find<Entry>("NewCountEntry");
@@ -258,7 +258,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J70_OpenAttachmentFromServerBytes()
+		public void OpenAttachmentFromServerBytes()
 		{
 			OpenPending();
 			DeviceRequests.Log.Clear();
@@ -286,7 +286,7 @@ namespace Altelor.Tests.App
 		ServiceCall Call() => Db(c => c.FindAsync<ServiceCall>(5002));
 
 		[Fact]
-		public void J71_CaptureSignatureAndSignedBy()
+		public void CaptureSignatureAndSignedBy()
 		{
 			OpenPending();
 			Sign();
@@ -297,7 +297,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J72_FinaliseOnlyWithWhatIsRequiredAndOnce()
+		public void FinaliseOnlyWithWhatIsRequiredAndOnce()
 		{
 			var acts = OpenPending();
 			string Finalise() { Click("Finalise Call"); return app.Host.Dialogs.Last().Message; }

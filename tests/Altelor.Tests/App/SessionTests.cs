@@ -39,7 +39,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J1_LogOnToDemoSystemReachesMainMenu()
+		public void LogOnToDemoSystemReachesMainMenu()
 		{
 			app.LogOn();
 			Assert.Equal(All, app.Rows());
@@ -50,7 +50,7 @@ namespace Altelor.Tests.App
 		[InlineData("store", "store123", "Product Labels,Stock Put Away,Sale Shipment Picking,Stocktakes,Stock Transfer Picking")]
 		[InlineData("tech", "tech123", "Service Calls")]
 		[InlineData("driver", "driver123", "Deliveries")]
-		public void J2_LogOnToOwnServerShowsMenuOfUsersRoles(string user, string password, string roleItems)
+		public void LogOnToOwnServerShowsMenuOfUsersRoles(string user, string password, string roleItems)
 		{
 			app.LogOn(user, password);
 			Assert.Equal(new[] { "Customers", "Products" }.Concat(roleItems.Split(',')).Concat(new[] { "Settings", "About" }), app.Rows());
@@ -58,7 +58,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J2_LogOnRefusesMissingFieldsAndWrongPassword()
+		public void LogOnRefusesMissingFieldsAndWrongPassword()
 		{
 			var host = app.Start();
 			host.Click("Login to your own system");
@@ -79,7 +79,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J3_ReopenResumesSignedInAndReplaysQueueOnReconnect()
+		public void ReopenResumesSignedInAndReplaysQueueOnReconnect()
 		{
 			var host = app.LogOn("store", "store123");
 			Connectivity.SetNetworkAccess(NetworkAccess.None);
@@ -94,7 +94,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J4_OpenMenuItemRefreshesItsAreaData()
+		public void OpenMenuItemRefreshesItsAreaData()
 		{
 			app.LogOn("store", "store123");
 			OliveClaims(1001);
@@ -105,7 +105,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J5_SettingsShowsHostUserEnvironmentAndSite()
+		public void SettingsShowsHostUserEnvironmentAndSite()
 		{
 			app.LogOn("store", "store123", "Test");
 			Settings(null);
@@ -113,7 +113,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J6_SyncDataDifferentialThenFullDownloadsAgain()
+		public void SyncDataDifferentialThenFullDownloadsAgain()
 		{
 			var host = app.LogOn();
 			Settings(null);
@@ -133,7 +133,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J7_ExportDatabaseWritesTheFile()
+		public void ExportDatabaseWritesTheFile()
 		{
 			app.LogOn("store", "store123");
 			Settings("Export Database");
@@ -143,7 +143,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J8_UploadDatabaseStoresItOnServerAndShowsName()
+		public void UploadDatabaseStoresItOnServerAndShowsName()
 		{
 			app.LogOn("store", "store123");
 			Settings("Upload Database");
@@ -158,7 +158,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J9_LocationsListAndSearch()
+		public void LocationsListAndSearch()
 		{
 			app.LogOn("store", "store123");
 			Settings("Locations");
@@ -170,7 +170,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J10_SystemReferencesListAndSearch()
+		public void SystemReferencesListAndSearch()
 		{
 			app.LogOn("store", "store123");
 			Settings("System References");
@@ -182,7 +182,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J11_TransactionQueueListsFiltersFailedAndResends()
+		public void TransactionQueueListsFiltersFailedAndResends()
 		{
 			var host = app.LogOn("store", "store123");
 			Enqueue(TransactionQueueItemType.EndStockTransferOutPicking, 2001);
@@ -209,7 +209,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J12_LogOffClearsUserAndLocalDataAndShowsWelcome()
+		public void LogOffClearsUserAndLocalDataAndShowsWelcome()
 		{
 			var host = app.LogOn("store", "store123");
 			host.AnswerWith("Yes");
@@ -222,7 +222,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J12_NextUserAfterLogOffGetsTheirOwnMenu()
+		public void NextUserAfterLogOffGetsTheirOwnMenu()
 		{
 			var host = app.LogOn("store", "store123");
 			host.AnswerWith("Yes");
@@ -234,7 +234,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J13_AboutShowsVersionDatabaseVersionAndDevice()
+		public void AboutShowsVersionDatabaseVersionAndDevice()
 		{
 			app.LogOn("store", "store123");
 			app.OpenMenu("About");
@@ -245,7 +245,7 @@ namespace Altelor.Tests.App
 		}
 
 		[Fact]
-		public void J14_ScannedProductBarcodeOpensProductWhereScreenIgnoresIt()
+		public void ScannedProductBarcodeOpensProductWhereScreenIgnoresIt()
 		{
 			var host = app.LogOn("store", "store123");
 			Settings(null);

@@ -31,7 +31,7 @@ namespace Altelor.Tests.Core
 
     public class EmailDnsTests : IClassFixture<DnsmasqFixture>
     {
-        [Fact] // C12
+        [Fact]
         public void Reachable_ByMxThenA()
         {
             Assert.True(EmailFunctions.IsEmailAddressReachable("orders@withmx.test"));

@@ -19,7 +19,7 @@ namespace Altelor.Tests.Core
 {
     public class FunctionsTests
     {
-        [Fact] // C5
+        [Fact]
         public void Math_DiscountsMarginsRounding()
         {
             Assert.Equal(1.5m, MathFunctions.CalculateDiscount(5, 3m, 10));
@@ -45,7 +45,7 @@ namespace Altelor.Tests.Core
             Assert.Equal(90m, MathFunctions.CalculateOriginalPrice(90, 100));
         }
 
-        [Fact] // C6
+        [Fact]
         public void GiftVoucher_BarcodesRoundTrip()
         {
             foreach (var mode in Enumerable.Range(1, 4))
@@ -57,7 +57,7 @@ namespace Altelor.Tests.Core
             Assert.Throws<ArgumentOutOfRangeException>(() => GiftVoucherPrefix.ExtractVoucherNumber("T|123"));
         }
 
-        [Fact] // C11
+        [Fact]
         public void Email_ParseAndValidate()
         {
             var a = EmailFunctions.ParseAddress("SMTP:John Smith <john@shop.test>;");
@@ -79,7 +79,7 @@ namespace Altelor.Tests.Core
             Assert.Single(list);
         }
 
-        [Fact] // C13
+        [Fact]
         public void Security_EncryptDecryptRoundTrip()
         {
             var secret = SecurityFunctions.Encrypt("p@ssw0rd – ü");
@@ -89,7 +89,7 @@ namespace Altelor.Tests.Core
             Assert.ThrowsAny<Exception>(() => SecurityFunctions.Decrypt(Convert.ToBase64String(new byte[16])));
         }
 
-        [Fact] // C14
+        [Fact]
         public void Text_ConvertAndFormat()
         {
             Assert.Equal("Hello World\nNext\n\nPara", "<html><head><title>t</title></head>Hello&nbsp;<b>World</b><br>Next<p>Para</p><script>x()</script>".ConvertHtmlToPlainText().Replace(Environment.NewLine, "\n"));
@@ -113,7 +113,7 @@ namespace Altelor.Tests.Core
             Assert.False("2".TryParseEnum<PriceType>(out _, false));
         }
 
-        [Fact] // C15
+        [Fact]
         public void Serialize_XmlAndJson()
         {
             var header = new MessageHeader { TransactionId = "T1", StoreCode = "S9", TransactionDate = new DateTime(2024, 5, 1) };
@@ -127,7 +127,7 @@ namespace Altelor.Tests.Core
             Assert.Equal("not xml", "not xml".AsPrettyXml());
         }
 
-        [Fact] // C16
+        [Fact]
         public void Reflection_DottedPaths()
         {
             var ticket = new SupportTicket { Subject = "Printer" };
@@ -138,7 +138,7 @@ namespace Altelor.Tests.Core
             Assert.Contains(typeof(SupportTicket), ReflectionHelper.GetTypes());
         }
 
-        [Fact] // C17
+        [Fact]
         public void Directories_KeepNewestN()
         {
             var root = Directory.CreateTempSubdirectory("retention").FullName + "/";
@@ -154,7 +154,7 @@ namespace Altelor.Tests.Core
             Assert.Contains("Could not find", FileDirectoryFunctions.DirectoryRetention(root, 1, "", "|").infoLog);
         }
 
-        [Fact] // C18
+        [Fact]
         public void Collections_AndBindingHelpers()
         {
             Assert.True(3.IsAnyOf(1, 3));
@@ -172,7 +172,7 @@ namespace Altelor.Tests.Core
             Assert.Equal(@"a\;b\,c\\", @"a;b,c\".EscapeICalText());
         }
 
-        [Fact] // C19
+        [Fact]
         public void Dto_DerivedValues()
         {
             Assert.Equal(new[] { 0.5m, 0.4m, 0.3m, 0.3m, 0.2m }, new[] { Operation.ContractUpdate, Operation.CatalogueUpdate, Operation.PriceUpdate, Operation.DealerOrder, Operation.CustomerOrder }.Select(MessageHeader.GetVersionNumber));

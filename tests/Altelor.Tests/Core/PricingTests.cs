@@ -34,7 +34,7 @@ namespace Altelor.Tests.Core
         static ProductPriceCollection Run(IContract c, params PriceLine[] lines) =>
             BasePriceHelper.AddProductPriceCollection(PriceGroup.Sell, new List<IContract> { c }, lines, Same, (p, t, cp, lp, ig) => new PriceBase(cp.Value, 0, 0, false), new ProductPriceCollection(false));
 
-        [Fact] // C1
+        [Fact]
         public void SaleDocument_PricesSellAndCreditLinesWithBreaksAndContracts()
         {
             Prod widget = Widget(), gadget = Gadget();
@@ -84,7 +84,7 @@ namespace Altelor.Tests.Core
             Assert.Equal((true, 0m, 30m, 26m), (pl.Ignored, pl.LevelPrice, pl.ValueIncTax, pl.ValueExTax));
         }
 
-        [Fact] // C2
+        [Fact]
         public void EachSellPrice_FollowsCascadeBreaksAndDefault()
         {
             var w = Widget();
@@ -120,7 +120,7 @@ namespace Altelor.Tests.Core
             Assert.Equal(BasePriceHelper.MaxPrice, SellPriceHelper.GetDefaultPriceIncTax(p));
         }
 
-        [Fact] // C3
+        [Fact]
         public void PurchaseDocument_UsesSupplierCostPerBuyUnitAndBuyContracts()
         {
             var p = new Prod { Oid = 30, Category = Stock, EachCost = 1.5m, PrimaryProductSupplier = new Supplier { DefaultBuyUnit = 12, CostPerBuyUnit = 24 } };
@@ -143,7 +143,7 @@ namespace Altelor.Tests.Core
             Assert.Equal(BasePriceHelper.MaxPrice, BuyPriceHelper.GetEachBuyPrice(null, new Supplier(), Gst, 1, ThresholdValueType.ExTax));
         }
 
-        [Fact] // C4
+        [Fact]
         public void Contract_ValueEligibilityAndQualifyingLines()
         {
             var w = Widget();

@@ -50,7 +50,7 @@ namespace Altelor.Tests.Core
 
         public void Dispose() => listener.Close();
 
-        [Fact] // C10
+        [Fact]
         public async Task SendAsync_PostsToJsonReplyRoute()
         {
             var reply = await ServiceHelper.SendAsync<AppPing, AppPingResponse>(server, new AppPing { Name = "till 3" });

@@ -24,7 +24,7 @@ namespace Altelor.Tests.Core
                 new Suburb { Name = "Oakdale", State = "VIC", PostCode = "3000" }, "Ann", "0399990000", new Person { Mobile = "0400000000" }, email, null,
                 new Card(), new Site { IfsName = "Main Store", IfsLine1 = "9 Depot Rd", IfsPrinter = "LBL1" }, false, leastCost, new Carrier { IfsCarrierName = "Road Co", IfsService = "GEN", IfsAccountNumber = "A1" }, true, "No", quoteOnly);
 
-        [Fact] // C7
+        [Fact]
         public void Messages_BuildAndReadReplies()
         {
             var connote = XElement.Parse(Connote(email: new string('e', 95) + "@x.test")).Element("connote");
@@ -51,7 +51,7 @@ namespace Altelor.Tests.Core
             Assert.True(SmartFreightCore.CheckErrorResponse(null, out _, out _));
         }
 
-        [Fact] // C8
+        [Fact]
         public void Book_GivesEachConsignmentItsOwnNumber()
         {
             Assert.False(SmartFreightCore.POS_NewSmartFreightRequest(url, "ORG1", "secret", "S1042", Connote(), "NewRequest", out var error, out var first));

@@ -35,7 +35,7 @@ namespace Altelor.Tests.Core
             return ticket;
         }
 
-        [Fact] // C9
+        [Fact]
         public void Post_CreatesTicketWithAttachments()
         {
             var id = SupportTicketHelper.Post(Ticket());
