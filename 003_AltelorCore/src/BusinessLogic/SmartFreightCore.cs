@@ -132,7 +132,7 @@ namespace Altelor.Core.BusinessLogic
 
             importConnoteXml = string.Format("<![CDATA[{0}]]>", importConnoteXml);
                         
-            string contentBody = string.Format(@"<soapenv:Envelope xmlns:soapenv =""http://schemas.xmlsoap.org/soap/envelope/"" xmlns:onl=""http://www.smartfreight.com/online""><soapenv:Header/><soapenv:Body><onl:{0}><onl:id>{1}</onl:id><onl:passwd>{2}</onl:passwd><onl:reference>{3}</onl:reference><onl:consignmentxml>{4}</onl:consignmentxml></onl:{5}></soapenv:Body></soapenv:Envelope>", requestType, ifsOrgId, ifsPassword, reference, importConnoteXml, requestType);
+            string contentBody = string.Format(@"<soapenv:Envelope xmlns:soapenv =""http://schemas.xmlsoap.org/soap/envelope/"" xmlns:onl=""http://www.smartfreight.com/online""><soapenv:Header/><soapenv:Body><onl:{0}><onl:id>{1}</onl:id><onl:passwd>{2}</onl:passwd><onl:reference>{3}</onl:reference><onl:consignmentxml>{4}</onl:consignmentxml></onl:{5}></soapenv:Body></soapenv:Envelope>", requestType, System.Security.SecurityElement.Escape(ifsOrgId), System.Security.SecurityElement.Escape(ifsPassword), System.Security.SecurityElement.Escape(reference), importConnoteXml, requestType);
             var headers = new Dictionary<string, string> { { "soapaction", "http://www.smartfreight.com/online/SFOv1/"+ requestType } };
 
             string response = ServiceHelper.ConnectAPIResponse(ifsEndpoint, String.Empty, "POST", true, headers, 10000, contentBody, out errorMsg);

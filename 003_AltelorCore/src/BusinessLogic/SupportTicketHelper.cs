@@ -187,14 +187,21 @@ namespace Altelor.Core.BusinessLogic
           {
             string responseText;
             // When the server answered with an error status, its body is logged with the exception
-            // and then parsed for an id.
+            // and then parsed for an id; a body that is not JSON (such as an HTML error page) gives null.
             using (var reader = new StreamReader(((HttpWebResponse)((WebException)ex).Response).GetResponseStream(), System.Text.Encoding.UTF8))
             {
               responseText = reader.ReadToEnd();
               Logger.Warn(ex, $"Unable to submit ticket via API. " + responseText);
             }
-            dynamic j = JObject.Parse(responseText);
-            return (string)j.id;
+            try
+            {
+              dynamic j = JObject.Parse(responseText);
+              return (string)j.id;
+            }
+            catch (JsonReaderException)
+            {
+              return null;
+            }
           }
           Logger.Warn(ex, "Unable to submit ticket via API.");
         }

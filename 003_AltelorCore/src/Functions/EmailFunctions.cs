@@ -146,7 +146,7 @@ namespace Altelor.Core.Functions
                 name = name.Trim(' ', '"', '\'');
 
                 // Finally make our address
-                if (email != null)
+                if (!string.IsNullOrEmpty(email))
                     try
                     {
                         result = new MailAddress(email, name.Length == 0 ? null : name);

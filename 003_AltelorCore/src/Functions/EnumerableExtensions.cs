@@ -19,7 +19,7 @@ namespace Altelor.Core.Functions
             if (value == null)
                 return null;
 
-            value = Regex.Replace(value, "[^\\u0020-\\u007E]", string.Empty);
+            value = Regex.Replace(value, "[^\\u0020-\\u007E\\n]", string.Empty);
 
             value = value.Replace(Environment.NewLine, "\n");
 
@@ -29,6 +29,10 @@ namespace Altelor.Core.Functions
                 {
                     stringBuilder.Append("\\");
                     stringBuilder.Append(character);
+                }
+                else if (character == '\n')
+                {
+                    stringBuilder.Append("\\n");
                 }
                 else
                 {

@@ -252,6 +252,7 @@ namespace Altelor.Tests.App
 		public void ConsignmentsGetServerQuotesAndTravelWithChosenCarrier()
 		{
 			StartShipment("10001");
+			app.Store.Data.CarrierRates.Single(c => c.carriername == "FastFreight").carriername = "Fast-Freight";
 			PickWhole("12");
 			PickWhole("10", "Yes", "Finalise Shipment Only");
 			On("ConsignmentHeaderView");
@@ -266,15 +267,15 @@ namespace Altelor.Tests.App
 			Fill("Height", "30");
 			Fill("Length", "50");
 			Fill("InstructionsEntry", "Leave at dock");
-			app.Host.AnswerWith("FastFreight-Express $52.25", "Yes");
+			app.Host.AnswerWith("Fast-Freight-Express $52.25", "Yes");
 			Tap("SubmitButton");
 			// Chargeable 2 x max(5 kg, 40x30x50/4000 = 15 kg) = 30 kg, cheapest first.
-			Assert.Equal(new[] { "RoadCo-Standard $31.35", "FastFreight-Express $52.25", "AirLink-Overnight $103.40", "Cancel" }, app.Host.Dialogs.Single(d => d.Title == "Select a Carrier").Buttons);
+			Assert.Equal(new[] { "RoadCo-Standard $31.35", "Fast-Freight-Express $52.25", "AirLink-Overnight $103.40", "Cancel" }, app.Host.Dialogs.Single(d => d.Title == "Select a Carrier").Buttons);
 			On("SaleShipmentPickingListView");
 			var sent = app.Store.ShipmentEnds[1001];
 			Assert.Equal(EndSaleShipmentPickingOption.FinaliseShipmentOnly, sent.Option);
 			var carrier = JsonConvert.DeserializeObject<CarrierDetail>(sent.CarrierJSON);
-			Assert.Equal(("FastFreight", "Express", "FF-1001", 52.25m, "Leave at dock"), (carrier.Name, carrier.Service, carrier.Account, carrier.Price, carrier.Note));
+			Assert.Equal(("Fast-Freight", "Express", "FF-1001", 52.25m, "Leave at dock"), (carrier.Name, carrier.Service, carrier.Account, carrier.Price, carrier.Note));
 			var consignment = Assert.Single(JsonConvert.DeserializeObject<ConsignmentDetail[]>(sent.ConsignmentsJSON));
 			Assert.Equal(("Carton", 2, 5, 40, 30, 50), (consignment.TypeName, consignment.Item, consignment.Weight, consignment.Width, consignment.Height, consignment.Length));
 			Assert.Equal("Leave at dock", ServerShipment(1001).ConsignmentNote);

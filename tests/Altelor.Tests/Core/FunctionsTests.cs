@@ -64,6 +64,7 @@ namespace Altelor.Tests.Core
             Assert.Equal(("john@shop.test", "John Smith"), (a.Address, a.DisplayName));
             Assert.Null(EmailFunctions.ParseAddress("John <john@@shop>"));
             Assert.Equal(new[] { "a@b.test", "c@d.test" }, EmailFunctions.ParseAddresses("a@b.test, Carl <c@d.test>; bad@@x").Select(m => m.Address));
+            Assert.Equal(new[] { "a@b.test", "j@x.test" }, EmailFunctions.ParseAddresses("a@b.test; Smith, John <j@x.test>; ").Select(m => m.Address));
             Assert.True(EmailFunctions.IsEmailAddressWellFormed("a.b@c.test"));
             Assert.False(EmailFunctions.IsEmailAddressWellFormed("Ann <a@c.test>"));
             Assert.False(EmailFunctions.IsEmailAddressWellFormed("\u00e9@c.test"));
@@ -170,6 +171,7 @@ namespace Altelor.Tests.Core
             Assert.Equal(typeof(string), ((IList)bound).GetItemType());
             Assert.Equal("x, y", bound.Join(", "));
             Assert.Equal(@"a\;b\,c\\", @"a;b,c\".EscapeICalText());
+            Assert.Equal(@"Line 1\nLine 2\nLine 3", "Line 1\r\nLine 2\nLine 3".EscapeICalText());
         }
 
         [Fact]

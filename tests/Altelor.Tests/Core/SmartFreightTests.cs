@@ -72,9 +72,8 @@ namespace Altelor.Tests.Core
             var reply = SmartFreightCore.NewSmartFreightRequest(url, "ORG1", "secret", "S1", Connote(name: ""), "NewRequest", out _);
             Assert.Contains("recname is required", reply);
 
-            // The reference goes into the envelope as it is, so "R&D" makes it unreadable and the service faults.
-            Assert.True(SmartFreightCore.POS_NewSmartFreightRequest(url, "ORG1", "secret", "R&D", Connote(), "NewRequest", out error, out _));
-            Assert.Contains("500", error);
+            Assert.False(SmartFreightCore.POS_NewSmartFreightRequest(url, "ORG1", "secret", "R&D <1>", Connote(), "NewRequest", out error, out _));
+            Assert.Null(error);
             Assert.Null(SmartFreightCore.NewSmartFreightRequest("http://127.0.0.1:" + Loopback.FreePort() + "/", "ORG1", "secret", "S1", Connote(), "NewRequest", out error));
             Assert.False(string.IsNullOrEmpty(error));
         }

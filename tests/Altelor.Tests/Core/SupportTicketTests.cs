@@ -58,6 +58,8 @@ namespace Altelor.Tests.Core
             Assert.Null(SupportTicketHelper.Post(missingFile));
             SupportTicketHelper.ApiKey = "wrong";
             Assert.Null(SupportTicketHelper.Post(Ticket()));
+            SupportTicketHelper.ApiUrl += "/missing";
+            Assert.Null(SupportTicketHelper.Post(Ticket()));
             Assert.Empty(Directory.GetDirectories(store));
         }
     }

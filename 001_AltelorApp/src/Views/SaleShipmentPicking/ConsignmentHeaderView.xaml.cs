@@ -279,8 +279,8 @@ namespace Altelor.App.Views.SaleShipmentPicking
                                     {
                                         decimal priceSelected;
                                         // Splitting on '$' assumes the carrier and service names
-                                        // contain no '$'. Splitting on '-' keeps only the first
-                                        // two pieces.
+                                        // contain no '$'. The service follows the last '-', so a
+                                        // carrier's own hyphens stay in its name.
                                         var checkOption = selectedOption.Split('$');
                                         var carrierSelected = string.Empty;
                                         var serviceSelected = string.Empty;
@@ -290,8 +290,8 @@ namespace Altelor.App.Views.SaleShipmentPicking
                                         if (checkOption[0].Contains("-"))
                                         {
                                             var carrierService = checkOption[0].Split('-');
-                                            carrierSelected = carrierService[0].Trim().TrimEnd().TrimStart();
-                                            serviceSelected = carrierService[1].Trim().TrimEnd().TrimStart();
+                                            carrierSelected = string.Join("-", carrierService, 0, carrierService.Length - 1).Trim().TrimEnd().TrimStart();
+                                            serviceSelected = carrierService[carrierService.Length - 1].Trim().TrimEnd().TrimStart();
                                         }
                                         else
                                         {

@@ -105,8 +105,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
         }
 
         /// <summary>
-        /// Adds one unit per matching product. If EachQuantityScanned is null, the += leaves it
-        /// null, because lifted decimal addition with null gives null.
+        /// Adds one unit per matching product. A line never scanned (null) counts from 0.
         /// </summary>
         public async void BindProduct(Product product)
         {
@@ -114,7 +113,7 @@ namespace Altelor.App.Views.SaleShipmentPicking
 
             if (this.ViewModel.SaleShipmentLine.ProductOid == product.Oid)
             {
-                this.ViewModel.SaleShipmentLine.EachQuantityScanned += scannedQuantity;
+                this.ViewModel.SaleShipmentLine.EachQuantityScanned = (this.ViewModel.SaleShipmentLine.EachQuantityScanned ?? 0) + scannedQuantity;
 
                 await SaleShipmentLineHelper.InsertOrReplaceAsync(this.ViewModel.SaleShipmentLine);
             }
